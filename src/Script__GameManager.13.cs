@@ -141,7 +141,7 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 				// A negative rtn_code only shows a red message. The panel still opens and the list
 				// is still read from the same data.
 				if ((int)jData ["rtn_code"] < 0) {
-						StartCoroutine (message (jData ["rtn_message"].ToString (), Color.red));
+						StartCoroutine (message (jData ["rtn_message"].ToString (), Color.red, 0f));
 				}
 
 				GameObject.Find ("PANEL_MYPAGE").gameObject.transform.FindChild ("PANEL_TAP_POSTBOX").gameObject.SetActive (true);
@@ -200,7 +200,7 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 				VOUserInfo jData = JsonMapper.ToObject<VOUserInfo> (Result);
 
 				if (jData.rtn_code < 0) {
-						StartCoroutine (message (jData.rtn_message, Color.red));
+						StartCoroutine (message (jData.rtn_message, Color.red, 0f));
 				}
 
 				GameObject.Find ("PANEL_MYPAGE").gameObject.transform.FindChild ("PANEL_TAP_MYCITY").gameObject.SetActive (true);

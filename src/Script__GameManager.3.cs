@@ -15,95 +15,53 @@ using LitJson;
 
 public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, IPointerUpHandler {
 
-	private MeshRenderer meshMountain;
 
-	public GameObject objPrefabNuclear;
-	public GameObject objBackGround; //배경
 
 	//핵사용
-	private bool isNuclearWarm;
-	public GameObject objPrefabSoundMenuClick;
 
 	// 총공격대상
-	public GameObject objEnemyTarget;
 
 	// 새로만든 유니티 1.0.0
-	public Vector3 nextpos;
-	public bool pause { get; set; }
 
 	// 팝업표시 판다
-	public bool isPopUp;
 
 	// 공격, 전투, 보스 여부
-	public bool isBattle;
-	public bool isSkyBattle;
-	public bool isBossDie;
 
 	// 동전보너스
-	public bool isCoinFever;
 
 	// 동전보너스 Normal
-	public bool isBooster;
-	public string boosterType;
 
 	// 실패회수
-	public int nLoseCount;
 
 	//부스터 타이머
-	public int nBoosterTimeCount;
 
 	//부스터 카운트
-	public int nBoosterCount;
-	public int nSuperBoosterCount;
-	public int nRecoveryBoosterCount;
 
-	public float fBoosterKnot;
 
 	// newVersion
-	public int nCoinFeverCount;
-	public int nCoinFeverGrow;
 
 	// 라벨표시
-	private static Text textDebug;
-	private static Text textNotice;
 
 	// 이미지 국기.
-	private Image IMAGE_NAVY;
 
-	public int level; //레벨
-	public int nTouchCount; //터치 카운트
 
-	public float fKnotCurrent; //현재 노트
-	public float fKnotMax; //최대 노트
-	public float next_level_condition_km; //넥스트 ㅣ 레벨 컨디션
 
-	public string autoAttack;
 
 	// 애니메이션 컨트롤
-	private Animator aniBattleShip;
 
 	//운용플랜 - json
-	public string jsonListFlightList;
-	public string jsonListFlightEnemyList;
-	public string jsonListShipLevelList;
 
 	// 유저정보
-	public VOUserInfo voUserInfo;
 
 	// 아군 비행기
-	private GameObject objAlliancePlane;
 
 	// 백징이미지.
-	private GameObject objCanvasBack;
 
 	// 핵이미지.
-	private GameObject objImgNuclear;
 
 	// 간척지
-	public GameObject objTerrain;
 
 	// 네비이미지
-	public Sprite sprNavy;
 
 	//로그인
 	void Start () {
