@@ -160,7 +160,7 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 			if( isOn ) {
 				if( nBoosterCount > 0 ) {
 					eventClick("BOOSTER");
-				} else if( nBoosterCount == 0 && nBoosterCount > 0 ) {
+				} else if( nBoosterCount == 0 && nSuperBoosterCount > 0 ) {
 					eventClick("SUPER_BOOSTER");
 				}
 			}
@@ -494,7 +494,7 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 			if( isOn ) {
 				if( nBoosterCount > 0 ) {
 					eventClick("BOOSTER");
-				} else if( nBoosterCount == 0 && nBoosterCount > 0 ) {
+				} else if( nBoosterCount == 0 && nSuperBoosterCount > 0 ) {
 					eventClick("SUPER_BOOSTER");
 				}
 			}

@@ -37,6 +37,14 @@ public class VOUserInfo
 	public string reward_coin;
 	public int total_list_count;
 
+	// 상대 전투기 수 (F14, F16, F18, F15, F35, F22): 도전하기에서 VOCommonCode 로 넘어간다
+	public string value_6;
+	public string value_7;
+	public string value_8;
+	public string value_9;
+	public string value_10;
+	public string value_11;
+
 	// 게임 진행 (로컬 저장)
 	public int ver;
 	public string coin;

@@ -33,5 +33,13 @@ static class Play
 
 	public static Script__GameManager GM { get { return GameObject.Find("GameManager").GetComponent<Script__GameManager>(); } }
 	public static string Text(string path) { return Engine.Path(path).GetComponent<UnityEngine.UI.Text>().text; }
+	public static string[] Texts(string path)
+	{
+		var texts = new System.Collections.Generic.List<string>();
+		foreach (GameObject go in Engine.SceneObjects())
+			for (Transform t = go.transform; t != null; t = t.parent)
+				if (t.gameObject == Engine.Path(path) && go.TryGetComponent(out UnityEngine.UI.Text text)) { texts.Add(text.text); break; }
+		return texts.ToArray();
+	}
 	public static bool Active(string path) { return Engine.Path(path).activeInHierarchy; }
 }
