@@ -14,8 +14,20 @@ public static class Commands
 {
 	static readonly HashSet<GameObject> echoed = new HashSet<GameObject>();
 
-	/// Runs one command line; false when the host should stop.
+	/// Runs one command line; false when the host should stop. A script's exception is logged, as Unity does.
 	public static bool Execute(string line, TextWriter output)
+	{
+		try { return Run(line, output); }
+		catch (Exception e)
+		{
+			if (e is TargetInvocationException) e = e.InnerException;
+			Engine.Errors.Add(e);
+			UnityEngine.Debug.LogException(e);
+			return true;
+		}
+	}
+
+	static bool Run(string line, TextWriter output)
 	{
 		string[] words = line.Trim().Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
 		if (words.Length == 0 || words[0].StartsWith("#")) return true;
@@ -64,7 +76,8 @@ public static class Commands
 				Frames(1, output);
 				break;
 			case "show":
-				Show(Engine.Path(rest), 0, output);
+				if (Engine.Path(rest) == null) output.WriteLine(rest + ": none");
+				else Show(Engine.Path(rest), 0, output);
 				break;
 			case "quit":
 				return false;
@@ -105,8 +118,7 @@ public static class Commands
 			MethodInfo m = script.GetType().GetMethods().FirstOrDefault(x => x.Name == method && x.GetParameters().Length == (arg == null ? 0 : 1));
 			if (m == null) continue;
 			object[] args = arg == null ? null : new[] { Convert(arg, m.GetParameters()[0].ParameterType) };
-			try { m.Invoke(script, args); }
-			catch (TargetInvocationException e) { UnityEngine.Debug.LogException(e.InnerException); }
+			m.Invoke(script, args);
 			return;
 		}
 		UnityEngine.Debug.LogError("no script in the scene has a public method " + method);

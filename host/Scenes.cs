@@ -38,8 +38,16 @@ public static class Scenes
 		Engine.Path("Canvas/PANEL_TOP/TEXT_LEVEL_VALUE");
 		for (int i = 1; i <= 28; i++) Engine.Path("Canvas/PANEL_TUTORIAL/TUTORIAL" + i + "/TEXT_TUTORIAL" + i).transform.parent.gameObject.tag = "TUTORIAL";
 		foreach (string lang in new[] { "ko-KR", "en" }) Engine.Path("Canvas/PANEL_POPUP/PANEL_LANGUAGE/" + lang + "/Image").transform.parent.gameObject.tag = "LANGUAGE";
+		foreach (string side in new[] { "AWAY", "HOME" })
+			for (int i = 0; i < 6; i++)
+			{
+				GameObject battleItem = Engine.Path("Canvas/PANEL_WORLDMAP/PANEL_VIRTUAL_BATTLE/PANEL_" + side + "/" + Flights[i]);
+				battleItem.tag = "ITEM_" + side;
+				battleItem.AddComponent<Script__BattleFlight>();
+				Child(battleItem, "INPUT_COUNT").AddComponent<InputField>();
+			}
 		foreach (string path in new[] {
-			"Canvas/Panel4", "Canvas/PANEL_VICTORY", "Canvas/PANEL_DEFEAT", "Canvas/PANEL_UPGRDE", "Canvas/PANEL_WORLDMAP",
+			"Canvas/PANEL_WORLDMAP/PANEL_VIRTUAL_BATTLE", "Canvas/PANEL_WORLDMAP/PANEL_VIRTUAL_BATTLE/PANEL_SET_POPUP", "Canvas/Panel4", "Canvas/PANEL_VICTORY", "Canvas/PANEL_DEFEAT", "Canvas/PANEL_UPGRDE", "Canvas/PANEL_WORLDMAP",
 			"Canvas/PF_TEAM_REGIST", "Canvas/PANEL_TUTORIAL", "Canvas/PANEL_LEVEL_DISPLAY/PANEL_ENEMY", "Canvas/PANEL_HELP/HELP3",
 			"Canvas/PANEL_HELP/HELP4", "Canvas/PANEL_HELP/HELP6", "Canvas/PANEL_POPUP/PANEL_SETTING", "Canvas/PANEL_POPUP/PANEL_EXIT",
 			"Canvas/PANEL_POPUP/PANEL_ADS", "Canvas/PANEL_POPUP/PANEL_LANGUAGE", "Canvas/PANEL_POPUP/PANEL_TUTO", "Canvas/PANEL_POPUP/PANEL_GUIDE",
@@ -56,6 +64,8 @@ public static class Scenes
 		var gm = manager.AddComponent<Script__GameManager>();
 		manager.AddComponent<Script__Battle>();
 		manager.AddComponent<Script__Fading>();
+		manager.AddComponent<BestHTTP.WebSocket.Script__Websocket>();
+		Engine.Path("ADS").AddComponent<Script__AdmobManager>();
 		foreach (FieldInfo f in typeof(Script__GameManager).GetFields())
 			if (f.FieldType == typeof(GameObject) && f.GetValue(gm) == null && (f.Name.StartsWith("objPrefab") || f.Name.StartsWith("PF_")))
 				f.SetValue(gm, Engine.Prefab(f.Name));

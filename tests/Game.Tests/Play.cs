@@ -28,6 +28,7 @@ static class Play
 	{
 		var output = new StringWriter();
 		foreach (string c in commands) Commands.Execute(c, output);
+		Assert.Empty(Engine.Errors);
 		return output.ToString();
 	}
 

@@ -1,14 +1,43 @@
 using UnityEngine;
+using System;
 using UnityEngine.UI;
 using System.Collections;
 
 namespace BestHTTP.WebSocket{
   /// <summary>
-  /// 서버 공지 웹소켓
+  /// 서버 공지 웹소켓. 켜질 때 notice.api 에 접속하고, 받은 공지를 팝업으로 4초간 보여준다.
   /// </summary>
   public class Script__Websocket : Singleton<Script__Websocket>
   {
     public WebSocket wsNotice = null;
+	string url = "ws://" + Script__API.server + "/websocket/";
+
+    void OnEnable(){
+        wsNotice = new WebSocket(new Uri(this.url + "notice.api"));
+
+        wsNotice.OnMessage += OnMessageReceivedByNotice;
+        wsNotice.OnError += OnWebSocketErrorByNotice;
+        wsNotice.Open();
+    }
+
+    void OnMessageReceivedByNotice(WebSocket webSocket, string message){
+        StartCoroutine(delayMessage(0.0f, message));
+    }
+
+    void OnWebSocketErrorByNotice(WebSocket ws, Exception ex){
+        if (ws.InternalRequest.Response != null) {
+            Debug.LogError("Status: " + ws.InternalRequest.Response.StatusCode + " " + ws.InternalRequest.Response.Message);
+        }
+        if (ex != null) {
+            Debug.LogError(ex.Message);
+        }
+    }
+
+    void OnDisable(){
+        if(wsNotice.IsOpen){
+            wsNotice.Close();
+        }
+    }
 
     public IEnumerator delayMessage(float delayTime, string message){
         yield return new WaitForSeconds(delayTime);

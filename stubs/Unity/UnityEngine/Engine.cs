@@ -122,7 +122,7 @@ namespace UnityEngine
 			GameObject source = original as GameObject ?? (original as Component)?.gameObject;
 			if (source == null || original.destroyed)
 			{
-				var blank = new GameObject("New Game Object");
+				var blank = new GameObject("New Game Object") { instantiated = true };
 				if (position.HasValue) blank.transform.position = position.Value;
 				if (rotation.HasValue) blank.transform.rotation = rotation.Value;
 				return original is Component ? null : blank;
@@ -130,6 +130,7 @@ namespace UnityEngine
 			var map = new Dictionary<Object, Object>();
 			GameObject copy = CopyTree(source, null, map);
 			copy.name = source.name + "(Clone)";
+			copy.instantiated = true;
 			foreach (var pair in map.ToList())
 				if (pair.Key is Component sc && !(sc is Transform)) CopyFields(sc, (Component)pair.Value, map);
 			copy.transform.localPosition = position ?? source.transform.localPosition;
@@ -289,13 +290,14 @@ namespace UnityEngine
 		}
 
 		/// The object at a '/'-separated path: the first name is looked up among the active objects, then
-		/// among all; the rest are children. Missing ones are made as placeholders, as GameObject.Find does.
+		/// among all; the rest are children. Missing ones are made as placeholders, as GameObject.Find does
+		/// (null for a name a run-time list lacks).
 		public static GameObject Path(string path)
 		{
 			string[] parts = path.Split('/');
 			GameObject go = Scene.All().FirstOrDefault(g => g.activeInHierarchy && g.name == parts[0])
 				?? Scene.All().FirstOrDefault(g => g.name == parts[0]) ?? new GameObject(parts[0]);
-			for (int i = 1; i < parts.Length; i++) go = go.transform.FindChild(parts[i]).gameObject;
+			for (int i = 1; i < parts.Length && go != null; i++) go = go.transform.FindChild(parts[i])?.gameObject;
 			return go;
 		}
 

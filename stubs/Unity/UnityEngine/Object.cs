@@ -1,5 +1,7 @@
 // Stand-in for UnityEngine's scene graph (Object, GameObject, Component, Transform): written from how
-// the game's scripts call it. Lookups by name create blank placeholders, as there are no scene files.
+// the game's scripts call it. Lookups by name create blank placeholders, as there are no scene files;
+// only a list filled at run time (a parent whose children are all instantiated copies) answers null
+// for a name it lacks, as Unity does.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -71,6 +73,7 @@ namespace UnityEngine
 		internal bool inScene;
 		internal bool wasActive;
 		internal bool keepOnLoad;
+		internal bool instantiated;
 		readonly Transform trans;
 
 		public GameObject() : this("New Game Object") { }
@@ -263,10 +266,12 @@ namespace UnityEngine
 			return new Vector3(Div(v.x, s.x), Div(v.y, s.y), Div(v.z, s.z));
 		}
 
-		/// The direct child of that name; a blank placeholder child is made when there is none.
+		/// The direct child of that name; a blank placeholder child is made when there is none, except in a
+		/// run-time list.
 		public Transform FindChild(string childName)
 		{
 			foreach (Transform c in children) if (c.gameObject.name == childName && !c.gameObject.destroyed) return c;
+			if (children.Count > 0 && children.All(c => c.gameObject.instantiated)) return null;
 			GameObject go = new GameObject(childName, false);
 			go.transform.parentT = this;
 			children.Add(go.transform);
