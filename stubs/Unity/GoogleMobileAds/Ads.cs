@@ -15,6 +15,6 @@ namespace GoogleMobileAds.Api
 		public InterstitialAd(string adUnitId) { this.adUnitId = adUnitId; }
 		public void LoadAd(AdRequest request) { loaded = true; }
 		public bool IsLoaded() { return loaded; }
-		public void Show() { loaded = false; Debug.Log("Interstitial ad " + adUnitId + " shown"); }
+		public void Show() { loaded = false; Debug.Log("Interstitial ad shown" + (string.IsNullOrEmpty(adUnitId) ? "" : " (" + adUnitId + ")")); }
 	}
 }
