@@ -312,9 +312,9 @@ public sealed partial class GameServer
 	object SetChallengeResult(JsonData req, bool win)
 	{
 		Team me = Me(req);
+		Counts(req);
 		BattleLog log = OpenLog(req, me, false);
 		Team d = teams[log.defender];
-		log.counts = Counts(req);
 		if (!win) return new VOUserInfo { rtn_code = 0, rtn_message = "패배", iron = S(me.iron), reward_iron = "0", reward_coin = "0" };
 		long iron = 10L * d.level + d.count.Sum();
 		double coin = 0;
@@ -409,9 +409,9 @@ public sealed partial class GameServer
 	object SetCityAttackResult(JsonData req, bool win)
 	{
 		Team me = Me(req);
+		int[] survivors = Counts(req);
 		BattleLog log = OpenLog(req, me, true);
 		City c = cities.First(x => x.seed.code_list_no == log.city);
-		int[] survivors = Counts(req);
 		Team defender = Owner(c);
 		if (c.attacker == me.teamname) c.attacker = null;
 		if (!win) {
