@@ -38,15 +38,21 @@ public class Script__Battle : MonoBehaviour {
 			InputField inputCount = obj.transform.FindChild("INPUT_COUNT").GetComponent<InputField>();
 
 			unit.count = string.Empty.Equals(inputCount.text) ? 0 : Convert.ToInt32(inputCount.text);
-			unit.defenseMax = Convert.ToInt32(Convert.ToString(script__GameManager.getCombatPlaneInfo(obj.name, "maxDefense"))) + Convert.ToInt32(Convert.ToString(info[obj.name + "df_val"]));
+			unit.defenseMax = Convert.ToInt32(Convert.ToString(script__GameManager.getCombatPlaneInfo(obj.name, "maxDefense"))) + value(info, obj.name + "df_val");
 			unit.defense = unit.defenseMax;
-			unit.damage = Convert.ToInt32(Convert.ToString(script__GameManager.getCombatPlaneInfo(obj.name, "damage"))) + Convert.ToInt32(Convert.ToString(info[obj.name + "da_val"])) + Convert.ToInt32(Convert.ToString(info[obj.name + "mi_val"]));
+			unit.damage = Convert.ToInt32(Convert.ToString(script__GameManager.getCombatPlaneInfo(obj.name, "damage"))) + value(info, obj.name + "da_val") + value(info, obj.name + "mi_val");
 
 			inputCount.interactable = false;
 			obj.transform.FindChild("ENERGY").gameObject.SetActive(unit.count > 0);
 			list.Add(unit);
 		}
 		return list;
+	}
+
+	// 업그레이드 값 (없으면 0)
+	int value(JsonData info, string key) {
+		string text = Convert.ToString(info[key]);
+		return string.Empty.Equals(text) ? 0 : Convert.ToInt32(text);
 	}
 
 	IEnumerator fight(string mode, List<Script__BattleFlight> awayList, List<Script__BattleFlight> homeList) {

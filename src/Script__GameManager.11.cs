@@ -412,6 +412,8 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 		// is left unchanged and the same page is requested again.
 		if (page_no * 10 < total_list_count) {
 			page_no++;
+		}
+		if (page_no * 10 < total_list_count) {
 			GameObject.Find (objName).gameObject.transform.FindChild ("PANEL_USER_LIST").gameObject.transform.FindChild ("BUTTON_NEXT_PAGE").gameObject.SetActive(true);
 		} else {
 			GameObject.Find (objName).gameObject.transform.FindChild ("PANEL_USER_LIST").gameObject.transform.FindChild ("BUTTON_NEXT_PAGE").gameObject.SetActive(false);

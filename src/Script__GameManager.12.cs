@@ -26,6 +26,9 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
         {
             // 이전으로 가는 버튼 true 
             page_no = page_no - 1;
+        }
+        if (page_no != 1)
+        {
             GameObject.Find(objName).gameObject.transform.FindChild("PANEL_USER_LIST").gameObject.transform.FindChild("BUTTON_PREVIOUS_PAGE").gameObject.SetActive(true);
         }
         else
