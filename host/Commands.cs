@@ -20,9 +20,7 @@ public static class Commands
 		try { return Run(line, output); }
 		catch (Exception e)
 		{
-			if (e is TargetInvocationException) e = e.InnerException;
-			Engine.Errors.Add(e);
-			UnityEngine.Debug.LogException(e);
+			UnityEngine.Debug.LogException(e is TargetInvocationException ? e.InnerException : e);
 			return true;
 		}
 	}

@@ -1,6 +1,4 @@
 using System;
-using System.Collections.Generic;
-using System.Net.Http;
 using UnityEngine;
 using Xunit;
 
@@ -14,7 +12,6 @@ public class ConquestTests : IDisposable
 	static void Challenge(int f14)
 	{
 		World.Registered();
-		Play.Do("call eventClick BUTTON_MESSAGE_CLOSE");
 		Assert.Equal(8, Engine.Path("PANEL_WORLDMAP/PANEL_CHALLENGE/PANEL_USER_LIST").transform.childCount);
 		Assert.Equal("바다늑대", Play.Text("PANEL_CHALLENGE/PANEL_USER_DETAIL/DETAIL_HOME/TEXT_TEAM_NAME"));
 		Play.Do("click PANEL_CHALLENGE/PANEL_USER_DETAIL/DETAIL_HOME/Button");
@@ -58,12 +55,7 @@ public class ConquestTests : IDisposable
 	public void OtherPlayersListsPageForwardAndBackWithTheButtonsOfThePageReached()
 	{
 		World.Registered();
-		using (var http = new HttpClient())
-			for (int i = 0; i < 15; i++)
-			{
-				string token = LitJson.JsonMapper.ToObject(Post(http, "setLogin", "{\"oauth_id\":\"other" + i + "\"}"))["encryption_user_no"].ToString();
-				Post(http, "setMember", "{\"encryption_user_no\":\"" + token + "\",\"teamname\":\"팀" + i + "\",\"nation\":\"2\"}");
-			}
+		for (int i = 0; i < 15; i++) World.Other("팀" + i);
 		string list = "PANEL_OTHER_PLAYER/PANEL_USER_LIST/";
 		Play.Do("call callGetOtherPlyerList 1", "wait 0.1");
 		Assert.Equal(24, Play.GM.total_list_count);
@@ -78,17 +70,11 @@ public class ConquestTests : IDisposable
 		Assert.True(Play.Active(list + "BUTTON_NEXT_PAGE"));
 	}
 
-	static string Post(HttpClient http, string api, string json)
-	{
-		var form = new FormUrlEncodedContent(new Dictionary<string, string> { { "jsonData", json } });
-		return http.PostAsync("http://127.0.0.1:" + World.Server.Port + "/api/" + api, form).Result.Content.ReadAsStringAsync().Result;
-	}
-
 	[Fact]
 	public void ACityIsBombedConqueredCollectedAndGivenUp()
 	{
 		World.Registered();
-		Play.Do("call eventClick BUTTON_MESSAGE_CLOSE", "call callGetConquerListByNation 1", "wait 0.1");
+		Play.Do("call callGetConquerListByNation 1", "wait 0.1");
 		Assert.Equal(3, Engine.Path("PANEL_CITY_LIST/SCROLL_ITEM_VIEW/LIST_ITEM_CITY").transform.childCount);
 		string detail = "PANEL_CITY/PANEL_USER_DETAIL/";
 		Assert.Equal("<color='green'>점령</color>", Play.Text(detail + "DETAIL_HOME/Button/Text"));

@@ -426,8 +426,7 @@ namespace UnityEngine
 		static void Safe(Action a) { try { a(); } catch (Exception e) { Fail(e); } }
 		internal static void Fail(Exception e)
 		{
-			Errors.Add(e);
-			Debug.LogException(e);
+			Debug.LogException(e is TargetInvocationException ? e.InnerException : e);
 		}
 
 		// ---- coroutines ----

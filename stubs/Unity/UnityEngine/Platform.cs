@@ -38,7 +38,12 @@ namespace UnityEngine
 		public static void Log(object message) { Application.Emit(Convert.ToString(message), LogType.Log); }
 		public static void LogWarning(object message) { Application.Emit(Convert.ToString(message), LogType.Warning); }
 		public static void LogError(object message) { Application.Emit(Convert.ToString(message), LogType.Error); }
-		public static void LogException(Exception exception) { Application.Emit(exception.ToString(), LogType.Exception); }
+		/// Also kept in Engine.Errors, where tests look for them.
+		public static void LogException(Exception exception)
+		{
+			Engine.Errors.Add(exception);
+			Application.Emit(exception.ToString(), LogType.Exception);
+		}
 	}
 
 	public static class Application
