@@ -42,7 +42,9 @@ public static class Commands
 			case "click":
 				{
 					string[] a = rest.Split(' ');
-					Click(Engine.Path(a[0]), a.Length > 1 ? float.Parse(a[1], CultureInfo.InvariantCulture) : 0f, output);
+					GameObject go = Engine.Path(a[0]);
+					Vector2 at = a.Length > 2 ? new Vector2(float.Parse(a[1], CultureInfo.InvariantCulture), float.Parse(a[2], CultureInfo.InvariantCulture)) : (Vector2)go.transform.position;
+					Click(go, a.Length == 2 ? float.Parse(a[1], CultureInfo.InvariantCulture) : 0f, at, output);
 					Frames(1, output);
 					break;
 				}
@@ -129,10 +131,10 @@ public static class Commands
 		return System.Convert.ChangeType(arg, type, CultureInfo.InvariantCulture);
 	}
 
-	/// A press on the object: pointer down (held for the given seconds), up, then click.
-	static void Click(GameObject go, float holdSeconds, TextWriter output)
+	/// A press on the object at a screen point: pointer down (held for the given seconds), up, then click.
+	static void Click(GameObject go, float holdSeconds, Vector2 at, TextWriter output)
 	{
-		var data = new PointerEventData(EventSystem.current) { selectedObject = go, pointerPress = go, position = go.transform.position };
+		var data = new PointerEventData(EventSystem.current) { selectedObject = go, pointerPress = go, position = at };
 		go.TryGetComponent(out EventTrigger trigger);
 		Fire(trigger, EventTriggerType.PointerDown, data);
 		foreach (IPointerDownHandler h in go.GetComponents<IPointerDownHandler>()) h.OnPointerDown(data);
@@ -162,6 +164,7 @@ public static class Commands
 		if (go.TryGetComponent(out Image image) && image.fillAmount < 1f) line.Append(" [fill ").Append(image.fillAmount.ToString("0.###", CultureInfo.InvariantCulture)).Append(']');
 		if (go.TryGetComponent(out EnergyBar bar)) line.Append(" [bar ").Append(bar.valueCurrent).Append('/').Append(bar.valueMax).Append(']');
 		if (go.TryGetComponent(out Button button) && !button.interactable) line.Append(" [disabled]");
+		if (go.CompareTag("MULTI_PLAYER") || go.CompareTag("MULTI_ENEMY")) line.Append(" at ").Append(go.transform.localPosition);
 		output.WriteLine(line);
 		for (int i = 0; i < go.transform.childCount; i++) Show(go.transform.GetChild(i).gameObject, depth + 1, output);
 	}

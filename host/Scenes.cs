@@ -1,6 +1,7 @@
 using System;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 // 씬 구성. 씬 파일이 없으므로 스크립트가 읽기만 하고 정하지 않는 인스펙터 연결만 만든다:
@@ -70,6 +71,18 @@ public static class Scenes
 			"SOUND/SOUND_BOOSTER", "SOUND/SOUND_VICTORY", "BATTLE_SHIP/SHIP1/WAVE", "CanvasBack/PANEL_DEMAGE",
 			"CanvasBack/EnergyBar_ENEMY_SHIP", "CanvasBack/IMG_CROSSHAIR" })
 			Engine.Path(path).SetActive(false);
+
+		// 멀티: PANEL_MULTI 의 Script__Multi, 마커 프리팹, 누르면 touchMove 하는 지도
+		GameObject map = Engine.Path("Canvas/PANEL_WORLDMAP/PANEL_MULTI/IMG_MULT_MAP/IMG_MAP_STANDARD");
+		Child(map, "MULTI_PLAYER");
+		Child(map, "MULTI_ENEMY");
+		((RectTransform)map.transform.parent).sizeDelta = new Vector2(1000, 600);
+		var multi = Engine.Path("Canvas/PANEL_WORLDMAP/PANEL_MULTI").AddComponent<BestHTTP.WebSocket.Script__Multi>();
+		multi.PF_MULTI_PLAYER = Engine.Prefab("PF_MULTI_PLAYER");
+		multi.PF_MULTI_PLAYER.AddComponent<Script__MultiPlayer>().rectItem = (RectTransform)multi.PF_MULTI_PLAYER.transform;
+		var touch = new EventTrigger.Entry { eventID = EventTriggerType.PointerDown };
+		touch.callback.AddListener(multi.touchMove);
+		map.AddComponent<EventTrigger>().triggers.Add(touch);
 
 		// 게임매니저와 그 위의 스크립트. 프리팹 칸은 빈 프리팹으로 채우고 필요한 것만 꾸민다.
 		GameObject manager = new GameObject("GameManager");

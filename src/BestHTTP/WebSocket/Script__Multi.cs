@@ -25,7 +25,7 @@ namespace BestHTTP.WebSocket{
 	Vector2 touchXY;
 
 	public Script__GameManager script__GameManager;
-	string url = "ws://203.0.113.10:43326/websocket/";
+	string url = "ws://" + Script__API.server + "/websocket/";
     
     void Start() {
 		GameObject.Find("TXT_MAP_SIZE_X").GetComponent<Text>().text = "MAP SIZE X :" + GameObject.Find("IMG_MULT_MAP").GetComponent<RectTransform>().sizeDelta.x;

@@ -304,7 +304,7 @@ namespace UnityEngine
 		/// Every object of the scene, hidden ones too, depth first.
 		public static IEnumerable<GameObject> SceneObjects() { return Scene.All(); }
 
-		/// Runs an action on the player loop's thread at the start of the next frame.
+		/// Runs an action on the player loop's thread in the next frame, after Start and before Update.
 		public static void Post(Action action) { mainThread.Enqueue(action); }
 		/// Network work the next frame waits for, so replies arrive in step with game time.
 		public static void Track(Task task) { lock (pending) pending.Add(task); }
@@ -323,10 +323,11 @@ namespace UnityEngine
 			lock (pending) { tasks = pending.ToArray(); pending.Clear(); }
 			if (tasks.Length > 0) { try { Task.WaitAll(tasks, 15000); } catch (AggregateException) { } }
 			BeforeFrame?.Invoke();
-			while (mainThread.TryDequeue(out Action a)) Safe(a);
 
 			Time.Advance();
 			RunStarts();
+			// Plug-in events (network replies, sign-in) are raised after Start and before Update.
+			while (mainThread.TryDequeue(out Action a)) Safe(a);
 			fixedAccumulator += Time.deltaTime;
 			float frameDelta = Time.deltaTime;
 			while (fixedAccumulator >= Time.fixedDeltaTime - 1e-6)
