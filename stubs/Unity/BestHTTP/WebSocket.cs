@@ -131,7 +131,7 @@ namespace BestHTTP.WebSocket
 			{
 				var clock = Stopwatch.StartNew();
 				while (clock.ElapsedMilliseconds < 1000 && Interlocked.Read(ref ws.lastTraffic) < ws.expectSince) Thread.Sleep(1);
-				while (clock.ElapsedMilliseconds < 1000 && Elapsed(Interlocked.Read(ref ws.lastTraffic)) < 30) Thread.Sleep(1);
+				while (clock.ElapsedMilliseconds < 1000 && Elapsed(Interlocked.Read(ref ws.lastTraffic)) < 100) Thread.Sleep(1);
 			}
 		}
 		static double Elapsed(long stamp) { return (Stopwatch.GetTimestamp() - stamp) * 1000.0 / Stopwatch.Frequency; }
