@@ -28,7 +28,6 @@ namespace BestHTTP.WebSocket
 	public delegate void OnWebSocketOpenDelegate(WebSocket webSocket);
 	public delegate void OnWebSocketMessageDelegate(WebSocket webSocket, string message);
 	public delegate void OnWebSocketErrorDelegate(WebSocket webSocket, Exception ex);
-	public delegate void OnWebSocketClosedDelegate(WebSocket webSocket, ushort code, string message);
 
 	public sealed class WebSocket
 	{
@@ -38,8 +37,7 @@ namespace BestHTTP.WebSocket
 		public OnWebSocketOpenDelegate OnOpen;
 		public OnWebSocketMessageDelegate OnMessage;
 		public OnWebSocketErrorDelegate OnError;
-		public OnWebSocketClosedDelegate OnClosed;
-		public Uri Uri { get; private set; }
+		readonly Uri uri;
 		public HTTPRequest InternalRequest { get; private set; } = new HTTPRequest();
 
 		readonly ClientWebSocket socket = new ClientWebSocket();
@@ -47,7 +45,7 @@ namespace BestHTTP.WebSocket
 		volatile bool open;
 		long lastTraffic, expectSince;
 
-		public WebSocket(Uri uri) { Uri = uri; }
+		public WebSocket(Uri uri) { this.uri = uri; }
 		public bool IsOpen { get { return open; } }
 
 		public void Open()
@@ -60,7 +58,7 @@ namespace BestHTTP.WebSocket
 		{
 			try
 			{
-				await socket.ConnectAsync(Uri, CancellationToken.None).ConfigureAwait(false);
+				await socket.ConnectAsync(uri, CancellationToken.None).ConfigureAwait(false);
 				open = true;
 				InternalRequest.Response = new HTTPResponse { StatusCode = 101, Message = "Switching Protocols" };
 				Arrived(() => OnOpen?.Invoke(this));
@@ -77,14 +75,12 @@ namespace BestHTTP.WebSocket
 					Arrived(() => OnMessage?.Invoke(this, message));
 				}
 				open = false;
-				Arrived(() => OnClosed?.Invoke(this, 1000, "Bye!"));
 			}
 			catch (Exception e)
 			{
-				bool wasOpen = open;
 				open = false;
 				if (InternalRequest.Response == null) InternalRequest.Response = new HTTPResponse { StatusCode = 0, Message = e.GetBaseException().Message };
-				Arrived(() => { if (wasOpen) OnClosed?.Invoke(this, 1006, e.Message); else OnError?.Invoke(this, e); });
+				Arrived(() => OnError?.Invoke(this, e));
 			}
 		}
 

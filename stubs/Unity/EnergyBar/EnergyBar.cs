@@ -5,7 +5,6 @@ using UnityEngine;
 public class EnergyBar : MonoBehaviour
 {
 	public int valueCurrent;
-	public int valueMin = 0;
 	public int valueMax = 100;
 	public void SetValueMax(int valueMax) { this.valueMax = valueMax; }
 }

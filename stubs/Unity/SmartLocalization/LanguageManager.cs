@@ -14,14 +14,12 @@ namespace SmartLocalization
 		public static LanguageManager Instance { get { return instance ?? (instance = new LanguageManager()); } }
 
 		Dictionary<string, string> texts = new Dictionary<string, string>();
-		public string CurrentLanguage { get; private set; }
 
 		public void ChangeLanguage(string languageCode)
 		{
 			string file = Path.Combine(AppContext.BaseDirectory, "Resources", "Localization", languageCode + ".json");
 			if (!File.Exists(file)) { Debug.LogError("LanguageManager: no language data for " + languageCode); return; }
 			texts = JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(file));
-			CurrentLanguage = languageCode;
 		}
 
 		public string GetTextValue(string key)

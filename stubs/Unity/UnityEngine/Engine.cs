@@ -311,12 +311,6 @@ namespace UnityEngine
 		/// Extra waits (e.g. websocket traffic) that must settle before a frame runs.
 		public static Action BeforeFrame;
 
-		public static void Run(float seconds)
-		{
-			int frames = (int)Math.Round(seconds / FrameTime);
-			for (int i = 0; i < frames; i++) Frame();
-		}
-
 		public static void Frame()
 		{
 			Task[] tasks;
@@ -444,10 +438,6 @@ namespace UnityEngine
 		{
 			foreach (Routine r in routines.Where(x => x.owner == (object)owner).ToList()) { r.handle.done = true; routines.Remove(r); }
 		}
-		internal static void StopRoutine(MonoBehaviour owner, Coroutine handle)
-		{
-			foreach (Routine r in routines.Where(x => x.handle == handle).ToList()) { r.handle.done = true; routines.Remove(r); }
-		}
 
 		static void RunRoutines()
 		{
@@ -491,11 +481,7 @@ namespace UnityEngine
 		}
 		internal static void CancelInvoke(MonoBehaviour owner, string method)
 		{
-			invocations.RemoveAll(i => i.owner == (object)owner && (method == null || i.method == method));
-		}
-		internal static bool IsInvoking(MonoBehaviour owner, string method)
-		{
-			return invocations.Any(i => i.owner == (object)owner && (method == null || i.method == method));
+			invocations.RemoveAll(i => i.owner == (object)owner && i.method == method);
 		}
 
 		static void RunInvokes()
@@ -532,12 +518,8 @@ namespace UnityEngine
 	public class MonoBehaviour : Behaviour
 	{
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartRoutine(this, routine); }
-		public void StopCoroutine(Coroutine routine) { Engine.StopRoutine(this, routine); }
-		public void StopAllCoroutines() { Engine.StopCoroutines(this); }
 		public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time, 0f); }
 		public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.AddInvoke(this, methodName, time, repeatRate); }
-		public void CancelInvoke() { Engine.CancelInvoke(this, null); }
 		public void CancelInvoke(string methodName) { Engine.CancelInvoke(this, methodName); }
-		public bool IsInvoking(string methodName) { return Engine.IsInvoking(this, methodName); }
 	}
 }

@@ -55,7 +55,6 @@ namespace UnityEngine
 			GameObject go = target as GameObject ?? (target as Component)?.gameObject;
 			if (go != null) go.transform.root.gameObject.keepOnLoad = true;
 		}
-		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
 		public static Object FindObjectOfType(Type type)
 		{
 			foreach (GameObject go in Scene.All())
@@ -90,7 +89,6 @@ namespace UnityEngine
 		public Transform transform { get { return trans; } }
 		public GameObject gameObject { get { return this; } }
 		public string tag { get; set; } = "Untagged";
-		public int layer { get; set; }
 		public bool activeSelf { get { return activeSelfFlag; } }
 		public bool activeInHierarchy
 		{
@@ -168,7 +166,6 @@ namespace UnityEngine
 		{
 			return Scene.All().Where(go => go.activeInHierarchy && go.tag == tag).ToArray();
 		}
-		public static GameObject FindWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
 	}
 
 	public class Component : Object
@@ -183,8 +180,6 @@ namespace UnityEngine
 		public bool CompareTag(string t) { return owner.tag == t; }
 		public T GetComponent<T>() { return owner.GetComponent<T>(); }
 		public bool TryGetComponent<T>(out T component) { return owner.TryGetComponent(out component); }
-		public Component GetComponent(Type type) { return owner.GetComponent(type); }
-		public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
 		public void SendMessage(string methodName, object value = null) { owner.SendMessage(methodName, value); }
 	}
 
@@ -206,7 +201,6 @@ namespace UnityEngine
 			}
 		}
 		internal void SetEnabledRaw(bool value) { enabledFlag = value; }
-		public bool isActiveAndEnabled { get { return enabledFlag && gameObject.activeInHierarchy; } }
 	}
 
 	public class Transform : Component, IEnumerable
@@ -256,8 +250,6 @@ namespace UnityEngine
 		}
 		public Vector3 lossyScale { get { return parentT == null ? localScale : Vector3.Scale(parentT.lossyScale, localScale); } }
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
-		public Vector3 right { get { return rotation * Vector3.right; } }
 		public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
 		public Vector3 InverseTransformPoint(Vector3 p)
 		{
@@ -279,7 +271,6 @@ namespace UnityEngine
 			go.wasActive = go.activeInHierarchy;
 			return go.transform;
 		}
-		public Transform Find(string childName) { return FindChild(childName); }
 	}
 
 	public class RectTransform : Transform

@@ -10,10 +10,7 @@ namespace UnityEngine
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity;
-		public bool isKinematic;
-		public bool useGravity;
 		public void MoveRotation(Quaternion rot) { transform.rotation = rot; }
-		public void MovePosition(Vector3 position) { transform.position = position; }
 	}
 
 	public class Collider : Component
@@ -30,11 +27,6 @@ namespace UnityEngine
 	{
 		public Vector3 size = Vector3.one;
 		internal override float Radius { get { return 0.5f * Math.Max(size.x, Math.Max(size.y, size.z)); } }
-	}
-	public class SphereCollider : Collider
-	{
-		public float radius = 0.5f;
-		internal override float Radius { get { return radius; } }
 	}
 
 	public class Collision
@@ -55,7 +47,6 @@ namespace UnityEngine
 	{
 		public Collider collider { get; internal set; }
 		public Vector3 point { get; internal set; }
-		public float distance { get; internal set; }
 		public Transform transform { get { return collider.transform; } }
 	}
 
@@ -78,7 +69,7 @@ namespace UnityEngine
 			foreach (GameObject go in Scene.All())
 				if (go.activeInHierarchy)
 					foreach (Component c in go.components) if (c is Rigidbody rb && !rb.destroyed) bodies.Add(rb);
-			foreach (Rigidbody rb in bodies) if (!rb.isKinematic) rb.transform.position += rb.velocity * dt;
+			foreach (Rigidbody rb in bodies) rb.transform.position += rb.velocity * dt;
 
 			List<Collider> colliders = Colliders();
 			touching.RemoveWhere(p => !p.Item1.Live || !p.Item2.Live);
@@ -122,7 +113,7 @@ namespace UnityEngine
 				float dist = along - (float)Math.Sqrt(r * r - d2);
 				if (dist < 0 || dist > maxDistance || dist >= best) continue;
 				best = dist;
-				hitInfo = new RaycastHit { collider = c, point = ray.GetPoint(dist), distance = dist };
+				hitInfo = new RaycastHit { collider = c, point = ray.GetPoint(dist) };
 			}
 			return hitInfo.collider != null;
 		}

@@ -15,20 +15,15 @@ namespace UnityEngine
 		public static float deltaTime { get; internal set; }
 		public static float time { get { return (float)timeAsDouble; } }
 		public static float timeScale { get; set; } = 1f;
-		public static float unscaledDeltaTime { get; private set; }
-		public static float unscaledTime { get; private set; }
-		public static float realtimeSinceStartup { get { return unscaledTime; } }
 		public static float fixedDeltaTime { get; set; } = Engine.FrameTime;
 		public static int frameCount { get; private set; }
 		internal static void Advance()
 		{
 			frameCount++;
-			unscaledDeltaTime = Engine.FrameTime;
-			unscaledTime += Engine.FrameTime;
 			deltaTime = Engine.FrameTime * timeScale;
 			timeAsDouble += deltaTime;
 		}
-		internal static void Reset() { timeAsDouble = 0; deltaTime = 0; timeScale = 1f; unscaledDeltaTime = 0; unscaledTime = 0; frameCount = 0; }
+		internal static void Reset() { timeAsDouble = 0; deltaTime = 0; timeScale = 1f; frameCount = 0; }
 	}
 
 	public enum LogType { Error, Assert, Warning, Log, Exception }
@@ -53,13 +48,11 @@ namespace UnityEngine
 		internal static void Emit(string message, LogType type) { logMessageReceived?.Invoke(message, "", type); }
 
 		public static int targetFrameRate { get; set; } = -1;
-		public static bool isPlaying { get { return true; } }
 		/// Set by Quit; the host stops when it sees it.
 		public static bool quitRequested { get; private set; }
 		public static void Quit() { quitRequested = true; Debug.Log("Application.Quit"); }
 		public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
 		public static void LoadLevel(string name) { Engine.RequestScene(name); }
-		public static string loadedLevelName { get { return Engine.LoadedScene; } }
 		internal static void Reset() { quitRequested = false; targetFrameRate = -1; }
 	}
 
@@ -68,8 +61,6 @@ namespace UnityEngine
 	public static class Screen
 	{
 		public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
-		public static int width { get { return 1280; } }
-		public static int height { get { return 720; } }
 	}
 
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
@@ -92,7 +83,6 @@ namespace UnityEngine
 		public static Touch[] touches { get { return Current; } }
 		public static Touch GetTouch(int index) { return Current[index]; }
 		public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
-		public static Vector3 mousePosition { get; set; }
 
 		/// A tap: the finger goes down on the next frame and comes up on the one after.
 		public static void Tap(Vector2 position)
@@ -135,7 +125,6 @@ namespace UnityEngine
 						foreach (JsonProperty p in doc.RootElement.EnumerateObject())
 						{
 							if (p.Value.ValueKind == JsonValueKind.String) values[p.Name] = p.Value.GetString();
-							else if (p.Value.GetRawText().Contains('.') || p.Value.GetRawText().Contains('E')) values[p.Name] = p.Value.GetSingle();
 							else values[p.Name] = p.Value.GetInt32();
 						}
 				}
@@ -147,24 +136,18 @@ namespace UnityEngine
 		public static string GetString(string key, string defaultValue) { return Values.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
 		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static int GetInt(string key, int defaultValue) { return Values.TryGetValue(key, out object v) && v is int i ? i : defaultValue; }
-		public static float GetFloat(string key, float defaultValue = 0f) { return Values.TryGetValue(key, out object v) && v is float f ? f : defaultValue; }
 		public static void SetString(string key, string value) { Values[key] = value ?? ""; dirty = true; }
 		public static void SetInt(string key, int value) { Values[key] = value; dirty = true; }
-		public static void SetFloat(string key, float value) { Values[key] = value; dirty = true; }
-		public static bool HasKey(string key) { return Values.ContainsKey(key); }
 		public static void DeleteKey(string key) { dirty |= Values.Remove(key); }
-		public static void DeleteAll() { Values.Clear(); dirty = true; }
 		public static void Save() { dirty = true; Flush(); }
 
 		internal static void Flush()
 		{
 			if (!dirty) return;
 			dirty = false;
-			var w = new Dictionary<string, object>();
-			foreach (var kv in Values) w[kv.Key] = kv.Value is float f ? (object)(double)f : kv.Value;
 			string dir = Path.GetDirectoryName(Path.GetFullPath(FilePath));
 			if (!Directory.Exists(dir)) Directory.CreateDirectory(dir);
-			File.WriteAllText(FilePath, JsonSerializer.Serialize(w, new JsonSerializerOptions { WriteIndented = true, Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping }));
+			File.WriteAllText(FilePath, JsonSerializer.Serialize(Values, new JsonSerializerOptions { WriteIndented = true, Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping }));
 		}
 	}
 
@@ -174,16 +157,11 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public float volume = 1f;
-		public bool loop, mute, playOnAwake = true;
-		public bool isPlaying { get; private set; }
-		public void Play() { isPlaying = true; }
-		public void Stop() { isPlaying = false; }
 	}
 
 	public static class AudioListener
 	{
 		public static bool pause { get; set; }
-		public static float volume { get; set; } = 1f;
 	}
 
 	public enum AnimatorUpdateMode { Normal, AnimatePhysics, UnscaledTime }
@@ -195,12 +173,10 @@ namespace UnityEngine
 		public readonly List<string> triggers = new List<string>();
 		public AnimatorUpdateMode updateMode;
 		public void SetTrigger(string name) { triggers.Add(name); }
-		public void ResetTrigger(string name) { triggers.Remove(name); }
 		public void SetBool(string name, bool value) { bools[name] = value; }
-		public bool GetBool(string name) { return bools.TryGetValue(name, out bool v) && v; }
 	}
 
-	public class Texture : Object { public int width, height; }
+	public class Texture : Object { }
 	public class Texture2D : Texture { }
 	public class Sprite : Object { }
 	public class Shader : Object
@@ -229,12 +205,11 @@ namespace UnityEngine
 
 	public class Camera : Behaviour
 	{
-		public bool orthographic;
 		public static Camera main
 		{
 			get
 			{
-				GameObject go = GameObject.FindWithTag("MainCamera") ?? GameObject.Find("Main Camera");
+				GameObject go = GameObject.FindGameObjectsWithTag("MainCamera").FirstOrDefault() ?? GameObject.Find("Main Camera");
 				return go.GetComponent<Camera>();
 			}
 		}
@@ -245,11 +220,10 @@ namespace UnityEngine
 	public class TerrainData : Object { }
 	public class Terrain : Behaviour
 	{
-		public TerrainData terrainData;
 		public static GameObject CreateTerrainGameObject(TerrainData assignTerrain)
 		{
 			var go = new GameObject("Terrain");
-			go.AddComponent<Terrain>().terrainData = assignTerrain;
+			go.AddComponent<Terrain>();
 			return go;
 		}
 	}
