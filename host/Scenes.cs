@@ -21,9 +21,10 @@ public static class Scenes
 	{
 		// 유닛: 아군 군함/비행기, 적 비행기. 맞는 자리 (HIT) 는 태그 달린 충돌체.
 		Unit(Engine.Path("BATTLE_SHIP/SHIP1"), "ALLIANCE", new Vector3(-100, -20, 0), 40, true);
-		Engine.Path("ATTACK_POINT/POINT1").tag = "ALLIANCE";
-		Engine.Path("ATTACK_POINT/POINT1").AddComponent<BoxCollider>().size = Vector3.one * 20;
-		Engine.Path("ATTACK_POINT/POINT1").transform.position = new Vector3(-100, -20, 0);
+		GameObject point = Engine.Path("ATTACK_POINT/POINT1");
+		point.tag = "ALLIANCE";
+		point.AddComponent<BoxCollider>().size = Vector3.one * 20;
+		point.transform.position = new Vector3(-100, -20, 0);
 		for (int i = 0; i < Flights.Length; i++)
 			Unit(Engine.Path("ALLIANCE_PLANE/" + Flights[i]), "ALLIANCE", new Vector3(-80 + 8 * i, 20 + 12 * i, 0), 10, false);
 		for (int i = 0; i < EnemyFlights.Length; i++)

@@ -169,9 +169,9 @@ namespace UnityEngine
 			return dst;
 		}
 
-		static void ParentRaw(Transform child, Transform parent)
+		internal static void ParentRaw(Transform child, Transform parent)
 		{
-			typeof(Transform).GetField("parentT", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(child, parent);
+			child.parentT = parent;
 			parent.children.Add(child);
 		}
 
@@ -278,16 +278,7 @@ namespace UnityEngine
 		internal static void RequestScene(string name) { sceneToLoad = name; }
 
 		/// A prefab asset: an object outside the scene that Instantiate copies.
-		public static GameObject Prefab(string name, Transform parent = null)
-		{
-			var go = new GameObject(name, false);
-			if (parent != null)
-			{
-				typeof(Transform).GetField("parentT", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(go.transform, parent);
-				parent.children.Add(go.transform);
-			}
-			return go;
-		}
+		public static GameObject Prefab(string name) { return new GameObject(name, false); }
 
 		/// The object at a '/'-separated path: the first name is looked up among the active objects, then
 		/// among all; the rest are children. Missing ones are made as placeholders, as GameObject.Find does
@@ -401,21 +392,13 @@ namespace UnityEngine
 			return m;
 		}
 
-		/// Calls a lifecycle message (Awake, Update, OnCollisionEnter ...) if the script declares it.
+		/// Calls a message (Awake, Update, OnCollisionEnter, SendMessage's ...) if the script declares it.
 		internal static object Message(MonoBehaviour mb, string name, object arg = null)
 		{
 			MethodInfo m = FindMethod(mb.GetType(), name);
 			if (m == null) return null;
 			try { return m.Invoke(mb, m.GetParameters().Length == 0 ? null : new[] { arg }); }
 			catch (TargetInvocationException e) { Fail(e.InnerException); return null; }
-		}
-
-		internal static void CallByName(MonoBehaviour mb, string name, object arg)
-		{
-			MethodInfo m = FindMethod(mb.GetType(), name);
-			if (m == null) return;
-			try { m.Invoke(mb, m.GetParameters().Length == 0 ? null : new[] { arg }); }
-			catch (TargetInvocationException e) { Fail(e.InnerException); }
 		}
 
 		static void Safe(Action a) { try { a(); } catch (Exception e) { Fail(e); } }

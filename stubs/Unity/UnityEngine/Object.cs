@@ -153,7 +153,7 @@ namespace UnityEngine
 		public void SendMessage(string methodName, object value)
 		{
 			foreach (Component c in components.ToArray())
-				if (c is MonoBehaviour mb) Engine.CallByName(mb, methodName, value);
+				if (c is MonoBehaviour mb) Engine.Message(mb, methodName, value);
 		}
 
 		public static GameObject Find(string name)
@@ -205,7 +205,7 @@ namespace UnityEngine
 
 	public class Transform : Component, IEnumerable
 	{
-		Transform parentT;
+		internal Transform parentT;
 		internal readonly List<Transform> children = new List<Transform>();
 		public Vector3 localPosition;
 		public Quaternion localRotation = Quaternion.identity;
