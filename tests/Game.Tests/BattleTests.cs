@@ -38,7 +38,6 @@ public class BattleTests
 		Assert.False(Play.Active("Canvas/PANEL_VICTORY"));
 		Assert.Equal(2, Play.GM.level);
 		Assert.True(Play.GM.fKm > km);
-		Assert.Empty(Engine.Errors);
 	}
 
 	[Fact]

@@ -37,9 +37,10 @@ static class Play
 	public static string[] Texts(string path)
 	{
 		var texts = new System.Collections.Generic.List<string>();
+		GameObject under = Engine.Path(path);
 		foreach (GameObject go in Engine.SceneObjects())
 			for (Transform t = go.transform; t != null; t = t.parent)
-				if (t.gameObject == Engine.Path(path) && go.TryGetComponent(out UnityEngine.UI.Text text)) { texts.Add(text.text); break; }
+				if (t.gameObject == under && go.TryGetComponent(out UnityEngine.UI.Text text)) { texts.Add(text.text); break; }
 		return texts.ToArray();
 	}
 	public static bool Active(string path) { return Engine.Path(path).activeInHierarchy; }

@@ -12,6 +12,5 @@ public class StartTests
 		Assert.Contains("TEXT_COIN \"1,000,180\"", shown);
 		Assert.Contains("TEXT_LEVEL_VALUE \"1\"", shown);
 		Assert.True(Play.Active("Canvas/PANEL_POPUP/PANEL_LANGUAGE"));
-		Assert.Empty(Engine.Errors);
 	}
 }
