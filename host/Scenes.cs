@@ -53,6 +53,7 @@ public static class Scenes
 			Engine.Path("Canvas/PANEL_WORLDMAP/PANEL_" + tab).tag = "UI_MENU";
 		foreach (string tab in new[] { "MYCITY", "MISSILE", "POSTBOX" })
 			Engine.Path("Canvas/PANEL_WORLDMAP/PANEL_MYPAGE/PANEL_TAP_" + tab).tag = "UI_SUB_MENU";
+		Engine.Path("Canvas/PANEL_WORLDMAP/PANEL_MISSION/PANEL_MISSION_DETAIL").AddComponent<Script__MissionDetailInfo>();
 		Engine.Path("Canvas/PANEL_WORLDMAP/PANEL_OTHER_PLAYER/PANEL_USER_LIST/BUTTON_NEXT_PAGE");
 		Engine.Path("Canvas/PANEL_WORLDMAP/PANEL_OTHER_PLAYER/PANEL_USER_LIST/BUTTON_PREVIOUS_PAGE");
 		// 처음에 숨겨진 창과 표시
@@ -99,8 +100,10 @@ public static class Scenes
 			gm.objPrefabPostBoxListItem, gm.objPrefabAttackListItem, gm.objPrefabUserItem, gm.objPrefabCityItem })
 			row.tag = "USER_LIST_ITEM";
 		gm.objPrefabItemFlightList.tag = "MENU_FLIGHT";
+		gm.objPrefabItemFlightList.AddComponent<Script__FlightMenu>();
 		gm.objPrefabButtonNation.tag = "NATION";
 		gm.PF_MYWEAPON_ITEM.tag = "USER_WEAPON";
+		gm.PF_MYWEAPON_ITEM.AddComponent<Script__WeaponDetailInfo>();
 		gm.objPrefabItemUpgrade.tag = "ITEM";
 		var item = gm.objPrefabItemUpgrade.AddComponent<Script__UgradeItem>();
 		item.fillUpgradeProgress = Child(gm.objPrefabItemUpgrade, "FILL_PROGRESS").AddComponent<EnergyBar>();

@@ -23,6 +23,9 @@ public class BattleTests
 		Play.Do("wait 35");
 		Assert.True(Play.GM.isBattle);
 		Assert.True(Play.Active("ENEMY/ENEMY_SHIP"));
+		EnergyBar bossBar = Engine.Path("CanvasBack/EnergyBar_ENEMY_SHIP").GetComponent<EnergyBar>();
+		Assert.Equal(3000, bossBar.valueMax);
+		Assert.InRange(bossBar.valueCurrent, 1, 2999);
 	}
 
 	[Fact]

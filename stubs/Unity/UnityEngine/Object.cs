@@ -115,13 +115,15 @@ namespace UnityEngine
 			foreach (Component c in components) if (type.IsInstanceOfType(c) && !c.destroyed && !c.destroyPending) return c;
 			return null;
 		}
-		/// Returns the component, or adds a blank one when the object has none (there is no scene data).
+		/// Returns the component, or adds a blank engine component when the object has none (there is no scene
+		/// data); the game's own scripts are only what the scene holds.
 		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
 		public Component GetComponent(Type type)
 		{
 			Component c = GetExisting(type);
 			if (c != null) return c;
 			if (type.IsAbstract || type.IsInterface || !typeof(Component).IsAssignableFrom(type)) return null;
+			if (type.Assembly != typeof(Component).Assembly) return null;
 			return AddComponent(type);
 		}
 		public T[] GetComponents<T>() { return components.Where(c => c is T && !c.destroyed).Cast<T>().ToArray(); }
@@ -259,11 +261,11 @@ namespace UnityEngine
 		}
 
 		/// The direct child of that name; a blank placeholder child is made when there is none, except in a
-		/// run-time list.
+		/// run-time list or for a copy's name, which no scene object has.
 		public Transform FindChild(string childName)
 		{
 			foreach (Transform c in children) if (c.gameObject.name == childName && !c.gameObject.destroyed) return c;
-			if (children.Count > 0 && children.All(c => c.gameObject.instantiated)) return null;
+			if (children.Count > 0 && children.All(c => c.gameObject.instantiated) || childName.EndsWith("(Clone)")) return null;
 			GameObject go = new GameObject(childName, false);
 			go.transform.parentT = this;
 			children.Add(go.transform);
