@@ -248,9 +248,13 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
         // that was given when the list was built.
         VOMyLeagueInfo apiResult = JsonMapper.ToObject<VOMyLeagueInfo>(Result);
 
-        // The row's button is relabelled and recolored before rtn_code is checked. So on an error
-        // response the row still changes to whatever result the response carries, with red as the
-        // fallback.
+        // api 오류 처리
+        if (apiResult.rtn_code < 0)
+        {
+            StartCoroutine(message(apiResult.rtn_message, Color.red, 0f));
+            return;
+        }
+
         GameObject.Find("VS_NO_" + apiResult.vs_no).gameObject.transform.FindChild("Button").gameObject.transform.FindChild("Text").gameObject.GetComponent<Text>().text = apiResult.result;
         // 승, 무, 패 버튼 색 변경
         if ("승리".Equals(apiResult.result))
@@ -264,13 +268,6 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
         else
         {
             GameObject.Find("VS_NO_" + apiResult.vs_no).gameObject.transform.FindChild("Button").gameObject.GetComponent<Image>().color = new Color32(255, 0, 0, 255);
-        }
-
-        // api 오류 처리
-        if (apiResult.rtn_code < 0)
-        {
-            StartCoroutine(message(apiResult.rtn_message, Color.red, 0f));
-            return;
         }
 
         // The result panel is reached through Transform.FindChild because GameObject.Find does not

@@ -437,8 +437,8 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 
 
     /// <summary>
-    /// Server callback for the missile list. Unlike the other callbacks it does not return on an
-    /// error code: the message is shown and the list is still copied and the tab opened.
+    /// Server callback for the missile list. On an error code the message is shown and the held
+    /// list and the tab are left as they were.
     /// </summary>
     public void getMissileList(string Result)
     {
@@ -448,6 +448,7 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
         if (voUserListDetail.rtn_code < 0)
         {
             StartCoroutine(message(voUserListDetail.rtn_message, Color.red, 0f));
+            return;
         }
 
         this.voUserInfo.listMissileCommonCode = voUserListDetail.listMissileCommonCode;

@@ -244,11 +244,11 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 			}
 		} else if("MISSION4".Equals(voMyMissionInfo.mission_group_code)){
 			// Remaining research time is object_value minus seconde_diff, in seconds. For example,
-			// 3600 - 600 = 3000 gives "00시간50분00초", shown as "50분00초". Only Hours, Minutes and
-			// Seconds are printed, so whole days are dropped.
+			// 3600 - 600 = 3000 gives "00시간50분00초", shown as "50분00초". Whole days are counted
+			// in the hours.
 			TimeSpan t = TimeSpan.FromSeconds(Convert.ToSingle(voMyMissionInfo.object_value - voMyMissionInfo.seconde_diff));
 			string answer = string.Format("{0:D2}시간{1:D2}분{2:D2}초", 
-				t.Hours, 
+				(int)t.TotalHours, 
 				t.Minutes, 
 				t.Seconds);
 			// Both Replace calls run on the whole string. With 1h 0m 5s the result is "01시간05초",
@@ -327,9 +327,8 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 			txtMissionTitle.transform.FindChild ("Button").GetComponent<UnityEngine.UI.Image>().color = new Color(0f, 0f, 0f, 0f);//transparency 
 			txtMissionTitle.transform.FindChild ("Button").FindChild ("Text").GetComponent<UnityEngine.UI.Text>().text = "미션완료";
 			txtMissionTitle.transform.FindChild ("Button").FindChild ("Text").GetComponent<UnityEngine.UI.Text> ().color = new Color (255f, 255f, 255f, 255f);
-			// Rewards are applied only when reward_iron is not "0". A claim with no iron reward
-			// updates no totals and shows no popup.
-			if ("0" != (voMyMissionInfo.reward_iron)) {
+			// Rewards are applied when any of reward_iron, reward_coin and reward_NP is not "0".
+			if ("0" != (voMyMissionInfo.reward_iron) || "0" != (voMyMissionInfo.reward_coin) || "0" != (voMyMissionInfo.reward_NP)) {
 				// Iron and NP take the server's new totals rather than adding the reward locally.
 				voUserInfo.iron = voMyMissionInfo.iron;
 				textIronByWorldMap.text = Convert.ToUInt64 (voUserInfo.iron).ToString ("N0");

@@ -187,6 +187,8 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 			int iCount = 0;
 			
 			if (isReset) {
+				// The previous target's listener is removed first, so the reset does not re-run it.
+				obj.transform.FindChild("INPUT_COUNT").GetComponent<InputField>().onValueChange.RemoveAllListeners();
 				obj.transform.FindChild("INPUT_COUNT").GetComponent<InputField>().text = "0";
 				obj.transform.FindChild("INPUT_COUNT").GetComponent<InputField>().interactable = true;	
 				
@@ -197,9 +199,8 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 			if (obj.transform.FindChild("INPUT_COUNT").GetComponent<InputField>().text == string.Empty) {
 				iCount = 0;
 			} else {
-				// Convert.ToInt32 throws on text that is not an integer. Only empty text is mapped
-				// to 0 above.
-				iCount = Convert.ToInt32(obj.transform.FindChild("INPUT_COUNT").GetComponent<InputField>().text);
+				// Text that is not an integer, such as a lone "-", counts as 0.
+				int.TryParse(obj.transform.FindChild("INPUT_COUNT").GetComponent<InputField>().text, out iCount);
 			}
 			
 			// A negative count is clamped to 0 here, before any unsigned conversion below.
@@ -275,6 +276,7 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 			if (isReset) {
 				// On reset, the home counts come from value_11 down to value_6, one field per
 				// plane in the same F22..F14 order as the away coin ratios.
+				obj.transform.FindChild("INPUT_COUNT").GetComponent<InputField>().onValueChange.RemoveAllListeners();
 				if (obj.name == "F22") {
 					obj.transform.FindChild("INPUT_COUNT").GetComponent<InputField>().text = voUserListHome.value_11;
 				} else if (obj.name == "F35") {
@@ -292,12 +294,14 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 				obj.transform.FindChild("ENERGY").gameObject.SetActive(false);				
 			}
 						
-			// The home count is parsed straight from the input text, so an empty or non-numeric
-			// value throws here. A negative one throws in Convert.ToUInt64. The away side has no
-			// such guard.
-			ulHomePowerTotal = ulHomePowerTotal + (Convert.ToUInt64(Convert.ToString(getCombatPlaneInfo(obj.name, "maxDefense"))) + Convert.ToUInt64(Convert.ToString(jsonUserListHome[obj.name +"df_val"])) + Convert.ToUInt64(Convert.ToString(getCombatPlaneInfo(obj.name, "damage"))) + Convert.ToUInt64(Convert.ToString(jsonUserListHome[obj.name +"da_val"]))) * Convert.ToUInt64(obj.transform.FindChild("INPUT_COUNT").GetComponent<InputField>().text);
+			// As on the away side, an empty, non-numeric or negative home count counts as 0.
+			int.TryParse(obj.transform.FindChild("INPUT_COUNT").GetComponent<InputField>().text, out iCount);
+			if (iCount < 0) {
+				iCount = 0;
+			}
+			ulHomePowerTotal = ulHomePowerTotal + (Convert.ToUInt64(Convert.ToString(getCombatPlaneInfo(obj.name, "maxDefense"))) + Convert.ToUInt64(Convert.ToString(jsonUserListHome[obj.name +"df_val"])) + Convert.ToUInt64(Convert.ToString(getCombatPlaneInfo(obj.name, "damage"))) + Convert.ToUInt64(Convert.ToString(jsonUserListHome[obj.name +"da_val"]))) * Convert.ToUInt64(iCount);
 			
-			iHomeCountTotal = iHomeCountTotal + Convert.ToInt32(obj.transform.FindChild("INPUT_COUNT").GetComponent<InputField>().text);
+			iHomeCountTotal = iHomeCountTotal + iCount;
 			
 			obj.transform.FindChild("INPUT_COUNT").GetComponent<InputField>().onValueChange.RemoveAllListeners();
 			obj.transform.FindChild("INPUT_COUNT").GetComponent<InputField>().onValueChange.AddListener( (value) => { 
@@ -381,9 +385,9 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 			for (int i = 0 ; i < objs.Length ; i ++) {
 				GameObject selectObj = objs[i] as GameObject;
 				
-				selectObj.GetComponent<Image>().color = new Color(100, 100, 100, 100);
+				selectObj.GetComponent<Image>().color = new Color32(100, 100, 100, 100);
 				
-				selectObj.transform.FindChild("Text").GetComponent<Text>().color = new Color(255, 255, 255, 100);					
+				selectObj.transform.FindChild("Text").GetComponent<Text>().color = new Color32(255, 255, 255, 100);					
 			}
 			
 		} else if (tagName == "UI_SUB_MENU") {
@@ -401,9 +405,9 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 			for (int i = 0 ; i < objs.Length ; i ++) {
 				GameObject selectObj = objs[i] as GameObject;
 				
-				selectObj.GetComponent<Image>().color = new Color(100, 100, 100, 100);
+				selectObj.GetComponent<Image>().color = new Color32(100, 100, 100, 100);
 				
-				selectObj.transform.FindChild("Text").GetComponent<Text>().color = new Color(255, 255, 255, 100);					
+				selectObj.transform.FindChild("Text").GetComponent<Text>().color = new Color32(255, 255, 255, 100);					
 			}
 		} 	
 		sound("menuClick");

@@ -182,8 +182,8 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 			return;
 		} 
 
-		// Capacity here grows by buyCount. buyFlight adds the flight's weight instead.
-		if(nCapacityMax < nCapacityCurrent + buyCount) {
+		// Capacity grows by the flight's weight for each of the buyCount units.
+		if(nCapacityMax < nCapacityCurrent + objFlight.weight * buyCount) {
 			StartCoroutine(message(LanguageManager.Instance.GetTextValue("maxCapacity"),Color.red, 0f));
 			return;
 		} 
@@ -285,7 +285,7 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 			objControl.hashUpgradeList = gameUpgradeList;
 		} else {
 			// 동맹기 화면 필드에 있으면...
-			objAlliancePlane.transform.FindChild(objFlight.name).gameObject.GetComponent<Script__ObjectControl>().plusCount();
+			objAlliancePlane.transform.FindChild(objFlight.name).gameObject.GetComponent<Script__ObjectControl>().count += buyCount;
 		}
 		// The list is saved only after all changes, and totals are then recomputed from the field.
 		PlayerPrefs.SetString("VOUserFlightList", LitJson.JsonMapper.ToJson(listFlight));

@@ -40,10 +40,10 @@ public partial class Script__GameManager : MonoBehaviour,IPointerDownHandler, IP
 		}
 		else
 		{
-			// The speed is linear below 250 knots and capped at that point. For example, 100 knots
+			// The speed is linear below 125 knots and capped from there. For example, 100 knots
 			// gives a sea speed of 0.4 and a sky speed of 0.2, and the cap is 0.5 and 0.25, which
 			// the formula reaches at 125 knots.
-			if(fKnotCurrent < 250)
+			if(fKnotCurrent < 125)
 			{
 				objBackGround.GetComponent<Script__Scroll>().scrollSpeed = fKnotCurrent * 0.004f;
 				SKY_Script__Scroll.scrollSpeed = fKnotCurrent * 0.002f;
@@ -383,9 +383,10 @@ public partial class Script__GameManager : MonoBehaviour,IPointerDownHandler, IP
 
                             Dictionary<string, int> obj1 = GameObject.Find(myFlight.name).GetComponent<Script__ObjectControl>().hashUpgradeList;
 
-                            // This indexer throws if the plane has no "damage_value" entry,
-                            // whereas the other readers check with ContainsKey first.
-                            int damage_value = obj1["damage_value"];
+                            // A missing "damage_value" entry counts as 0, as in the other readers.
+                            int damage_value = 0;
+                            if (obj1.ContainsKey("damage_value"))
+                                damage_value = obj1["damage_value"];
 
                             createMissile(objPrefabMissile, point, (myFlight.count * ((myFlight.damage) + damage_value)).ToString(), GameObject.Find(myFlight.name).transform, null, "ENEMY");
                         }
@@ -623,10 +624,10 @@ public partial class Script__GameManager : MonoBehaviour,IPointerDownHandler, IP
 			}
 			else
 			{
-				// Integer math: level 200 gives 200 * 500 * 21 = 2,100,000. Above level 6900 the
-				// value is clamped to 2,000,000,000 so it stays within int range.
+				// Integer math: level 200 gives 200 * 500 * 21 = 2,100,000. Above level 6900, or once
+				// the value would pass the int range, it is clamped to 2,000,000,000.
 				int levelCal = level * (500 * (1 + level / 10)) + defense_value;
-				if( level > 6900 )
+				if( level > 6900 || (long)level * (500 * (1 + level / 10)) + defense_value > int.MaxValue )
 				{
 					levelCal = 2000000000;
 					SHIP1_Script__ObjectControl.defense = 2000000000;

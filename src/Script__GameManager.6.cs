@@ -160,9 +160,9 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 			// before the upgrade bonus.
 			int damage = level * (500 * (1 + level/10)) + defense_default_value;
 
-			// Past level 6900, damage and defense are pinned to a fixed 2,000,000,000 instead of
-			// using the formula.
-			if (level > 6900) {
+			// Past level 6900, or once the formula would pass the int range, damage and defense are
+			// pinned to a fixed 2,000,000,000 instead of using the formula.
+			if (level > 6900 || (long)level * (500 * (1 + level/10)) + defense_default_value > int.MaxValue) {
 				damage = 2000000000;
 				SHIP1_Script__ObjectControl.defense = 2000000000; // 기본 방어력
 				SHIP1_Script__ObjectControl.defenseMax = 2000000000; // 기본 방어력
@@ -201,9 +201,9 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 			if (level > 50) {
 				this.nEnemyDefenseMax = System.Convert.ToInt32((SHIP1_Script__ObjectControl.defense * 5) );
 				this.nEnemyDefense = System.Convert.ToInt32((SHIP1_Script__ObjectControl.defense * 5) );
-				// At high levels defense * 5 can wrap past int.MaxValue into a negative number. A
-				// negative result is taken as that wrap and pinned to 2,000,000,000.
-				if (nEnemyDefenseMax < 0) {
+				// At high levels defense * 5 passes int.MaxValue and wraps; it is then pinned to
+				// 2,000,000,000.
+				if (SHIP1_Script__ObjectControl.defense * 5L > int.MaxValue) {
 					this.nEnemyDefenseMax = 2000000000;
 					this.nEnemyDefense = 2000000000;
 				}

@@ -166,8 +166,8 @@ public partial class Script__GameManager : MonoBehaviour
 			
 			RectTransform rectBattoryArea = objPrepab.GetComponent<RectTransform> ();
 			rectBattoryArea.transform.localPosition = new Vector3 (148, 72, 0);
-			rectBattoryArea.transform.localScale = objPrepab.transform.localScale;
-			rectBattoryArea.transform.localRotation = objPrepab.transform.localRotation;
+			rectBattoryArea.transform.localScale = PF_IMG_EXPLOSION.transform.localScale;
+			rectBattoryArea.transform.localRotation = PF_IMG_EXPLOSION.transform.localRotation;
 			Destroy (objPrepab, 1.5f);
 			
 			yield return new WaitForSeconds (0.3f);

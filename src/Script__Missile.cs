@@ -21,11 +21,15 @@ using System.Collections;
     private static Text textNotice;    
 
     /// <summary>
-    /// Re-enabling a pooled missile restarts its fuse here.
+    /// Re-enabling a pooled missile restarts its fuse here; an ENEMY missile drops the target of
+    /// its last flight and waits for Fire to give it one.
     /// </summary>
     void OnEnable(){
         textNotice = GameObject.Find("CanvasBack").gameObject.transform.FindChild("TEXT_NOTICE").GetComponent<Text>();
         script__GameManager = GameObject.Find("GameManager").GetComponent<Script__GameManager>();
+        if(targetTag == "ENEMY"){
+            target = null;
+        }
 
         StartCoroutine(Fire());
 	}

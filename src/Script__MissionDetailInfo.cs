@@ -33,12 +33,11 @@ public class Script__MissionDetailInfo : MonoBehaviour {
 
     /// <summary>
     /// Remaining time is object_value - seconde_diff seconds. For example, 3725 shows as
-    /// 01시간02분05초, and a zero-hour part is dropped. Only the hours component is printed, so whole
-    /// days do not appear.
+    /// 01시간02분05초, and a zero-hour part is dropped. Whole days are counted in the hours.
     /// </summary>
     public void missionTimer(){
         System.TimeSpan t = System.TimeSpan.FromSeconds(Convert.ToSingle(object_value - seconde_diff));
-        string answer = string.Format("{0:D2}시간{1:D2}분{2:D2}초",t.Hours,t.Minutes,t.Seconds);
+        string answer = string.Format("{0:D2}시간{1:D2}분{2:D2}초",(int)t.TotalHours,t.Minutes,t.Seconds);
         answer = answer.Replace("00시간",string.Empty);
         answer = answer.Replace("00분",string.Empty);
         objDetailInfo.transform.FindChild("TEXT_PROGRESS").GetComponent<Text>().text = answer;

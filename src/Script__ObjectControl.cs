@@ -265,7 +265,7 @@ public class Script__ObjectControl : MonoBehaviour {
 		objEnergyBar.SetActive(false);
 
 		//=> explosion 
-		GameObject objExplosion2 = Instantiate(objPrefabExplosion2, gameObject.transform.localPosition, Quaternion.identity) as GameObject;
+		GameObject objExplosion2 = Instantiate(objPrefabExplosion2, gameObject.transform.position, Quaternion.identity) as GameObject;
 		
 		//=> wait
 		Destroy(objExplosion2, 0.8f);
@@ -408,8 +408,8 @@ public class Script__ObjectControl : MonoBehaviour {
 	public void recovery() {
 		if(nDefense < nDefenseMax){
 			// Heals 1 percent of the maximum, truncated; below a maximum of 100 this adds 0. The
-			// result can go past the maximum.
-			defense += Convert.ToInt32(Convert.ToSingle(nDefenseMax) * 0.01f);
+			// result stops at the maximum.
+			defense = Math.Min(nDefenseMax, nDefense + Convert.ToInt32(Convert.ToSingle(nDefenseMax) * 0.01f));
 		}
 	}
 	
@@ -420,7 +420,7 @@ public class Script__ObjectControl : MonoBehaviour {
 		if(null == objEnergyBar && !this.isDie){
 
 			//=> check obj
-			if(null != GameObject.Find ("CanvasBack").gameObject.transform.FindChild("EnergyBar_"+gameObject.name)) {
+			if(this.gameObject.name == "ENEMY_SHIP7" || null != GameObject.Find ("CanvasBack").gameObject.transform.FindChild("EnergyBar_"+gameObject.name)) {
 
 				// ENEMY_SHIP7 has no bar of its own and shares the EnergyBar_ENEMY_SHIP bar.
 				if(this.gameObject.name == "ENEMY_SHIP7") {

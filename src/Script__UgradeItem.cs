@@ -137,14 +137,14 @@ public class Script__UgradeItem : MonoBehaviour {
 		}
 
 
+		//=> sub coint
+		// The price checked above is charged before the level setter recomputes it.
+		this.script__GameManager.fCoin = this.script__GameManager.fCoin - Convert.ToUInt64(price);
+
 		//=> level
 		level = level + 1;
-		// price is recomputed by the level setter, so the amount charged below is for the level
-		// just reached.
 		hashUpgradeList[this.field_name + "_level"] = level;
 
-		//=> sub coint
-		this.script__GameManager.fCoin = this.script__GameManager.fCoin - Convert.ToUInt64(price);
 		// fCoin is compared with price before deducting, which keeps it from going below zero.
 		if(this.script__GameManager.fCoin < 0) {
 			this.script__GameManager.fCoin = 0;

@@ -49,8 +49,8 @@ public class Script__WeaponDetailInfo : MonoBehaviour {
 			}
 
 			//=> text
-			if(this.gameObject.transform.FindChild("TEXT_PROGRESS").gameObject.activeSelf){
-				this.gameObject.transform.FindChild("TEXT_PROGRESS").gameObject.SetActive(false);
+			if(!this.gameObject.transform.FindChild("TEXT_PROGRESS").gameObject.activeSelf){
+				this.gameObject.transform.FindChild("TEXT_PROGRESS").gameObject.SetActive(true);
 			}
 			this.gameObject.transform.FindChild("TEXT_PROGRESS").GetComponent<Text>().text = "사용가능";
 

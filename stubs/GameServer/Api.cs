@@ -531,6 +531,7 @@ public sealed partial class GameServer
 
 	object GetMissileList(JsonData req)
 	{
+		Me(req);
 		return new VOUserInfo { rtn_code = 0, listMissileCommonCode = seed.missiles };
 	}
 

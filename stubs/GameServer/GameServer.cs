@@ -122,12 +122,10 @@ public sealed partial class GameServer
 				object reply = api(req);
 				return reply as string ?? JsonMapper.ToJson(reply);
 			} catch (Refusal r) {
-				// 클라이언트가 오류여도 읽는 목록은 빈 채로 붙인다 (getMyPostList, getMyCityList, getMissileList, setConfirmVSReward).
+				// 클라이언트가 오류여도 읽는 목록은 빈 채로 붙인다 (getMyPostList, getMyCityList).
 				JsonData e = JsonMapper.ToObject(Error(r.code, r.Message));
 				if (name == "getMyPostList") { e["postBoxList"] = new JsonData(); e["postBoxList"].SetJsonType(JsonType.Array); }
 				if (name == "getMyCityList") e = JsonMapper.ToObject(JsonMapper.ToJson(new VOUserInfo { rtn_code = r.code, rtn_message = r.Message, listCityCommonCode = new List<VOCommonCode>(), listAttackList = new List<VOCommonCode>() }));
-				if (name == "getMissileList") e = JsonMapper.ToObject(JsonMapper.ToJson(new VOUserInfo { rtn_code = r.code, rtn_message = r.Message, listMissileCommonCode = seed.missiles }));
-				if (name == "setConfirmVSReward") { e["vs_no"] = (int)Num(req, "vs_no"); e["result"] = ""; }
 				return e.ToJson();
 			}
 		}

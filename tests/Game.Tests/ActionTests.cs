@@ -85,11 +85,12 @@ public class ActionTests
 		Assert.True(Play.Active("Canvas/PANEL_UPGRDE"));
 		string row = "LIST_UPGRADE/ItemUpgrade1/";
 		double coins = Play.GM.fCoin;
+		Assert.Equal("10,000", Play.Text(row + "TEXT_PRICE"));
 		Play.Do("click " + row + "TEXT_PRICE");
 		var ship = Engine.Path("BATTLE_SHIP/SHIP1").GetComponent<Script__ObjectControl>();
 		Assert.Equal(2, ship.hashUpgradeList["damage_level"]);
 		Assert.Equal(30, ship.hashUpgradeList["damage_value"]);
-		Assert.InRange(coins - Play.GM.fCoin, 19998, 20000);
+		Assert.InRange(coins - Play.GM.fCoin, 9998, 10000);
 		Assert.StartsWith("LV2 ", Play.Text(row + "TEXT_LEVEL"));
 		Assert.Equal("505<color='yellow'>+30</color>", Play.Text("Canvas/PANEL_LEVEL_DISPLAY/PANEL_ALLIENCE/TEXT_DAMAGE_VALUE"));
 		Play.Do("click " + row + "BUTTON 1.2");

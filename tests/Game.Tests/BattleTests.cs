@@ -63,6 +63,23 @@ public class BattleTests
 	}
 
 	[Fact]
+	public void PastTheIntRangeTheShipAndBossDefenseArePinned()
+	{
+		Sail();
+		PlayerPrefs.SetInt("ENDING", 1);
+		Script__GameManager gm = Play.GM;
+		var ship = Engine.Path("BATTLE_SHIP/SHIP1").GetComponent<Script__ObjectControl>();
+		gm.level = 6600;
+		gm.refreshLevel(6600);
+		Assert.Equal(2000000000, ship.defenseMax);
+		gm.refreshDamageAndCapacity(true);
+		Assert.Equal(2000000000, ship.defenseMax);
+		gm.level = 6950;
+		gm.refreshLevel(6950);
+		Assert.Equal(2000000000, gm.nEnemyDefenseMax);
+	}
+
+	[Fact]
 	public void EnemyPlanesAttackAndPayCoinsWhenShotDown()
 	{
 		Sail();
@@ -83,6 +100,11 @@ public class BattleTests
 		Play.Do("tap 150 -20");
 		// F14 한 대: 1 × 10
 		Assert.Contains(Engine.SceneObjects(), go => go.activeInHierarchy && go.TryGetComponent(out Script__Missile m) && m.damage == "10" && m.targetTag == "ENEMY");
+		// 다시 쓰는 미사일도 신관 시간 동안은 표적 없이 난다
+		var missiles = Engine.SceneObjects().Select(go => go.GetComponent<Script__Missile>()).Where(m => m != null).ToList();
+		missiles.ForEach(m => m.fuseDelay = 1);
+		Play.Do("wait 3", "tap 150 -20");
+		Assert.All(missiles.Where(m => m.gameObject.activeInHierarchy && m.damage == "10"), m => Assert.Null(m.target));
 	}
 
 	[Fact]

@@ -71,6 +71,18 @@ public class ConquestTests : IDisposable
 	}
 
 	[Fact]
+	public void TheBattlePanelTakesAnyTypedCountAndFollowsTheNextTarget()
+	{
+		World.Registered();
+		Play.Do("call callGetConquerListByNation 1", "wait 0.1", "click PANEL_CITY/PANEL_USER_DETAIL/DETAIL_HOME/Button",
+			"type " + Battle + "PANEL_AWAY/F14/INPUT_COUNT 3", "type " + Battle + "PANEL_HOME/F14/INPUT_COUNT", "type " + Battle + "PANEL_AWAY/F14/INPUT_COUNT -");
+		Assert.Equal("0", Play.Text(Battle + "PANEL_HOME/TEXT_TOTAL_POWER_VALUE"));
+		Play.Do("type " + Battle + "PANEL_AWAY/F14/INPUT_COUNT 3", "click CITY102", "wait 0.1", "click PANEL_CITY/PANEL_USER_DETAIL/DETAIL_HOME/Button");
+		Assert.Equal("청룡성", Play.Text(Battle + "TEXT_CITY_LABEL"));
+		Assert.Equal("102", PlayerPrefs.GetString("code_list_no"));
+	}
+
+	[Fact]
 	public void ACityIsBombedConqueredCollectedAndGivenUp()
 	{
 		World.Registered();

@@ -16,7 +16,11 @@ public class MultiTests : IDisposable
 	public void TheMultiplayerMapJoinsMovesTracesAndShowsOthersComingAndGoing()
 	{
 		World.Registered();
-		Play.Do("call multiPLay", "wait 1");
+		// 접속 중에 닫힌 창의 소켓은 들어가지 않는다
+		Play.GM.multiPLay();
+		Engine.Path("Canvas/PANEL_WORLDMAP/PANEL_MULTI").SetActive(false);
+		Play.Do("wait 1", "call multiPLay", "wait 1");
+		Assert.Single(GameObject.FindGameObjectsWithTag("MULTI_PLAYER"));
 		GameObject me = Engine.Path("MULTI_PLAYER").transform.GetChild(0).gameObject;
 		Assert.Equal("바다사자", me.transform.FindChild("Text").GetComponent<UnityEngine.UI.Text>().text);
 		Assert.Equal(5, GameObject.FindGameObjectsWithTag("MULTI_ENEMY").Length);

@@ -52,6 +52,9 @@ public class MyPageTests : IDisposable
 		Assert.Equal("1", Play.GM.voUserInfo.F14mi_lvl);
 		Assert.InRange(coins - Play.GM.fCoin, 2990, 3000);
 		Assert.Equal("UPGRADE → LV.2", Play.Text(Missile + "BUTTON_UPGRADE/Text"));
+		World.Start();
+		Assert.Contains("» 로그인 정보가 없습니다. 다시 접속해 주세요.", Play.Do("call callGetMissileList", "wait 0.1"));
+		Assert.Equal(6, Play.GM.voUserInfo.listMissileCommonCode.Count);
 	}
 
 	[Fact]
@@ -119,6 +122,11 @@ public class MyPageTests : IDisposable
 		Play.Do("wait 1.5");
 		if (result != "패배") Assert.Contains("철 획득!", Popup());
 		Assert.Equal(result == "패배" ? "1,000" : result == "승리" ? "1,300" : "1,150", Play.Text("WORLD_DISPLAY/TEXT_IRON"));
+		// 서버가 다시 떠서 로그인이 없으면 오류만 보이고 줄은 그대로
+		World.Start();
+		Assert.Contains("» 로그인 정보가 없습니다. 다시 접속해 주세요.", Play.Do("click LIST_ITEM_VS/VS_NO_1/Button", "wait 0.1"));
+		Assert.Equal(result, Play.Text("LIST_ITEM_VS/VS_NO_1/Button/Text"));
+		Assert.DoesNotContain(Engine.SceneObjects(), go => go.name == "VS_NO_0");
 	}
 
 	[Fact]
@@ -143,5 +151,14 @@ public class MyPageTests : IDisposable
 		Assert.Equal("1,100", Play.Text("WORLD_DISPLAY/TEXT_IRON"));
 		Assert.True(Play.GM.fCoin - coins >= 500);
 		Assert.Contains("100 철 획득!", Popup());
+		// 철 없이 코인과 전술 포인트만 주는 연구
+		Play.Do("click LIST_ITEM_MISSION/MISSION4_2/Button", "wait 0.1", "click PANEL_MISSION_DETAIL/Button", "wait 0.1");
+		DateTime done = later.AddSeconds(601);
+		World.Server.Clock = () => done;
+		coins = Play.GM.fCoin;
+		Play.Do("click PANEL_MISSION_DETAIL/Button", "wait 0.1");
+		Assert.Equal("1,100", Play.Text("WORLD_DISPLAY/TEXT_IRON"));
+		Assert.True(Play.GM.fCoin - coins >= 100);
+		Assert.Contains("30 전술 포인트  획득!", Popup());
 	}
 }

@@ -166,7 +166,7 @@ namespace BestHTTP.WebSocket{
     }
 
     void OnDisable(){
-        if(wsMulti.IsOpen){
+        if(wsMulti != null){
             wsMulti.Close();
         }
     }

@@ -34,7 +34,7 @@ namespace BestHTTP.WebSocket{
     }
 
     void OnDisable(){
-        if(wsNotice.IsOpen){
+        if(wsNotice != null){
             wsNotice.Close();
         }
     }

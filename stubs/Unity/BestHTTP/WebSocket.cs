@@ -42,7 +42,7 @@ namespace BestHTTP.WebSocket
 
 		readonly ClientWebSocket socket = new ClientWebSocket();
 		readonly SemaphoreSlim sendLock = new SemaphoreSlim(1, 1);
-		volatile bool open;
+		volatile bool open, closed;
 		long lastTraffic, expectSince;
 
 		public WebSocket(Uri uri) { this.uri = uri; }
@@ -60,6 +60,8 @@ namespace BestHTTP.WebSocket
 			{
 				await socket.ConnectAsync(uri, CancellationToken.None).ConfigureAwait(false);
 				open = true;
+				// Closed while it was still connecting: no events, the socket goes.
+				if (closed) { open = false; await socket.CloseOutputAsync(WebSocketCloseStatus.NormalClosure, "Bye!", CancellationToken.None).ConfigureAwait(false); return; }
 				InternalRequest.Response = new HTTPResponse { StatusCode = 101, Message = "Switching Protocols" };
 				Arrived(() => OnOpen?.Invoke(this));
 				var buffer = new byte[8192];
@@ -79,6 +81,7 @@ namespace BestHTTP.WebSocket
 			catch (Exception e)
 			{
 				open = false;
+				if (closed) return;
 				if (InternalRequest.Response == null) InternalRequest.Response = new HTTPResponse { StatusCode = 0, Message = e.GetBaseException().Message };
 				Arrived(() => OnError?.Invoke(this, e));
 			}
@@ -106,6 +109,7 @@ namespace BestHTTP.WebSocket
 
 		public void Close()
 		{
+			closed = true;
 			if (!open) return;
 			open = false;
 			try { socket.CloseOutputAsync(WebSocketCloseStatus.NormalClosure, "Bye!", CancellationToken.None).Wait(2000); } catch (Exception) { }
