@@ -44,7 +44,7 @@ public class Script__Ending : MonoBehaviour {
 		// 18 would show empty lines.
 		while (index < 18) {
 
-			GameObject objEndingText = (GameObject)Instantiate (objPrefabEndingText);
+			GameObject objEndingText = Instantiate (objPrefabEndingText);
 			RectTransform rect = objEndingText.GetComponent<RectTransform> ();
 			 objEndingText.transform.SetParent (GameObject.Find ("PF_CANVAS_END").transform);
 			 objEndingText.GetComponent<Text> ().text = TIP [index];

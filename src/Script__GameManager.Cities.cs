@@ -80,7 +80,7 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 
 				userDetailList.Add(i, voUserList);
 
-			GameObject obj = Instantiate(objPrefabCityItem) as GameObject;
+			GameObject obj = Instantiate(objPrefabCityItem);
 			obj.name = voUserList.group_code + voUserList.code;
 
  
@@ -94,7 +94,7 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 				
 				dic.Add("code_list_no", voUserList.code_list_no);
 				dic2 = new Dictionary<string, string>();
-				dic2.Add("jsonData", JsonMapper.ToJson((Dictionary<string, object>)dic));
+				dic2.Add("jsonData", JsonMapper.ToJson(dic));
 				Script__API.GetInstance.callAPI("getCityDetailInfo", nation, dic2);
 
 
@@ -128,7 +128,7 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 			dic = new Dictionary<string, object>();
 			dic.Add("code_list_no", voUserList.code_list_no);
 			dic2 = new Dictionary<string, string>();
-			dic2.Add("jsonData", JsonMapper.ToJson((Dictionary<string, object>)dic));
+			dic2.Add("jsonData", JsonMapper.ToJson(dic));
 			// Listeners are cleared before adding, so each button sends exactly one detail
 			// request.
 			obj.GetComponent<Button>().onClick.RemoveAllListeners();

@@ -138,11 +138,11 @@ public partial class Script__GameManager : MonoBehaviour, IPointerUpHandler, IPo
 						// is 600 + round(100 × 1.3) × round(100 × 0.2) = 600 + 130 × 20 = 3200.
 						// Count is 1 + round(100 × 0.11) = 12. Damage is 5 × round(30 × 0.9) × (1
 						// + 5 / 10) = 5 × 27 × 1 = 135.
-						enemyHP = baseHP + (Convert.ToInt32(Convert.ToInt32(fFlightDamageTotal * (0.3f + fAlphaHP)) * Convert.ToInt32(nCapacityMax * 0.2f)));
+						enemyHP = baseHP + (Convert.ToInt32(fFlightDamageTotal * (0.3f + fAlphaHP)) * Convert.ToInt32(nCapacityMax * 0.2f));
 						enemyCount = 1 + Convert.ToInt32(nCapacityMax * (0.05f + fAlphaCount));
 						// level / 10 is integer division, so the last factor goes up by one every
 						// ten levels: ×1 below 10, ×2 at 10–19, and so on.
-						enemyDamage = (int)level * Convert.ToInt32(baseDamageSeed * (0.5f + fAlphaDamage)) * (1 + (int)level / 10);
+						enemyDamage = level * Convert.ToInt32(baseDamageSeed * (0.5f + fAlphaDamage)) * (1 + level / 10);
 						// The int overload of Random.Range excludes its upper bound, so HP falls
 						// in enemyHP to enemyHP + 39.
 						StartCoroutine(autoAttackByEnemyPlane("MIG25", UnityEngine.Random.Range(enemyHP, enemyHP + 40), enemyDamage, enemyCount));
@@ -151,9 +151,9 @@ public partial class Script__GameManager : MonoBehaviour, IPointerUpHandler, IPo
 					{
 						fEnemyWaveTime = 10.0f;
 						baseHP = 1200;						
-						enemyHP = baseHP + (Convert.ToInt32(Convert.ToInt32(fFlightDamageTotal * (0.35f + fAlphaHP)) * Convert.ToInt32(nCapacityMax * 0.25f)));
+						enemyHP = baseHP + (Convert.ToInt32(fFlightDamageTotal * (0.35f + fAlphaHP)) * Convert.ToInt32(nCapacityMax * 0.25f));
 						enemyCount = 1 + Convert.ToInt32(nCapacityMax * (0.03f + fAlphaCount));
-						enemyDamage = (int)level * Convert.ToInt32(baseDamageSeed * (0.6f + fAlphaDamage)) * (1 + (int)level / 10);
+						enemyDamage = level * Convert.ToInt32(baseDamageSeed * (0.6f + fAlphaDamage)) * (1 + level / 10);
 						yield return new WaitForSeconds(1.0f);
 						StartCoroutine(autoAttackByEnemyPlane("MIG29", UnityEngine.Random.Range(enemyHP, enemyHP + 80), enemyDamage, enemyCount));
 					}
@@ -161,9 +161,9 @@ public partial class Script__GameManager : MonoBehaviour, IPointerUpHandler, IPo
 					{
 						fEnemyWaveTime = 15.0f;
 						baseHP = 2500;						
-						enemyHP = baseHP + (Convert.ToInt32(Convert.ToInt32(fFlightDamageTotal * (0.35f + fAlphaHP)) * Convert.ToInt32(nCapacityMax * 0.3f)));
+						enemyHP = baseHP + (Convert.ToInt32(fFlightDamageTotal * (0.35f + fAlphaHP)) * Convert.ToInt32(nCapacityMax * 0.3f));
 						enemyCount = 1 + Convert.ToInt32(nCapacityMax * (0.02f + fAlphaCount));
-						enemyDamage = (int)level * Convert.ToInt32(baseDamageSeed * (0.7f + fAlphaDamage)) * (1 + (int)level / 10);
+						enemyDamage = level * Convert.ToInt32(baseDamageSeed * (0.7f + fAlphaDamage)) * (1 + level / 10);
 						yield return new WaitForSeconds(1.0f);
 						StartCoroutine(autoAttackByEnemyPlane("MIG33", UnityEngine.Random.Range(enemyHP, enemyHP + 160), enemyDamage, enemyCount));
 					}
@@ -171,9 +171,9 @@ public partial class Script__GameManager : MonoBehaviour, IPointerUpHandler, IPo
 					{
 						fEnemyWaveTime = 25.0f;
 						baseHP = 7000;						
-						enemyHP = baseHP + (Convert.ToInt32(Convert.ToInt32(fFlightDamageTotal * (0.36f + fAlphaHP)) * Convert.ToInt32(nCapacityMax * 0.35f)));
+						enemyHP = baseHP + (Convert.ToInt32(fFlightDamageTotal * (0.36f + fAlphaHP)) * Convert.ToInt32(nCapacityMax * 0.35f));
 						enemyCount = 1 + Convert.ToInt32(nCapacityMax * (0.01f + fAlphaCount));
-						enemyDamage = (int)level * Convert.ToInt32(baseDamageSeed * (1.1f + fAlphaDamage)) * (1 + (int)level / 10);
+						enemyDamage = level * Convert.ToInt32(baseDamageSeed * (1.1f + fAlphaDamage)) * (1 + level / 10);
 						yield return new WaitForSeconds(0.25f);
 						StartCoroutine(autoAttackByEnemyPlane("SU35", UnityEngine.Random.Range(enemyHP, enemyHP + 450), enemyDamage, enemyCount));
 					}
@@ -181,9 +181,9 @@ public partial class Script__GameManager : MonoBehaviour, IPointerUpHandler, IPo
 					{						
 						fEnemyWaveTime = 30.0f;
 						baseHP = 12000;						
-						enemyHP = baseHP + (Convert.ToInt32(Convert.ToInt32(fFlightDamageTotal * (0.37f + fAlphaHP)) * Convert.ToInt32(nCapacityMax * 0.4f)));						
+						enemyHP = baseHP + (Convert.ToInt32(fFlightDamageTotal * (0.37f + fAlphaHP)) * Convert.ToInt32(nCapacityMax * 0.4f));						
 						enemyCount = 1 + Convert.ToInt32(nCapacityMax * (0.009f + fAlphaCount));
-						enemyDamage = (int)level * Convert.ToInt32(baseDamageSeed * (1.3f + fAlphaDamage)) * (1 + (int)level / 10);
+						enemyDamage = level * Convert.ToInt32(baseDamageSeed * (1.3f + fAlphaDamage)) * (1 + level / 10);
 						yield return new WaitForSeconds(0.25f);
 						StartCoroutine(autoAttackByEnemyPlane("SU27", UnityEngine.Random.Range(enemyHP, enemyHP + 750), enemyDamage, enemyCount));
 					}
@@ -191,9 +191,9 @@ public partial class Script__GameManager : MonoBehaviour, IPointerUpHandler, IPo
 					{
 						fEnemyWaveTime = 40.0f;
 						baseHP = 24000;						
-						enemyHP = baseHP + (Convert.ToInt32(Convert.ToInt32(fFlightDamageTotal * (0.4f + fAlphaHP)) * Convert.ToInt32(nCapacityMax * 0.5f)));						
+						enemyHP = baseHP + (Convert.ToInt32(fFlightDamageTotal * (0.4f + fAlphaHP)) * Convert.ToInt32(nCapacityMax * 0.5f));						
 						enemyCount = 1 + Convert.ToInt32(nCapacityMax * (0.007f + fAlphaCount));
-						enemyDamage = (int)level * Convert.ToInt32(baseDamageSeed * (1.4f + fAlphaDamage)) * (1 + (int)level / 10);
+						enemyDamage = level * Convert.ToInt32(baseDamageSeed * (1.4f + fAlphaDamage)) * (1 + level / 10);
 						yield return new WaitForSeconds(0.25f);
 						StartCoroutine(autoAttackByEnemyPlane("SU37", UnityEngine.Random.Range(enemyHP, enemyHP + 1500), enemyDamage, enemyCount));
 					}
@@ -232,11 +232,11 @@ public partial class Script__GameManager : MonoBehaviour, IPointerUpHandler, IPo
 		}
 		GameObject objPopUp = GameObject.Find ("PANEL_POPUP").gameObject.transform.FindChild ("PANEL_ITEM").gameObject;
 		objPopUp.transform.FindChild ("ITEM1").gameObject.transform.FindChild ("Text").GetComponent<Text> ().text = LanguageManager.Instance.GetTextValue ("ads1");
-		objPopUp.transform.FindChild ("ITEM2").gameObject.transform.FindChild ("Text").GetComponent<Text> ().text = LanguageManager.Instance.GetTextValue ("ads2").Replace("#{coin}", (string.Empty + fCoinGrowth.ToString("N0")));
+		objPopUp.transform.FindChild ("ITEM2").gameObject.transform.FindChild ("Text").GetComponent<Text> ().text = LanguageManager.Instance.GetTextValue ("ads2").Replace("#{coin}", fCoinGrowth.ToString("N0"));
 		fCoinGrowth = Convert.ToSingle(ulCoinGrowth * 3000000);
-		objPopUp.transform.FindChild ("ITEM3").gameObject.transform.FindChild ("Text").GetComponent<Text> ().text = "VIP를위한 <color='yellow'>코인 #{coin}개</color> 구매 ".Replace("#{coin}", (string.Empty + fCoinGrowth.ToString("N0")));
+		objPopUp.transform.FindChild ("ITEM3").gameObject.transform.FindChild ("Text").GetComponent<Text> ().text = "VIP를위한 <color='yellow'>코인 #{coin}개</color> 구매 ".Replace("#{coin}", fCoinGrowth.ToString("N0"));
 		fCoinGrowth = Convert.ToSingle(ulCoinGrowth * 10000000);
-		objPopUp.transform.FindChild ("ITEM4").gameObject.transform.FindChild ("Text").GetComponent<Text> ().text = "VIP를위한 <color='yellow'>코인 #{coin}개</color> 구매 ".Replace("#{coin}", (string.Empty + fCoinGrowth.ToString("N0")));
+		objPopUp.transform.FindChild ("ITEM4").gameObject.transform.FindChild ("Text").GetComponent<Text> ().text = "VIP를위한 <color='yellow'>코인 #{coin}개</color> 구매 ".Replace("#{coin}", fCoinGrowth.ToString("N0"));
 
 		if(nJumpLevel != 5) {
 			objPopUp.transform.FindChild ("ITEM5").gameObject.transform.FindChild ("Text").GetComponent<Text> ().text = "48시간 레벨 부스터 : <color='yellow'>+5 LEVEL </color>";	
@@ -359,7 +359,7 @@ public partial class Script__GameManager : MonoBehaviour, IPointerUpHandler, IPo
 				// sprNation[i], so the sprite order must match the order of listCommonCode.
 				for (int i = 0; i < vo.listCommonCode.Count; i++) {
 					VOCommonCode voCommonCode = vo.listCommonCode[i];					
-					GameObject objButtonNation = (GameObject) Instantiate(objPrefabButtonNation);
+					GameObject objButtonNation = Instantiate(objPrefabButtonNation);
 					objButtonNation.name = "ButtonNation" + voCommonCode.code;
 					RectTransform transButtonNation = objButtonNation.GetComponent<RectTransform> ();
 					objButtonNation.transform.parent = GameObject.Find ("PanelNation").transform;

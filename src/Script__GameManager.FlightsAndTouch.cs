@@ -18,7 +18,7 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 
 	public void AddUnit(int i, VOCombatPlane voGameFlightInfo)
 	{
-		GameObject objMenu = (GameObject)Instantiate(objPrefabItemFlightList);
+		GameObject objMenu = Instantiate(objPrefabItemFlightList);
 		objMenu.name = "MENU_" + voGameFlightInfo.name;
 		objMenu.GetComponent<Script__FlightMenu>().flightName = voGameFlightInfo.name;
 
@@ -43,7 +43,7 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 		Dictionary<string,int> hashUpgradeList = 
 			objAlliancePlane.transform.FindChild(voGameFlightInfo.name).gameObject.GetComponent<Script__ObjectControl>().hashUpgradeList;
 
-		objMenu.transform.FindChild("TEXT_NAME").gameObject.GetComponent<Text>().text = voGameFlightInfo.name.ToString();
+		objMenu.transform.FindChild("TEXT_NAME").gameObject.GetComponent<Text>().text = voGameFlightInfo.name;
 
 		int defenseValue = 0;
 		if(hashUpgradeList.ContainsKey("defense_value"))
@@ -71,7 +71,7 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 			if(voGameFlightInfo.name == "B52") {
 				// The B52 price follows income: ulCoinGrowth * 800. For example, a growth of 50
 				// shows 40,000. The same formula is used in buyFlight and autoBuyFlight.
-				objMenu.transform.FindChild("TEXT_PRICE").gameObject.GetComponent<Text>().text = Convert.ToUInt64(ulCoinGrowth * 800).ToString("N0");
+				objMenu.transform.FindChild("TEXT_PRICE").gameObject.GetComponent<Text>().text = (ulCoinGrowth * 800).ToString("N0");
 			} else {
 				objMenu.transform.FindChild("TEXT_PRICE").gameObject.GetComponent<Text>().text = Convert.ToInt64(voGameFlightInfo.price).ToString("N0");
 			}
@@ -164,7 +164,7 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 		ulong price = System.Convert.ToUInt64(objFlight.price) * System.Convert.ToUInt64(buyCount);
 
 		if(flightName == "B52") {
-			price = System.Convert.ToUInt64(ulCoinGrowth * 800) * System.Convert.ToUInt64(buyCount);
+			price = (ulCoinGrowth * 800) * System.Convert.ToUInt64(buyCount);
 		}
 
 		bool isAllienceList = false;
@@ -255,12 +255,12 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 					int levelvalue = 1;
 					int damagevalue = 0;
 					if(gameUpgradeList.ContainsKey(jsonGameUpgradeList[jsonIndex]["field_name"].ToString()+"_level")) {
-						levelvalue = Convert.ToInt32(gameUpgradeList[jsonGameUpgradeList[jsonIndex]["field_name"].ToString()+"_level"].ToString());
+						levelvalue = gameUpgradeList[jsonGameUpgradeList[jsonIndex]["field_name"].ToString()+"_level"];
 					} else {
 						gameUpgradeList.Add(jsonGameUpgradeList[jsonIndex]["field_name"].ToString()+"_level", 1);
 					}
 					if(gameUpgradeList.ContainsKey(jsonGameUpgradeList[jsonIndex]["field_name"].ToString()+"_value")) {
-						damagevalue = Convert.ToInt32(gameUpgradeList[jsonGameUpgradeList[jsonIndex]["field_name"].ToString()+"_value"].ToString());
+						damagevalue = gameUpgradeList[jsonGameUpgradeList[jsonIndex]["field_name"].ToString()+"_value"];
 					} else {
 						gameUpgradeList.Add(jsonGameUpgradeList[jsonIndex]["field_name"].ToString()+"_value", 0);
 					}
@@ -306,7 +306,7 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 		ulong price = System.Convert.ToUInt64(objFlight.price);
 
 		if(flightName == "B52") {
-			price = System.Convert.ToUInt64(ulCoinGrowth * 800);
+			price = ulCoinGrowth * 800;
 		}
 
 		bool isAllienceList = false;
@@ -385,12 +385,12 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 					int levelvalue = 1;
 					int damagevalue = 0;
 					if(gameUpgradeList.ContainsKey(jsonGameUpgradeList[jsonIndex]["field_name"].ToString()+"_level")) {
-						levelvalue = Convert.ToInt32(gameUpgradeList[jsonGameUpgradeList[jsonIndex]["field_name"].ToString()+"_level"].ToString());
+						levelvalue = gameUpgradeList[jsonGameUpgradeList[jsonIndex]["field_name"].ToString()+"_level"];
 					} else {
 						gameUpgradeList.Add(jsonGameUpgradeList[jsonIndex]["field_name"].ToString()+"_level", 1);
 					}
 					if(gameUpgradeList.ContainsKey(jsonGameUpgradeList[jsonIndex]["field_name"].ToString()+"_value")) {
-						damagevalue = Convert.ToInt32(gameUpgradeList[jsonGameUpgradeList[jsonIndex]["field_name"].ToString()+"_value"].ToString());
+						damagevalue = gameUpgradeList[jsonGameUpgradeList[jsonIndex]["field_name"].ToString()+"_value"];
 					} else {
 						gameUpgradeList.Add(jsonGameUpgradeList[jsonIndex]["field_name"].ToString()+"_value", 0);
 					}
@@ -504,7 +504,7 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 		if(!isCoinFever) {
 			nTouchCount++;
 			// imgCoin.fillAmount
-			IMAGE_COIN.fillAmount = (float)nTouchCount * 0.005f;
+			IMAGE_COIN.fillAmount = nTouchCount * 0.005f;
 			if(nTouchCount >= 200) {
 				isCoinFever = true;			
 				int rand = UnityEngine.Random.Range(0,100);
@@ -563,10 +563,10 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 		} else {
 			goText.GetComponent<Text>().text = "COIN +" + ulCoinGrowth;
 			goText.GetComponent<Animator>().SetTrigger("UP");
-			fCoin +=  System.Convert.ToUInt64(ulCoinGrowth);
+			fCoin += ulCoinGrowth;
 		}
 		// text refresh once.
-		string strCoin = string.Empty + fCoin.ToString("N0");
+		string strCoin = fCoin.ToString("N0");
 		GameObject.Find("PANEL_TOP").gameObject.transform.FindChild("TEXT_COIN").GetComponent<Text>().text = strCoin;
 		// Every tap, fevered or not, also raises speed by 0.01 through plusKnot.
 		plusKnot(0.01f);
@@ -576,7 +576,7 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 		if(!isCoinFever) {
 			nTouchCount++;
 			// imgCoin.fillAmount
-			IMAGE_COIN.fillAmount = (float)nTouchCount * 0.005f;
+			IMAGE_COIN.fillAmount = nTouchCount * 0.005f;
 			if(nTouchCount >= 200) {
 				// This is the same fever roll as in touchDisplay2. The two copies must be kept in
 				// step, or the odds will differ by input path.
@@ -634,10 +634,10 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 		} else {
 			goText.GetComponent<Text>().text = "COIN +" + ulCoinGrowth;
 			goText.GetComponent<Animator>().SetTrigger("UP");
-			fCoin +=  System.Convert.ToUInt64(ulCoinGrowth);
+			fCoin += ulCoinGrowth;
 		}
 		// text refresh once.
-		string strCoin = string.Empty + fCoin.ToString("N0");
+		string strCoin = fCoin.ToString("N0");
 		GameObject.Find("PANEL_TOP").gameObject.transform.FindChild("TEXT_COIN").GetComponent<Text>().text = strCoin;
 		plusKnot(0.01f);
 	}// end of touchDisplay

@@ -39,7 +39,7 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
         // vs_remain_time is multiplied by 1000 before it is stored, so the countdown runs on a
         // value 1000 times the raw server number. For example, a server value of 90 is stored as
         // 90000.
-        vs_remain_time = Convert.ToSingle(apiResult.vs_remain_time * 1000);
+        vs_remain_time = apiResult.vs_remain_time * 1000;
         // Cancelling before InvokeRepeating keeps repeated refreshes from stacking several
         // countdown ticks. With stacked ticks the timer would run faster with each call.
         CancelInvoke("remain_time");
@@ -65,7 +65,7 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
         for (int i = 0; i < myLeagueTeamList.Count; i++)
         {
             VOMyLeagueTeamList voMyLeagueTeamList = myLeagueTeamList[i];
-            GameObject goTeam = (GameObject)Instantiate(PF_LEAGUE_TEAM_ITEM);
+            GameObject goTeam = Instantiate(PF_LEAGUE_TEAM_ITEM);
             goTeam.name = "MYTEAM_" + voMyLeagueTeamList.team_no.ToString();
             RectTransform rt = goTeam.GetComponent<RectTransform>();
             goTeam.transform.SetParent((GameObject.Find("PANEL_TEAM_LIST")).transform);
@@ -139,7 +139,7 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
         for (int i = 0; i < myLeagueVSList.Count; i++)
         {
             VOMyLeagueVSList voMyLeagueVSList = myLeagueVSList[i];
-            GameObject goVSTeam = (GameObject)Instantiate(PF_LEAGUE_VS_ITEM);
+            GameObject goVSTeam = Instantiate(PF_LEAGUE_VS_ITEM);
             goVSTeam.name = "VS_NO_" + voMyLeagueVSList.vs_no.ToString();
             RectTransform roRectTransform = goVSTeam.GetComponent<RectTransform>();
             goVSTeam.transform.SetParent((GameObject.Find("PANEL_VS_LIST").gameObject.transform.FindChild("SCROLL_ITEM_VIEW").transform.FindChild("LIST_ITEM_VS")).transform);

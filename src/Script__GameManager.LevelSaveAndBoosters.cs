@@ -124,7 +124,7 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 		}
 		else {
 			// 무한 게임 룰
-			this.next_level_condition_km = (level + 1) * (37 * (1.0f + (((float)(level + 1) / 10.0f)))); // 다음 레벨 조건까지 이동
+			this.next_level_condition_km = (level + 1) * (37 * (1.0f + (((level + 1) / 10.0f)))); // 다음 레벨 조건까지 이동
 			this.nDamageBase = 500 + (level * 5);		// 기본 데미지 값
 			this.nCapacityMax = level * 2;				// 적재가능량 (비행기에 따라 가늠되는것이 틀림)
 			// level/10 is integer division, so speed grows in steps. At level 95 it is 95 * 0.45 *
@@ -133,7 +133,7 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 			this.fKnotMax = (level + 1) * (0.45f * (1 + ((level + 1)/10)));
 
 			// 현재 레벨
-			this.current_level_condition_km = level * (37 * (1.0f + (((float)(level) / 10.0f)))); 
+			this.current_level_condition_km = level * (37 * (1.0f + ((level / 10.0f)))); 
 			// O.O77KM 미만일때 현재 레벨 km 값을 넣어준다 (측정값 소수점 오차 때문에)
 			if (this.fKm <= this.current_level_condition_km) this.fKm = this.current_level_condition_km; // 현재 레벨 조건까지 이동
 
@@ -199,8 +199,8 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 		// 적의 방어력 적용
 		if (this.textEnemyMaxDefense != null) {
 			if (level > 50) {
-				this.nEnemyDefenseMax = System.Convert.ToInt32((SHIP1_Script__ObjectControl.defense * 5) );
-				this.nEnemyDefense = System.Convert.ToInt32((SHIP1_Script__ObjectControl.defense * 5) );
+				this.nEnemyDefenseMax = SHIP1_Script__ObjectControl.defense * 5;
+				this.nEnemyDefense = SHIP1_Script__ObjectControl.defense * 5;
 				// At high levels defense * 5 passes int.MaxValue and wraps; it is then pinned to
 				// 2,000,000,000.
 				if (SHIP1_Script__ObjectControl.defense * 5L > int.MaxValue) {
@@ -209,15 +209,15 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 				}
 			}
 			else {
-				this.nEnemyDefenseMax = System.Convert.ToInt32(SHIP1_Script__ObjectControl.defense * 3);
-				this.nEnemyDefense = System.Convert.ToInt32(SHIP1_Script__ObjectControl.defense * 3);
+				this.nEnemyDefenseMax = SHIP1_Script__ObjectControl.defense * 3;
+				this.nEnemyDefense = SHIP1_Script__ObjectControl.defense * 3;
 			}
 
 			if (this.nLoseCount > 0) {
 				// Each recorded loss takes another 10% off the starting enemy defense. With 3
 				// losses, 1,000,000 becomes 700,000. Max defense is left as it was, so only the
 				// current value drops.
-				this.nEnemyDefense = this.nEnemyDefense - System.Convert.ToInt32 (System.Convert.ToSingle (this.nEnemyDefense) * (0.1f * this.nLoseCount));
+				this.nEnemyDefense = this.nEnemyDefense - System.Convert.ToInt32 (this.nEnemyDefense * (0.1f * this.nLoseCount));
 			}
 
 			this.textEnemyMaxDefense.text = this.nEnemyDefense.ToString ("N0");
@@ -240,7 +240,7 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 	public IEnumerator message(string Text, Color color, float fTime ){
 		yield return new WaitForSeconds (fTime);
 
-		GameObject objMessage = Instantiate (this.objPrefabMessage) as GameObject;
+		GameObject objMessage = Instantiate (this.objPrefabMessage);
 		RectTransform rect = objMessage.GetComponent<RectTransform>();
 		objMessage.transform.SetParent (GameObject.Find ("PANEL_MESSAGE").transform);
 
@@ -387,11 +387,11 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 				// 아군 비행기 처리 (업그레이드 정보)
 				for (int i = 0; i < jsonGameUpgradeList.Count; i++) {
 					if( jsonGameUpgradeList[i]["type"].ToString() == "SHIP1" ) {
-						int _level = System.Convert.ToInt32 (1);
-						int _value = System.Convert.ToInt32 (0);
+						int _level = 1;
+						int _value = 0;
 
 						if (voUserInfo.hashUpgradeList.ContainsKey (jsonGameUpgradeList[i]["field_name"].ToString()+"_level")) {
-							_level = System.Convert.ToInt32 (voUserInfo.hashUpgradeList [jsonGameUpgradeList [i] ["field_name"].ToString () + "_level"].ToString ());
+							_level = voUserInfo.hashUpgradeList [jsonGameUpgradeList [i] ["field_name"].ToString () + "_level"];
 						}
 						else {
 							// Upgrade fields added to the game after the save was made get default
@@ -400,7 +400,7 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 						}
 
 						if (voUserInfo.hashUpgradeList.ContainsKey (jsonGameUpgradeList[i]["field_name"].ToString()+"_value")) {
-							_level = System.Convert.ToInt32 (voUserInfo.hashUpgradeList [jsonGameUpgradeList [i] ["field_name"].ToString () + "_value"].ToString ());
+							_value = voUserInfo.hashUpgradeList [jsonGameUpgradeList [i] ["field_name"].ToString () + "_value"];
 						}
 						else {
 							voUserInfo.hashUpgradeList.Add (jsonGameUpgradeList [i] ["field_name"].ToString () + "_value", 0);
@@ -476,17 +476,17 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 
 				for (int i = 0; i < jsonGameUpgradeList.Count; i++) {
 					if (jsonGameUpgradeList [i] ["type"].ToString () == voCombatPlane.name) {
-						int _level = System.Convert.ToInt32 (1);
-						int _value = System.Convert.ToInt32 (0);
+						int _level = 1;
+						int _value = 0;
 
 						if (dic.ContainsKey (jsonGameUpgradeList [i] ["field_name"].ToString () + "_level")) {
-							_level = System.Convert.ToInt32 (dic [jsonGameUpgradeList [i] ["field_name"].ToString () + "_level"].ToString ());
+							_level = dic [jsonGameUpgradeList [i] ["field_name"].ToString () + "_level"];
 						} else {
 							dic.Add (jsonGameUpgradeList [i] ["field_name"].ToString () + "_level", 1);
 						}
 
 						if (dic.ContainsKey (jsonGameUpgradeList [i] ["field_name"].ToString () + "_value")) {
-							_value = System.Convert.ToInt32 (dic [jsonGameUpgradeList [i] ["field_name"].ToString () + "_value"].ToString ());
+							_value = dic [jsonGameUpgradeList [i] ["field_name"].ToString () + "_value"];
 						} else {
 							dic.Add (jsonGameUpgradeList [i] ["field_name"].ToString () + "_value", 0);
 						}

@@ -128,7 +128,7 @@ public partial class Script__GameManager : MonoBehaviour {
 				
 				if(jsonGameUpgradeList[i]["type"].ToString().Equals(upgradeObjectName))
 				{
-                    GameObject newItem = (GameObject)GameObject.Instantiate(objPrefabItemUpgrade);
+                    GameObject newItem = GameObject.Instantiate(objPrefabItemUpgrade);
                     newItem.name = "ItemUpgrade"+jsonGameUpgradeList[i]["upgrade_no"].ToString();
                     newItem.transform.SetParent(GameObject.Find("LIST_UPGRADE").transform);
 

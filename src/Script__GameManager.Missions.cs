@@ -44,7 +44,7 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 
 			Dictionary<string, string> dic = new Dictionary<string, string>();
 			VOMyMissionInfo voMyMissionInfo = missionList[i];
-			GameObject item = (GameObject)Instantiate(PF_MISSION_ITEM);
+			GameObject item = Instantiate(PF_MISSION_ITEM);
 			// The row's name is group code plus "_" plus mission code. setMissionInfo finds the
 			// row again by this exact name to repaint its button, so both must keep the same
 			// format.
@@ -216,18 +216,18 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 				// Progress toward the goal in object_value comes from a different source for each
 				// group: the player's level for MISSION1, league wins for MISSION2 and challenge
 				// level for MISSION3.
-				txtMissionTitle.transform.FindChild ("FILL_PROGRESS").gameObject.GetComponent<EnergyBar> ().valueCurrent =  Convert.ToInt32 (level);
-				txtMissionTitle.transform.FindChild ("FILL_PROGRESS").gameObject.GetComponent<EnergyBar> ().SetValueMax (Convert.ToInt32 (voMyMissionInfo.object_value));
-				txtMissionTitle.transform.FindChild("TEXT_PROGRESS").GetComponent<UnityEngine.UI.Text>().text = Convert.ToInt32 (level) +" / "+ Convert.ToInt32(voMyMissionInfo.object_value);
+				txtMissionTitle.transform.FindChild ("FILL_PROGRESS").gameObject.GetComponent<EnergyBar> ().valueCurrent =  level;
+				txtMissionTitle.transform.FindChild ("FILL_PROGRESS").gameObject.GetComponent<EnergyBar> ().SetValueMax (voMyMissionInfo.object_value);
+				txtMissionTitle.transform.FindChild("TEXT_PROGRESS").GetComponent<UnityEngine.UI.Text>().text = level +" / "+ voMyMissionInfo.object_value;
 			} else if("MISSION2".Equals(voMyMissionInfo.mission_group_code)){
 				txtMissionTitle.transform.FindChild ("FILL_PROGRESS").gameObject.GetComponent<EnergyBar> ().valueCurrent =  Convert.ToInt32 (voMyMissionInfo.league_win_count);
-				txtMissionTitle.transform.FindChild ("FILL_PROGRESS").gameObject.GetComponent<EnergyBar> ().SetValueMax (Convert.ToInt32 (voMyMissionInfo.object_value));
-				txtMissionTitle.transform.FindChild("TEXT_PROGRESS").GetComponent<UnityEngine.UI.Text>().text = Convert.ToInt32 (voMyMissionInfo.league_win_count) +" / "+ Convert.ToInt32(voMyMissionInfo.object_value);
+				txtMissionTitle.transform.FindChild ("FILL_PROGRESS").gameObject.GetComponent<EnergyBar> ().SetValueMax (voMyMissionInfo.object_value);
+				txtMissionTitle.transform.FindChild("TEXT_PROGRESS").GetComponent<UnityEngine.UI.Text>().text = Convert.ToInt32 (voMyMissionInfo.league_win_count) +" / "+ voMyMissionInfo.object_value;
 
 			} else if("MISSION3".Equals(voMyMissionInfo.mission_group_code)){
 				txtMissionTitle.transform.FindChild ("FILL_PROGRESS").gameObject.GetComponent<EnergyBar> ().valueCurrent =  Convert.ToInt32 (voMyMissionInfo.challenge_level);
-				txtMissionTitle.transform.FindChild ("FILL_PROGRESS").gameObject.GetComponent<EnergyBar> ().SetValueMax (Convert.ToInt32 (voMyMissionInfo.object_value));
-				txtMissionTitle.transform.FindChild("TEXT_PROGRESS").GetComponent<UnityEngine.UI.Text>().text = Convert.ToInt32 (voMyMissionInfo.challenge_level) +" / "+ Convert.ToInt32(voMyMissionInfo.object_value);
+				txtMissionTitle.transform.FindChild ("FILL_PROGRESS").gameObject.GetComponent<EnergyBar> ().SetValueMax (voMyMissionInfo.object_value);
+				txtMissionTitle.transform.FindChild("TEXT_PROGRESS").GetComponent<UnityEngine.UI.Text>().text = Convert.ToInt32 (voMyMissionInfo.challenge_level) +" / "+ voMyMissionInfo.object_value;
 			}
 			if("N".Equals(voMyMissionInfo.confirm_tag)){
 				txtMissionTitle.transform.FindChild("Button").GetComponent<UnityEngine.UI.Image>().color = new Color(0f, 0f, 0f, 0f);

@@ -157,7 +157,7 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 
 				for (int i = 0; i < jData ["postBoxList"].Count; i++) {
 			
-						GameObject objInst = (GameObject)Instantiate (objPrefabPostBoxListItem);
+						GameObject objInst = Instantiate (objPrefabPostBoxListItem);
 						// Rows are named by log_no, the same value shown as the send time.
 						objInst.name = jData ["postBoxList"] [i] ["log_no"].ToString ();
 				
@@ -246,7 +246,7 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 
 						userDetailList.Add (i, voMyCity);
 			
-						GameObject objInst = (GameObject)Instantiate (PF_MYCITY_LIST_ITEM);
+						GameObject objInst = Instantiate (PF_MYCITY_LIST_ITEM);
 						// The row name joins group_code and code with no separator.
 						objInst.name = voMyCity.group_code + voMyCity.code;
 
@@ -321,7 +321,7 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 
 						VOCommonCode voMyCity = jsonArray2 [i];
 
-						GameObject objAttackListItemInst = (GameObject)Instantiate (objPrefabAttackListItem);
+						GameObject objAttackListItemInst = Instantiate (objPrefabAttackListItem);
 						objAttackListItemInst.name = "PF_ATTACK_LIST_ITEM_" + i;
 
 						RectTransform childRectTransform = objAttackListItemInst.GetComponent<RectTransform> ();

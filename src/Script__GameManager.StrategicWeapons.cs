@@ -55,7 +55,7 @@ public partial class Script__GameManager : MonoBehaviour
 
 		for (int i = 0; i < list.Count; i++) {
 			VOUserWeaponInfo userWeaponInfo = list[i];
-			GameObject objPrepab = Instantiate(PF_MYWEAPON_ITEM) as GameObject;
+			GameObject objPrepab = Instantiate(PF_MYWEAPON_ITEM);
 			objPrepab.name = userWeaponInfo.weapon_group_code+"_"+userWeaponInfo.weapon_code;
 			objPrepab.transform.SetParent (GameObject.Find ("PANEL_MYWEAPON_LIST").gameObject.transform.FindChild ("SCROLL_ITEM_VIEW").transform.FindChild ("LIST_ITEM_MYWEAPON"));
 			
@@ -159,7 +159,7 @@ public partial class Script__GameManager : MonoBehaviour
 			if (nRemainCount < 0) {
 				nRemainCount = 0;
 			}
-			GameObject objPrepab = Instantiate (PF_IMG_EXPLOSION) as GameObject;
+			GameObject objPrepab = Instantiate (PF_IMG_EXPLOSION);
 			// The explosion is parented to the PANEL_HOME child whose name matches the city
 			// object, so those names must agree.
 			objPrepab.transform.SetParent (GameObject.Find ("PANEL_VIRTUAL_BATTLE").transform.FindChild ("PANEL_HOME").FindChild (obj.name));

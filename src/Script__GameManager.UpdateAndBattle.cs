@@ -162,9 +162,9 @@ public partial class Script__GameManager : MonoBehaviour,IPointerDownHandler, IP
         {
             VOLevelWarShip voNextLevelInfo = LitJson.JsonMapper.ToObject<VOLevelWarShip>(PlayerPrefs.GetString("level_no:" + (level + nJumpLevel)));
 			nNextCoinGrowth = Convert.ToInt32(voNextLevelInfo.getCoin);
-			objAlliance.GetComponent<Script__ObjectControl>().nNextDefenseMax = Convert.ToInt32(voNextLevelInfo.defense);
+			objAlliance.GetComponent<Script__ObjectControl>().nNextDefenseMax = voNextLevelInfo.defense;
             nNextDamageBase = 500 + (level + nJumpLevel) * 5;
-			fCoinReward = (float)Convert.ToUInt64(voNextLevelInfo.reward);
+			fCoinReward = Convert.ToUInt64(voNextLevelInfo.reward);
         }
 		else
 		{
@@ -315,7 +315,7 @@ public partial class Script__GameManager : MonoBehaviour,IPointerDownHandler, IP
 			}
 		}
 		
-		GameObject tmpWarning = (GameObject)Instantiate (objPrefabWarning);
+		GameObject tmpWarning = Instantiate (objPrefabWarning);
         tmpWarning.GetComponent<AudioSource> ().volume = GameObject.Find ("PANEL_POPUP").gameObject.transform.FindChild ("PANEL_SETTING").gameObject.transform.FindChild ("SLIDER_VOLUME_WARNING").GetComponent<Slider> ().value;
 		
 		RectTransform UI_ELEMENT_TRANSFORM = tmpWarning.GetComponent<RectTransform>();

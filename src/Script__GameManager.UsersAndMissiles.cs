@@ -106,7 +106,7 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
             // The key is the row index on this page, not user_no; the dictionary is replaced on
             // every call, so it only ever holds the latest list.
             userDetailList.Add(i, item);
-            GameObject clone = (GameObject)Instantiate(objPrefabUserItem);
+            GameObject clone = Instantiate(objPrefabUserItem);
 
             // The row is named by user_no, so other code can find a row by the player's number.
             clone.name = item.user_no;
@@ -172,7 +172,7 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
             // The coin string is parsed as a float and then cast to an unsigned integer, so any
             // fraction is dropped; a value that is not a number throws and stops the list from
             // being built.
-            clone.transform.FindChild("TEXT_REWARD").gameObject.GetComponent<Text>().text = Convert.ToUInt64(Convert.ToSingle(item.coin) * 1).ToString();
+            clone.transform.FindChild("TEXT_REWARD").gameObject.GetComponent<Text>().text = Convert.ToUInt64(Convert.ToSingle(item.coin)).ToString();
             clone.transform.FindChild("IMG_LEAGUE").FindChild("Text").gameObject.GetComponent<Text>().text = item.league_name;
 
             #region // ITEM_LIST 생성시 LEAGUE 

@@ -383,7 +383,7 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 		
 		if (tagName == "UI_BOTTOM") {
 			for (int i = 0 ; i < objs.Length ; i ++) {
-				GameObject selectObj = objs[i] as GameObject;
+				GameObject selectObj = objs[i];
 				
 				selectObj.GetComponent<Image>().color = new Color32(100, 100, 100, 100);
 				
@@ -392,18 +392,18 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 			
 		} else if (tagName == "UI_SUB_MENU") {
 			for (int i = 0 ; i < objs.Length ; i ++) {
-				GameObject selectObj = objs[i] as GameObject;
+				GameObject selectObj = objs[i];
 				selectObj.SetActive(false);
 			}
 			
 		} else if (tagName == "UI_MENU" ) {
 			for (int i = 0 ; i < objs.Length ; i ++) {
-				GameObject selectObj = objs[i] as GameObject;
+				GameObject selectObj = objs[i];
 				selectObj.SetActive(false);
 			}
 		} else if (tagName == "UI_MYPAGE_TAP"){
 			for (int i = 0 ; i < objs.Length ; i ++) {
-				GameObject selectObj = objs[i] as GameObject;
+				GameObject selectObj = objs[i];
 				
 				selectObj.GetComponent<Image>().color = new Color32(100, 100, 100, 100);
 				

@@ -91,21 +91,21 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 		// Iron, NP and coin rewards, and the popup, are all applied only when reward_iron is
 		// non-zero. A match that pays only NP or coin grants nothing here.
 		if (voMyLeagueInfo.reward_iron != 0) {
-			// Reward amounts go through ToString before ToUInt64, so they are parsed as unsigned
-			// text. A negative reward would throw instead of lowering the total. The sum is shown
-			// with thousands separators and stored back as a plain string.
-			textIronByWorldMap.text = (System.Convert.ToUInt64 (voUserInfo.iron) + System.Convert.ToUInt64(voMyLeagueInfo.reward_iron.ToString())).ToString("N0");
-			voUserInfo.iron = (System.Convert.ToUInt64 (voUserInfo.iron) + System.Convert.ToUInt64(voMyLeagueInfo.reward_iron.ToString())).ToString();
+			// Reward amounts are converted to unsigned totals, so a negative reward would throw instead
+			// of lowering the total. The sum is shown with thousands separators and stored back as a
+			// plain string.
+			textIronByWorldMap.text = (System.Convert.ToUInt64 (voUserInfo.iron) + System.Convert.ToUInt64(voMyLeagueInfo.reward_iron)).ToString("N0");
+			voUserInfo.iron = (System.Convert.ToUInt64 (voUserInfo.iron) + System.Convert.ToUInt64(voMyLeagueInfo.reward_iron)).ToString();
 
-			textNPByWorldMap.text = (System.Convert.ToUInt64 (voUserInfo.NP) + System.Convert.ToUInt64(voMyLeagueInfo.reward_NP.ToString())).ToString("N0");
-			voUserInfo.NP = (System.Convert.ToUInt64 (voUserInfo.NP) + System.Convert.ToUInt64(voMyLeagueInfo.reward_NP.ToString())).ToString();
+			textNPByWorldMap.text = (System.Convert.ToUInt64 (voUserInfo.NP) + System.Convert.ToUInt64(voMyLeagueInfo.reward_NP)).ToString("N0");
+			voUserInfo.NP = (System.Convert.ToUInt64 (voUserInfo.NP) + System.Convert.ToUInt64(voMyLeagueInfo.reward_NP)).ToString();
 
-			// fCoin is a float, so very large coin totals lose precision when rewards are added.
+			// The reward is added as a float, so very large coin rewards lose precision.
 			fCoin += System.Convert.ToSingle(voMyLeagueInfo.reward_coin);
 
-			messagePopUp (string.Empty, "<color='yellow'>" + System.Convert.ToSingle(voMyLeagueInfo.reward_iron.ToString()).ToString("N0") + " 철 획득!\n\n" +
-				System.Convert.ToSingle(voMyLeagueInfo.reward_coin.ToString()).ToString("N0") + " 보상코인  획득!\n\n" + 
-				System.Convert.ToSingle(voMyLeagueInfo.reward_NP.ToString()).ToString("N0") + " 전술포인트 획득!</color>"); 
+			messagePopUp (string.Empty, "<color='yellow'>" + System.Convert.ToSingle(voMyLeagueInfo.reward_iron).ToString("N0") + " 철 획득!\n\n" +
+				System.Convert.ToSingle(voMyLeagueInfo.reward_coin).ToString("N0") + " 보상코인  획득!\n\n" + 
+				System.Convert.ToSingle(voMyLeagueInfo.reward_NP).ToString("N0") + " 전술포인트 획득!</color>"); 
 		}
 		yield return null;
 	}
@@ -287,7 +287,7 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 		jsonData.Add ("defense_F22_count", voUserListHome.value_11);
 		// The defender's coin is parsed as a float and then converted to an unsigned integer.
 		// Non-numeric text throws here, and a negative value throws on the ulong conversion.
-		jsonData.Add ("coin", Convert.ToUInt64(Convert.ToSingle(voUserListHome.coin) * 1f).ToString());
+		jsonData.Add ("coin", Convert.ToUInt64(Convert.ToSingle(voUserListHome.coin)).ToString());
 
 		var parameters = new Dictionary<string, string>();
 		parameters.Add("jsonData", JsonMapper.ToJson(jsonData));

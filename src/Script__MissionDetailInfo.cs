@@ -49,7 +49,7 @@ public class Script__MissionDetailInfo : MonoBehaviour {
 
         // Completion comes one tick after zero is displayed. With object_value 3, the label shows
         // 3, 2, 1 and 0, then switches to completed.
-        if(Convert.ToSingle(object_value - seconde_diff) < 0.0f){
+        if(object_value - seconde_diff < 0){
             // The list entry must be named group_code_mission_code and sit under an active
             // LIST_ITEM_MISSION.
             GameObject objItem = GameObject.Find("LIST_ITEM_MISSION").gameObject.transform.FindChild(mission_group_code+"_"+mission_code).gameObject;

@@ -118,7 +118,7 @@ public class Script__ObjectControl : MonoBehaviour {
 		this.animator = GameObject.Find(this.gameObject.name).gameObject.GetComponent<Animator>();
 		// Unscaled time keeps the animation running while timeScale is 0; die() switches back to
 		// Normal before the death trigger.
-		this.animator.GetComponent<Animator>().updateMode = AnimatorUpdateMode.UnscaledTime;
+		this.animator.updateMode = AnimatorUpdateMode.UnscaledTime;
 
 		this.syncEnergyBar();
 
@@ -144,7 +144,7 @@ public class Script__ObjectControl : MonoBehaviour {
 		//=> set script
 		this.script__GameManager = GameObject.Find ("GameManager").GetComponent<Script__GameManager>();		
 		this.animator = GameObject.Find(this.gameObject.name).gameObject.GetComponent<Animator>();
-		this.animator.GetComponent<Animator>().updateMode = AnimatorUpdateMode.UnscaledTime;
+		this.animator.updateMode = AnimatorUpdateMode.UnscaledTime;
 
 
 		//=> init text
@@ -297,7 +297,7 @@ public class Script__ObjectControl : MonoBehaviour {
 				// The base reward is ulCoinGrowth × 100, scaled by enemy type. For example, a
 				// growth of 3 gives 300, and a MIG33 pays 450. The float multiply loses precision
 				// on large values.
-				UInt64 rewardCoin = this.script__GameManager.ulCoinGrowth * Convert.ToUInt64(100);
+				UInt64 rewardCoin = this.script__GameManager.ulCoinGrowth * 100;
 
 				if(this.gameObject.name == "MIG29") {
 					rewardCoin = Convert.ToUInt64((float)rewardCoin * 1.25f);
@@ -322,10 +322,10 @@ public class Script__ObjectControl : MonoBehaviour {
 
 
 			//=> animator
-			this.animator.GetComponent<Animator> ().updateMode = AnimatorUpdateMode.Normal;
+			this.animator.updateMode = AnimatorUpdateMode.Normal;
 			// This path waits 1.4 seconds for the death animation, then deactivates the object,
 			// which also runs OnDisable.
-			this.animator.GetComponent<Animator> ().SetTrigger ("die");
+			this.animator.SetTrigger ("die");
 
 			
 			
@@ -407,9 +407,9 @@ public class Script__ObjectControl : MonoBehaviour {
 	//=> resotre
 	public void recovery() {
 		if(nDefense < nDefenseMax){
-			// Heals 1 percent of the maximum, truncated; below a maximum of 100 this adds 0. The
+			// Heals 1 percent of the maximum, rounded to a whole number. The
 			// result stops at the maximum.
-			defense = Math.Min(nDefenseMax, nDefense + Convert.ToInt32(Convert.ToSingle(nDefenseMax) * 0.01f));
+			defense = Math.Min(nDefenseMax, nDefense + Convert.ToInt32(nDefenseMax * 0.01f));
 		}
 	}
 	

@@ -25,14 +25,14 @@ public class Script__ObjectPool : MonoBehaviour {
 	void Start () {
 		pooledObjects1 = new List<GameObject>();
 		for(int i = 0; i < pooledAmount; i++) {
-			GameObject obj1 = (GameObject)Instantiate(pooledObject1);
+			GameObject obj1 = Instantiate(pooledObject1);
 			obj1.SetActive(false);
 			pooledObjects1.Add(obj1);
 		}
 
 		pooledObjects2 = new List<GameObject>();
 		for(int i = 0; i < pooledAmount; i++) {
-			GameObject obj2 = (GameObject)Instantiate(pooledObject2);
+			GameObject obj2 = Instantiate(pooledObject2);
 			obj2.SetActive(false);
 			pooledObjects2.Add(obj2);
 		}
@@ -51,7 +51,7 @@ public class Script__ObjectPool : MonoBehaviour {
 			if(willGrow)	{
 				// A grown object stays active and is returned without SetActive(false), unlike the
 				// prewarmed ones.
-				GameObject obj1 = (GameObject)Instantiate(pooledObject1);
+				GameObject obj1 = Instantiate(pooledObject1);
 				pooledObjects1.Add(obj1);
 				return obj1;
 			}			
@@ -64,7 +64,7 @@ public class Script__ObjectPool : MonoBehaviour {
 			}
 			
 			if(willGrow)	{
-				GameObject obj2 = (GameObject)Instantiate(pooledObject2);
+				GameObject obj2 = Instantiate(pooledObject2);
 				pooledObjects2.Add(obj2);
 				return obj2;
 			}	

@@ -139,7 +139,7 @@ public class Script__UgradeItem : MonoBehaviour {
 
 		//=> sub coint
 		// The price checked above is charged before the level setter recomputes it.
-		this.script__GameManager.fCoin = this.script__GameManager.fCoin - Convert.ToUInt64(price);
+		this.script__GameManager.fCoin = this.script__GameManager.fCoin - price;
 
 		//=> level
 		level = level + 1;

@@ -36,7 +36,7 @@ public class Script__WeaponDetailInfo : MonoBehaviour {
 		this.second_diff = this.second_diff + 1;
 
 		//=> 활성화
-		if(Convert.ToSingle(this.reload_time - this.second_diff) <0) {
+		if(this.reload_time - this.second_diff < 0) {
 			
 			//=> prograss bar
 			if(this.gameObject.transform.FindChild("IMG_PROGRESS_BORDER").gameObject.activeSelf){

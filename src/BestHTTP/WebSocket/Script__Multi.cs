@@ -132,7 +132,7 @@ namespace BestHTTP.WebSocket{
 	/// </summary>
 	private void createUser(VOMuliPlayerInfo voMuliPlayerInfo, string tag){
 
-		GameObject objItem = (GameObject)Instantiate(PF_MULTI_PLAYER);
+		GameObject objItem = Instantiate(PF_MULTI_PLAYER);
 		objItem.name = voMuliPlayerInfo.id;
 
 		RectTransform rectItem = objItem.GetComponent<RectTransform>();
@@ -177,7 +177,7 @@ namespace BestHTTP.WebSocket{
     /// </summary>
     IEnumerator delayMessage(float delayTime, string message){
         yield return new WaitForSeconds(delayTime);
-        GameObject objItem = (GameObject)Instantiate(script__GameManager.PF_NOTICE);
+        GameObject objItem = Instantiate(script__GameManager.PF_NOTICE);
 		objItem.name = "PUSH_NOTICE";
         objItem.transform.SetParent(GameObject.Find("Canvas").gameObject.transform.FindChild("PANEL_POPUP").transform);
         RectTransform rectItem = objItem.GetComponent<RectTransform>();

@@ -42,7 +42,7 @@ namespace BestHTTP.WebSocket{
     public IEnumerator delayMessage(float delayTime, string message){
         yield return new WaitForSeconds(delayTime);
         Script__GameManager script__GameManager = GameObject.Find("GameManager").GetComponent<Script__GameManager>();
-        GameObject objItem = (GameObject)Instantiate(script__GameManager.PF_NOTICE);
+        GameObject objItem = Instantiate(script__GameManager.PF_NOTICE);
 		objItem.name = "PUSH_NOTICE";
         objItem.transform.SetParent(GameObject.Find("Canvas").gameObject.transform.FindChild("PANEL_POPUP").transform);
         RectTransform rectItem = objItem.GetComponent<RectTransform>();
