@@ -93,7 +93,6 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 			{
 				
 				dic.Add("code_list_no", voUserList.code_list_no);
-				dic2 = new Dictionary<string, string>();
 				dic2.Add("jsonData", JsonMapper.ToJson(dic));
 				Script__API.GetInstance.callAPI("getCityDetailInfo", nation, dic2);
 
@@ -157,9 +156,8 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 			return;
 		}
 
-		VOCommonCode voUserListHome = new VOCommonCode();
 		// Only the first entry of the response is used as the selected city.
-		voUserListHome = voResult.listCityCommonCode[0];
+		VOCommonCode voUserListHome = voResult.listCityCommonCode[0];
 
 
 

@@ -64,15 +64,13 @@ public partial class Script__GameManager : MonoBehaviour, IPointerUpHandler, IPo
 	/// </summary>
 	private IEnumerator enemyWave()
 	{
-		List<VOCombatPlane> list = new List<VOCombatPlane>();
-		list = JsonMapper.ToObject<List<VOCombatPlane> >(jsonListFlightEnemyList);
+		List<VOCombatPlane> list = JsonMapper.ToObject<List<VOCombatPlane> >(jsonListFlightEnemyList);
 		while(true)
 		{
 			isSkyBattle = false;
 			for(int i = 0; i < list.Count; i++)
 			{
-				VOCombatPlane voFlightList = new VOCombatPlane();
-				voFlightList = list[i];
+				VOCombatPlane voFlightList = list[i];
 				// One active listed plane is enough to count as an ongoing sky battle and skip
 				// this round's spawn.
 				if(GameObject.Find("ENEMY_PLANE").gameObject.transform.FindChild(voFlightList.name).gameObject.activeSelf)
@@ -468,8 +466,7 @@ public partial class Script__GameManager : MonoBehaviour, IPointerUpHandler, IPo
 	/// </summary>
 	public void getTeamNameCheck( string Result ) 
 	{
-		VOUserInfo vo = new VOUserInfo();
-		vo = JsonMapper.ToObject<VOUserInfo>(Result);
+		VOUserInfo vo = JsonMapper.ToObject<VOUserInfo>(Result);
 		if (vo.rtn_code == 0) {
 			GameObject.Find("BUTTON_TEMANAME_CHECK").GetComponent<Image>().color 
 				= new Color(0.0f, 255.0f, 0.0f, 255.0f);
@@ -490,8 +487,7 @@ public partial class Script__GameManager : MonoBehaviour, IPointerUpHandler, IPo
 	/// </summary>
 	public void getRecommenderTeamNameCheck( string Result ) 
 	{
-		VOUserInfo vo = new VOUserInfo();
-		vo = JsonMapper.ToObject<VOUserInfo>(Result);
+		VOUserInfo vo = JsonMapper.ToObject<VOUserInfo>(Result);
 
 		textNotice.text = "DEBUG>OnHttpRequest()>" + vo.rtn_code.ToString ();
 		if (vo.rtn_code == 0) {

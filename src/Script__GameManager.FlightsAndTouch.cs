@@ -105,10 +105,9 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 		trigger.delegates.Add(Upgrade);
 
 
-		VOCombatPlane objFlight = new VOCombatPlane();
 		// The saved state for each flight is stored under its own name. It decides the starting
 		// toggle value and falls back to off when nothing is restored.
-		objFlight = LitJson.JsonMapper.ToObject<VOCombatPlane>(PlayerPrefs.GetString(voGameFlightInfo.name));
+		VOCombatPlane objFlight = LitJson.JsonMapper.ToObject<VOCombatPlane>(PlayerPrefs.GetString(voGameFlightInfo.name));
 		if(objFlight != null) {
 			objMenu.transform.FindChild("TOGGLE_AUTO_BUY").gameObject.GetComponent<Toggle>().isOn = objFlight.isAutoCreate;
 		} else {
@@ -135,22 +134,21 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 
 	// MenuComponent 에서 클릭 이벤트 처리
 	public void upgradeUnitPress(GameObject objPressDown) {
-		GameObject goPanel = Instantiate(objPrefabSoundMenuClick, transform.position, transform.rotation) as GameObject;
-		goPanel.transform.parent = GameObject.Find("SOUND").transform;
-		GameObject objMenu = objPressDown;
-		Script__UgradeItem VO = objMenu.GetComponent<Script__UgradeItem>();
-		VO.Upgrade();
+		GameObject goSoundClick = Instantiate(objPrefabSoundMenuClick, transform.position, transform.rotation) as GameObject;
+		goSoundClick.transform.parent = GameObject.Find("SOUND").transform;
+		Script__UgradeItem upgradeItem = objPressDown.GetComponent<Script__UgradeItem>();
+		upgradeItem.Upgrade();
 	}
 
 	// upgrade unit
 	public void upgradeUnit(BaseEventData baseEvent) {
-		GameObject goPanel = Instantiate(objPrefabSoundMenuClick, transform.position, transform.rotation) as GameObject;
-		goPanel.transform.parent = GameObject.Find("SOUND").transform;
+		GameObject goSoundClick = Instantiate(objPrefabSoundMenuClick, transform.position, transform.rotation) as GameObject;
+		goSoundClick.transform.parent = GameObject.Find("SOUND").transform;
 		// The upgrade item sits on the parent of the clicked object, not on the clicked object
 		// itself.
 		GameObject objMenu = baseEvent.selectedObject.transform.parent.gameObject;
-		Script__UgradeItem VO = objMenu.GetComponent<Script__UgradeItem>();
-		VO.Upgrade();
+		Script__UgradeItem upgradeItem = objMenu.GetComponent<Script__UgradeItem>();
+		upgradeItem.Upgrade();
 	}
 
 	/// <summary>
@@ -159,8 +157,7 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 	/// </summary>
 	public void autoBuyFlight(string flightName, int buyCount) {
 
-		VOCombatPlane objFlight = new VOCombatPlane();
-		objFlight = LitJson.JsonMapper.ToObject<VOCombatPlane>(PlayerPrefs.GetString(flightName));
+		VOCombatPlane objFlight = LitJson.JsonMapper.ToObject<VOCombatPlane>(PlayerPrefs.GetString(flightName));
 		ulong price = System.Convert.ToUInt64(objFlight.price) * System.Convert.ToUInt64(buyCount);
 
 		if(flightName == "B52") {
@@ -192,8 +189,7 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 		// the purchase.
 		fCoin = fCoin - price;
 
-		List<VOCombatPlane> listFlight = new List<VOCombatPlane>();
-		listFlight = LitJson.JsonMapper.ToObject<List<VOCombatPlane>>(PlayerPrefs.GetString("VOUserFlightList"));
+		List<VOCombatPlane> listFlight = LitJson.JsonMapper.ToObject<List<VOCombatPlane>>(PlayerPrefs.GetString("VOUserFlightList"));
 		// 플레이어 Pref(리스트) 갯수 체크
 		foreach(VOCombatPlane item in listFlight)
 		{
@@ -301,8 +297,7 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 		GameObject objFlightMenu = baseEvent.selectedObject.transform.parent.gameObject;
 		string flightName = 
 			objFlightMenu.GetComponent<Script__FlightMenu>().flightName;
-		VOCombatPlane objFlight = new VOCombatPlane();
-		objFlight = LitJson.JsonMapper.ToObject<VOCombatPlane>(PlayerPrefs.GetString(flightName));
+		VOCombatPlane objFlight = LitJson.JsonMapper.ToObject<VOCombatPlane>(PlayerPrefs.GetString(flightName));
 		ulong price = System.Convert.ToUInt64(objFlight.price);
 
 		if(flightName == "B52") {
@@ -329,8 +324,7 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 
 		fCoin = fCoin - price;
 
-		List<VOCombatPlane> listFlight = new List<VOCombatPlane>();
-		listFlight = LitJson.JsonMapper.ToObject<List<VOCombatPlane>>(PlayerPrefs.GetString("VOUserFlightList"));
+		List<VOCombatPlane> listFlight = LitJson.JsonMapper.ToObject<List<VOCombatPlane>>(PlayerPrefs.GetString("VOUserFlightList"));
 		// 플레이어 Pref(리스트) 갯수 체크
 		foreach(VOCombatPlane item in listFlight)
 		{
@@ -545,7 +539,6 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 		Vector3 newPos = objPrefabCoin.transform.localPosition;
 		// The text is always placed at the coin prefab's position, because this entry point gets
 		// no click position.
-		newPos = new Vector3(newPos.x, newPos.y, newPos.z );
 		rect.transform.localPosition = newPos;
 
 		rect.transform.localScale = objPrefabCoin.transform.localScale;

@@ -188,11 +188,9 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 
                     /* 버튼에 결과에 따른 팝업 추가 */
                     Dictionary<string, object> paramData = new Dictionary<string, object>();
-                    paramData = new Dictionary<string, object>();
                     paramData.Add("vs_no", voMyLeagueVSList.vs_no);
                     paramData.Add("encryption_user_no", PlayerPrefs.GetString("encryption_user_no"));
                     Dictionary<string, string> dic = new Dictionary<string, string>();
-                    dic = new Dictionary<string, string>();
                     // The request body is a single "jsonData" field holding vs_no and the stored
                     // encrypted user number as JSON. It is built once per row and captured by the
                     // click handler.
@@ -209,11 +207,9 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
                 else
                 {
                     Dictionary<string, object> paramData = new Dictionary<string, object>();
-                    paramData = new Dictionary<string, object>();
                     paramData.Add("vs_no", voMyLeagueVSList.vs_no);
                     paramData.Add("encryption_user_no", PlayerPrefs.GetString("encryption_user_no"));
                     Dictionary<string, string> dic = new Dictionary<string, string>();
-                    dic = new Dictionary<string, string>();
                     dic.Add("jsonData", JsonMapper.ToJson(paramData));
 
                     goVSTeam.transform.FindChild("Button").GetComponent<Button>().onClick.RemoveAllListeners();

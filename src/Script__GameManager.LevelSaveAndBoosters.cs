@@ -81,13 +81,9 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 		// 방어력 적용
 		if (level < 90) {
 			// 게임 데이터 읽기 (GameLevelData에서 레벨정보 읽어 오기)
-			VOLevelWarShip vo = new VOLevelWarShip ();
 			// Level rows are stored as JSON in PlayerPrefs under "level_no:N". This branch reads
 			// rows level + 1 and level, which is why it only runs below level 90.
-			vo = JsonMapper.ToObject<VOLevelWarShip> (PlayerPrefs.GetString ("level_no:" + (level + 1)));
-
-			VOLevelWarShip vo_next = new VOLevelWarShip ();
-			vo_next = JsonMapper.ToObject<VOLevelWarShip> (PlayerPrefs.GetString ("level_no:" + (level + this.nJumpLevel)));
+			VOLevelWarShip vo = JsonMapper.ToObject<VOLevelWarShip> (PlayerPrefs.GetString ("level_no:" + (level + 1)));
 
 			this.nDamageBase = 500 + (level * 5);		// 기본 데미지 값
 			this.nCapacityMax = level * 2;				// 적재가능량 (비행기에 따라 가늠되는것이 틀림)
@@ -95,7 +91,6 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 			this.fKnotCurrent = System.Convert.ToSingle (vo.min_knot);	// 초속값으로 변경
 			this.fKnotMax = System.Convert.ToSingle (vo.min_knot);
 
-			vo = new VOLevelWarShip ();
 			vo = JsonMapper.ToObject<VOLevelWarShip> (PlayerPrefs.GetString ("level_no:" + (level)));
 
 			this.current_level_condition_km = vo.condition_km;
@@ -155,15 +150,12 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 				this.fKnotMax = (level + 1) * (0.1f * (1 + ((level + 1)/100)));
 			}
 
-			// The infinite-mode damage and defense curve uses integer division in level/10, so the
+			// The infinite-mode defense curve uses integer division in level/10, so the
 			// multiplier steps every ten levels. At level 100 it is 100 * 500 * 11 = 550,000,
 			// before the upgrade bonus.
-			int damage = level * (500 * (1 + level/10)) + defense_default_value;
-
-			// Past level 6900, or once the formula would pass the int range, damage and defense are
+			// Past level 6900, or once the formula would pass the int range, defense is
 			// pinned to a fixed 2,000,000,000 instead of using the formula.
 			if (level > 6900 || (long)level * (500 * (1 + level/10)) + defense_default_value > int.MaxValue) {
-				damage = 2000000000;
 				SHIP1_Script__ObjectControl.defense = 2000000000; // 기본 방어력
 				SHIP1_Script__ObjectControl.defenseMax = 2000000000; // 기본 방어력
 				// (+15) 텍스트에서 back을 위한 하드코등, <color='yello'> 할퍼온 추가 방어력 </color>
@@ -243,8 +235,6 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 		GameObject objMessage = Instantiate (this.objPrefabMessage);
 		RectTransform rect = objMessage.GetComponent<RectTransform>();
 		objMessage.transform.SetParent (GameObject.Find ("PANEL_MESSAGE").transform);
-
-		Vector3 localpos = this.objPrefabMessage.transform.localPosition;
 
 		// After reparenting, the local transform is copied from the prefab so the message appears
 		// at the prefab's layout position under PANEL_MESSAGE.
@@ -462,8 +452,7 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 			// Walks the saved list from last to first. Every saved name must match a child of
 			// objAlliancePlane, or FindChild returns null.
 			for (int j = jsonDataList.Count; j > 0; j--) {
-				VOCombatPlane voCombatPlane = new VOCombatPlane ();
-				voCombatPlane = jsonDataList [j - 1];
+				VOCombatPlane voCombatPlane = jsonDataList [j - 1];
 
 				GameObject obj = objAlliancePlane.transform.FindChild (voCombatPlane.name).gameObject;
 
@@ -592,10 +581,9 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 			PlayerPrefs.SetString ("VOUserInfo", JsonMapper.ToJson (this.voUserInfo));
 
 			// 새로운 OBJECT로 리스트 생성
-			List<VOCombatPlane> listVOCombatPlane = new List<VOCombatPlane> ();
 
 			// 로컬에 저장되어 있는 데이터 갯수로 리스트 생성
-			listVOCombatPlane = JsonMapper.ToObject<List<VOCombatPlane>> (PlayerPrefs.GetString ("VOUserFlightList"));
+			List<VOCombatPlane> listVOCombatPlane = JsonMapper.ToObject<List<VOCombatPlane>> (PlayerPrefs.GetString ("VOUserFlightList"));
 
 			// 생성된 리스트에 현재 값을 담는다 
 			for (int i = 0; i < listVOCombatPlane.Count; i++) {
@@ -612,10 +600,9 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 				}
 
 				// 저장 시점에 기존 정보 읽어서 보낸다 (저장정보를 로컬DB에서 읽어서 가공하기 때문)
-				VOCombatPlane voGameFlightInfo = new VOCombatPlane ();
 				// Damage is taken from a separate per-fighter entry stored under the fighter's own
 				// name. That entry must exist for every saved fighter.
-				voGameFlightInfo = JsonMapper.ToObject<VOCombatPlane> (PlayerPrefs.GetString (voCombatPlane.name));
+				VOCombatPlane voGameFlightInfo = JsonMapper.ToObject<VOCombatPlane> (PlayerPrefs.GetString (voCombatPlane.name));
 				voCombatPlane.damage = voGameFlightInfo.damage;
 
 				listVOCombatPlane [i] = voCombatPlane;

@@ -460,10 +460,8 @@ public partial class Script__GameManager : MonoBehaviour {
             if ("conquer".Equals(PlayerPrefs.GetString("mode")))
             {
                 Dictionary<string, object> map = new Dictionary<string, object>();
-                map = new Dictionary<string, object>();
                 map.Add("code_list_no", PlayerPrefs.GetString("code_list_no"));
                 Dictionary<string, string> dicPostData = new Dictionary<string, string>();
-                dicPostData = new Dictionary<string, string>();
                 dicPostData.Add("jsonData", JsonMapper.ToJson(map));
                 Script__API.GetInstance.callAPI("getCityDetailInfo", PlayerPrefs.GetString("nation"), dicPostData);
             }

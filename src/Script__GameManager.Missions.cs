@@ -52,11 +52,9 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 			RectTransform item_rectTransform = item.GetComponent<RectTransform>();
 			item.transform.SetParent( GameObject.Find ("PANEL_MISSION_LIST").gameObject.transform.FindChild ("SCROLL_ITEM_VIEW").transform.FindChild("LIST_ITEM_MISSION") );
 			if(i == 0){
-				parm = new Dictionary<string, object>();
 				parm.Add ("encryption_user_no", PlayerPrefs.GetString("encryption_user_no"));
 				parm.Add ("mission_group_code", voMyMissionInfo.mission_group_code);
 				parm.Add ("mission_code", voMyMissionInfo.mission_code);
-				dic = new Dictionary<string, string>();
 				dic.Add ("jsonData", JsonMapper.ToJson (parm));
 
 				// Requesting the first mission's details as the list is built means the detail
@@ -152,7 +150,6 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 		GameObject txtMissionTitle = GameObject.Find ("PANEL_MISSION").gameObject.transform.FindChild ("PANEL_MISSION_DETAIL").gameObject;
 
 		Dictionary<string, object> parm = new Dictionary<string , object>();
-		parm = new Dictionary<string, object>();
 		parm.Add ("encryption_user_no", PlayerPrefs.GetString("encryption_user_no"));
 		parm.Add ("mission_group_code", voMyMissionInfo.mission_group_code);
 		parm.Add ("mission_code", voMyMissionInfo.mission_code);

@@ -273,13 +273,11 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 
 						objInst.transform.FindChild ("TEXT_COIN").GetComponent<Text> ().text = voMyCity.value_2;
 
-						jParams = new Dictionary<string, object> ();
 						jParams.Add ("code_list_no", voMyCity.code_list_no);
 						jParams.Add ("encryption_user_no", PlayerPrefs.GetString ("encryption_user_no"));
 
 						// The request body is a single "jsonData" field holding the serialized
 						// parameters, including the stored encryption_user_no.
-						dic = new Dictionary<string, string> ();
 						dic.Add ("jsonData", JsonMapper.ToJson (jParams));
 
 						objInst.transform.FindChild ("BTN_COIN").GetComponent<Button> ().onClick.RemoveAllListeners ();
@@ -316,9 +314,6 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 		
 				for (int i = 0; i < jsonArray2.Count; i++) {
 			
-						Dictionary<string, object> jParams = new Dictionary<string, object> ();
-						Dictionary<string, string> dic = new Dictionary<string, string> ();
-
 						VOCommonCode voMyCity = jsonArray2 [i];
 
 						GameObject objAttackListItemInst = Instantiate (objPrefabAttackListItem);
@@ -358,12 +353,6 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 						objAttackListItemInst.transform.FindChild ("TEXT_DESCRIPTION").gameObject.GetComponent<Text> ().text =
 			resultString + voMyCity.attack_time + " " + 
 						voMyCity.code_name + " → <color='yellow'>" + voMyCity.teamname + "</color> 점령시도..";
-
-			jParams = new Dictionary<string, object> ();
-			jParams.Add ("code_list_no", voMyCity.code_list_no);
-
-			dic = new Dictionary<string, string> ();
-			dic.Add ("jsonData", JsonMapper.ToJson (jParams));
 
 			// The report text is built once per row and captured by that row's button lambda. This
 			// local name hides the message coroutine method inside the loop body.

@@ -179,8 +179,7 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 	/// PlayerPrefs, keyed by its name.
 	/// </summary>
 	public void InitJsonDataCombatPlane() {
-		List<VOCombatPlane> voListCombatPlane = new List<VOCombatPlane>();
-		voListCombatPlane = JsonMapper.ToObject<List<VOCombatPlane>>(jsonListFlightList);
+		List<VOCombatPlane> voListCombatPlane = JsonMapper.ToObject<List<VOCombatPlane>>(jsonListFlightList);
 
 		// 비행기 중복생성 없애기
 		GameObject[] objFlightMenuGoList = GameObject.FindGameObjectsWithTag ("MENU_FLIGHT");
@@ -191,19 +190,16 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 		}
 
 		for (int i=0;i<voListCombatPlane.Count;i++) {
-			VOCombatPlane temp = new VOCombatPlane();
-			temp = voListCombatPlane[i];
+			VOCombatPlane temp = voListCombatPlane[i];
 			AddUnit(i, temp);
 
 			// 비행기 종류 저장.
 			setPlayerPrefs(temp.name, JsonMapper.ToJson(temp));
 		}
 
-		voListCombatPlane = new List<VOCombatPlane>();
 		voListCombatPlane = JsonMapper.ToObject<List<VOCombatPlane>>(jsonListFlightEnemyList);
 		for (int i=0;i<voListCombatPlane.Count;i++) {
-			VOCombatPlane tempEnemy = new VOCombatPlane();
-			tempEnemy = voListCombatPlane[i];
+			VOCombatPlane tempEnemy = voListCombatPlane[i];
 			PlayerPrefs.SetString(tempEnemy.name, JsonMapper.ToJson(tempEnemy));
 		}
 	}
@@ -213,11 +209,9 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 	/// under "level_no:3".
 	/// </summary>
 	public void InitJsonDataLevelWarShip() {
-		List<VOLevelWarShip> voListLevelWarShip = new List<VOLevelWarShip>();
-		voListLevelWarShip = JsonMapper.ToObject<List<VOLevelWarShip>>(jsonListShipLevelList);
+		List<VOLevelWarShip> voListLevelWarShip = JsonMapper.ToObject<List<VOLevelWarShip>>(jsonListShipLevelList);
 		for (int i=0;i<voListLevelWarShip.Count;i++) {
-			VOLevelWarShip temp = new VOLevelWarShip();
-			temp = voListLevelWarShip[i];
+			VOLevelWarShip temp = voListLevelWarShip[i];
 			PlayerPrefs.SetString("level_no:" + temp.level_no, JsonMapper.ToJson(temp));
 		}
 	}

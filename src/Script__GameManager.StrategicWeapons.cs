@@ -98,13 +98,11 @@ public partial class Script__GameManager : MonoBehaviour
 			// A new dictionary is built on each pass, so each card's button lambda captures its
 			// own weapon codes, not the last ones in the loop.
 			Dictionary<string, object> jsonMap = new Dictionary<string, object>();
-			jsonMap = new Dictionary<string, object>();
 			jsonMap.Add ("encryption_user_no", PlayerPrefs.GetString("encryption_user_no"));
 			jsonMap.Add ("code_list_no", code_list_no);
 			jsonMap.Add ("weapon_group_code", userWeaponInfo.weapon_group_code);
 			jsonMap.Add ("weapon_code", userWeaponInfo.weapon_code);
 			Dictionary<string, string> dic = new Dictionary<string, string>(); 
-			dic = new Dictionary<string, string>();
 			dic.Add ("jsonData", JsonMapper.ToJson (jsonMap));
 
 			// Only the attack mode sends setCityAttackByWeapon. Otherwise the button only shows a
@@ -221,11 +219,9 @@ public partial class Script__GameManager : MonoBehaviour
 		go.transform.FindChild ("TEXT_REWARD_EXP").GetComponent<Text>().text = Convert.ToUInt64(gotchyaInfo.value_1).ToString("N0");
 
 		Dictionary<string, object> jsonMap = new Dictionary<string, object>();
-		jsonMap = new Dictionary<string, object>();
 		jsonMap.Add ("gotchya_type", gotchyaInfo.code);
 		jsonMap.Add ("encryption_user_no", PlayerPrefs.GetString("encryption_user_no"));
 		Dictionary<string, string> dic = new Dictionary<string, string>(); 
-		dic = new Dictionary<string, string>();
 		dic.Add ("jsonData", JsonMapper.ToJson (jsonMap));
 	
 		// The confirm button is rebound each time, so it only buys the grade that was opened last.

@@ -352,8 +352,7 @@ public partial class Script__GameManager : MonoBehaviour,IPointerDownHandler, IP
 
 		if( objEnemyTarget != null)
 		{
-			List<VOCombatPlane> COMBAT_FLIGHT_LIST = new List<VOCombatPlane> ();
-			COMBAT_FLIGHT_LIST = LitJson.JsonMapper.ToObject<List<VOCombatPlane>> (PlayerPrefs.GetString ("VOUserFlightList"));
+			List<VOCombatPlane> COMBAT_FLIGHT_LIST = LitJson.JsonMapper.ToObject<List<VOCombatPlane>> (PlayerPrefs.GetString ("VOUserFlightList"));
 
             if (COMBAT_FLIGHT_LIST.Count > 0)
             {
@@ -361,7 +360,6 @@ public partial class Script__GameManager : MonoBehaviour,IPointerDownHandler, IP
 
                 for (int i = 0; i < COMBAT_FLIGHT_LIST.Count; i++)
                 {
-                    myFlight = new VOCombatPlane();
                     myFlight = COMBAT_FLIGHT_LIST[i];
 
                     Vector3 point = Vector3.zero;
@@ -476,8 +474,7 @@ public partial class Script__GameManager : MonoBehaviour,IPointerDownHandler, IP
 		myScript.count = nCount;
 		
 
-		List<VOCombatPlane> voUserFlightList = new List<VOCombatPlane> ();
-		voUserFlightList = LitJson.JsonMapper.ToObject<List<VOCombatPlane>>(PlayerPrefs.GetString("VOUserFlightList"));
+		List<VOCombatPlane> voUserFlightList = LitJson.JsonMapper.ToObject<List<VOCombatPlane>>(PlayerPrefs.GetString("VOUserFlightList"));
 		
 
 		
@@ -492,8 +489,7 @@ public partial class Script__GameManager : MonoBehaviour,IPointerDownHandler, IP
 			List<VOCombatPlane> voActiveFlightList = new List<VOCombatPlane>();
 			for(int i = 0; i < voUserFlightList.Count; i++)
 			{
-				VOCombatPlane voCombatPlane = new VOCombatPlane();
-				voCombatPlane = voUserFlightList[i];
+				VOCombatPlane voCombatPlane = voUserFlightList[i];
 				if (objAlliancePlane.transform.FindChild(voCombatPlane.name).GetComponent<Script__ObjectControl>().count > 0)
 				{
 					voActiveFlightList.Add(voCombatPlane);
@@ -507,8 +503,7 @@ public partial class Script__GameManager : MonoBehaviour,IPointerDownHandler, IP
 			{
 				if (i == nRandom)
 				{
-					VOCombatPlane voCombatPlane = new VOCombatPlane ();
-					voCombatPlane = voActiveFlightList[i];
+					VOCombatPlane voCombatPlane = voActiveFlightList[i];
 					if (objAlliancePlane.transform.FindChild(voCombatPlane.name).GetComponent<Script__ObjectControl>().count > 0)
 					{
 						targetName = voCombatPlane.name;
@@ -614,8 +609,7 @@ public partial class Script__GameManager : MonoBehaviour,IPointerDownHandler, IP
 		
 			if(level < 91)
 			{
-				VOLevelWarShip myShip = new VOLevelWarShip();
-				myShip = LitJson.JsonMapper.ToObject<VOLevelWarShip>(PlayerPrefs.GetString("level_no:" + level));
+				VOLevelWarShip myShip = LitJson.JsonMapper.ToObject<VOLevelWarShip>(PlayerPrefs.GetString("level_no:" + level));
 
 				SHIP1_Script__ObjectControl.defense = myShip.defense + defense_value;
 				SHIP1_Script__ObjectControl.defenseMax = myShip.defense + defense_value;
@@ -626,10 +620,8 @@ public partial class Script__GameManager : MonoBehaviour,IPointerDownHandler, IP
 			{
 				// Integer math: level 200 gives 200 * 500 * 21 = 2,100,000. Above level 6900, or once
 				// the value would pass the int range, it is clamped to 2,000,000,000.
-				int levelCal = level * (500 * (1 + level / 10)) + defense_value;
 				if( level > 6900 || (long)level * (500 * (1 + level / 10)) + defense_value > int.MaxValue )
 				{
-					levelCal = 2000000000;
 					SHIP1_Script__ObjectControl.defense = 2000000000;
 					SHIP1_Script__ObjectControl.defenseMax = 2000000000;	
 					textMaxDefense.text = 2000000000.ToString ("N0") + "<color='yellow'>+" + defense_value + "</color>";
@@ -643,12 +635,10 @@ public partial class Script__GameManager : MonoBehaviour,IPointerDownHandler, IP
 			}
 		}
 		
-		List<VOCombatPlane> COMBAT_FLIGHT_LIST = new List<VOCombatPlane> ();
-		COMBAT_FLIGHT_LIST = LitJson.JsonMapper.ToObject<List<VOCombatPlane>> (PlayerPrefs.GetString ("VOUserFlightList"));
+		List<VOCombatPlane> COMBAT_FLIGHT_LIST = LitJson.JsonMapper.ToObject<List<VOCombatPlane>> (PlayerPrefs.GetString ("VOUserFlightList"));
 
 		for (int i = 0; i < COMBAT_FLIGHT_LIST.Count; i++) {
-			VOCombatPlane myFlight = new VOCombatPlane ();
-			myFlight = COMBAT_FLIGHT_LIST [i];
+			VOCombatPlane myFlight = COMBAT_FLIGHT_LIST [i];
 
 			if (myFlight.count > 0)
             {
@@ -680,8 +670,7 @@ public partial class Script__GameManager : MonoBehaviour,IPointerDownHandler, IP
                 myScript.type = myFlight.type;
 
                 if (isDefenseRefresh) {
-                    VOCombatPlane voCombatPlane = new VOCombatPlane();
-                    voCombatPlane = LitJson.JsonMapper.ToObject<VOCombatPlane>(PlayerPrefs.GetString(myFlight.name));
+                    VOCombatPlane voCombatPlane = LitJson.JsonMapper.ToObject<VOCombatPlane>(PlayerPrefs.GetString(myFlight.name));
 
                     myScript.defenseMax = voCombatPlane.maxDefense + defense_value;
                     myScript.defense = voCombatPlane.maxDefense + defense_value;

@@ -145,8 +145,6 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
                     parameter.Add("encryption_user_no", PlayerPrefs.GetString("encryption_user_no"));
                     parameter.Add("other_user_no", item.user_no);
                     parameter.Add("ver", this.voUserInfo.ver);
-                    // This replaces the dictionary made just above; only this second one is sent.
-                    dictionary = new Dictionary<string, string>();
                     dictionary.Add("jsonData", JsonMapper.ToJson(parameter));
 
                     Singleton<Script__API>.GetInstance.callAPI("getUserDetailInfo", "getUserDetailInfo", dictionary);
@@ -415,14 +413,12 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
         GameObject.Find("PANEL_USER_DETAIL").gameObject.transform.FindChild("DETAIL_HOME").gameObject.transform.FindChild("Button").GetComponent<Button>().interactable = true;
 
         #region
-        VOCommonCode voUserListHome = new VOCommonCode();
-
         // The detail is sent through JSON again so that level becomes a string before it is mapped
         // to VOCommonCode, which battle() takes.
         string TEXT_CHANGE = JsonMapper.ToJson(voUserListDetail);
         LitJson.JsonData TEXT_CHANGE2 = JsonMapper.ToObject(TEXT_CHANGE);
         TEXT_CHANGE2["level"] = TEXT_CHANGE2["level"].ToString();
-        voUserListHome = JsonMapper.ToObject<VOCommonCode>(TEXT_CHANGE2.ToJson());
+        VOCommonCode voUserListHome = JsonMapper.ToObject<VOCommonCode>(TEXT_CHANGE2.ToJson());
 
         // Old listeners are cleared first; otherwise every detail view would add one more handler,
         // and one click would start several battles against players seen earlier.

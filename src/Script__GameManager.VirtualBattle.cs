@@ -149,8 +149,6 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 		GameObject.Find("PANEL_VIRTUAL_BATTLE").gameObject.transform.FindChild("PANEL_AWAY").gameObject.transform.FindChild("TEXT_ID").GetComponent<Text>().text = voUserInfo.teamname;
 		GameObject.Find("PANEL_VIRTUAL_BATTLE").gameObject.transform.FindChild("PANEL_AWAY").gameObject.transform.FindChild("Image").GetComponent<Image>().sprite = sprNation[Convert.ToInt32(voUserInfo.nation) - 1];		
 		
-		
-		JsonData jsonListFlightList = JsonMapper.ToObject(this.jsonListFlightList);
 	
 		string jsonStringAwayInfo = JsonMapper.ToJson(voUserInfo);
 		JsonData jsonInfoAway = JsonMapper.ToObject(jsonStringAwayInfo);
@@ -442,8 +440,7 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 	/// </summary>
 	public void refreshStaticPower (string jsonStringHomeInfo, string mode) {
 		if (!script__Battle.isBattle) {
-			VOCommonCode voUserListHome = new VOCommonCode();
-			voUserListHome = JsonMapper.ToObject<VOCommonCode>(jsonStringHomeInfo);
+			VOCommonCode voUserListHome = JsonMapper.ToObject<VOCommonCode>(jsonStringHomeInfo);
 			battle(voUserListHome, false, mode);
 		}
 	}

@@ -162,10 +162,9 @@ public class Script__UgradeItem : MonoBehaviour {
 		if(null != objMenu1) {
 
 			//=> json parse
-			VOCombatPlane combatPlane1 = new VOCombatPlane();
 			// The menu's base stats come from PlayerPrefs JSON stored under the unit type, with
 			// the upgrade bonus shown next to them.
-			combatPlane1 = JsonMapper.ToObject<VOCombatPlane>(PlayerPrefs.GetString(this.type));
+			VOCombatPlane combatPlane1 = JsonMapper.ToObject<VOCombatPlane>(PlayerPrefs.GetString(this.type));
 			
 			//=> sync
 			if(this.field_name + "_value" == "defense_value") {
