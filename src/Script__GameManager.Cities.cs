@@ -43,8 +43,8 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 
 		// Items from the previous listing are destroyed first, so calling this again rebuilds the
 		// list instead of appending to it.
-		GameObject[] temp = GameObject.FindGameObjectsWithTag("USER_LIST_ITEM");
-		foreach (GameObject g in temp)
+		GameObject[] listItems = GameObject.FindGameObjectsWithTag("USER_LIST_ITEM");
+		foreach (GameObject g in listItems)
 		{
 			Destroy(g);
 		}
@@ -53,12 +53,12 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 		// matches the i-th item created below.
 		userDetailList = new Dictionary<int, object>();
 
-		Vector3 vec3tmp = new Vector3();
+		Vector3 prevItemPos = new Vector3();
 
 		for (int i = 0; i < listCityCommonCode.Count; i++)
         { 
 			Dictionary<string, object> dic = new Dictionary<string, object>();
-			Dictionary<string, string> dic2 = new Dictionary<string, string>();
+			Dictionary<string, string> dicPostData = new Dictionary<string, string>();
 		 
 			VOCommonCode voUserList = listCityCommonCode[i];
 
@@ -93,13 +93,13 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 			{
 				
 				dic.Add("code_list_no", voUserList.code_list_no);
-				dic2.Add("jsonData", JsonMapper.ToJson(dic));
-				Script__API.GetInstance.callAPI("getCityDetailInfo", nation, dic2);
+				dicPostData.Add("jsonData", JsonMapper.ToJson(dic));
+				Script__API.GetInstance.callAPI("getCityDetailInfo", nation, dicPostData);
 
 
 
 				rect.transform.localPosition = objPrefabCityItem.transform.localPosition;
-				vec3tmp = rect.transform.localPosition;
+				prevItemPos = rect.transform.localPosition;
 			}
  
 			else
@@ -107,8 +107,8 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 
 				// Every later row is placed 32 units below the previous one. For example, if the
 				// first row is at y = 0, the third is at y = -64.
-				rect.transform.localPosition = new Vector3(vec3tmp.x, vec3tmp.y - 32f, vec3tmp.z);
-				vec3tmp = rect.transform.localPosition;
+				rect.transform.localPosition = new Vector3(prevItemPos.x, prevItemPos.y - 32f, prevItemPos.z);
+				prevItemPos = rect.transform.localPosition;
 		 
 			}
 
@@ -122,16 +122,16 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 
 			obj.transform.FindChild("TEXT_COIN").GetComponent<Text>().text = voUserList.value_2;
 
-			// A fresh payload is built for each row. dic2 is declared inside the loop, so each
+			// A fresh payload is built for each row. dicPostData is declared inside the loop, so each
 			// button's closure keeps its own city's code_list_no.
 			dic = new Dictionary<string, object>();
 			dic.Add("code_list_no", voUserList.code_list_no);
-			dic2 = new Dictionary<string, string>();
-			dic2.Add("jsonData", JsonMapper.ToJson(dic));
+			dicPostData = new Dictionary<string, string>();
+			dicPostData.Add("jsonData", JsonMapper.ToJson(dic));
 			// Listeners are cleared before adding, so each button sends exactly one detail
 			// request.
 			obj.GetComponent<Button>().onClick.RemoveAllListeners();
-			obj.GetComponent<Button>().onClick.AddListener(() => Script__API.GetInstance.callAPI("getCityDetailInfo", nation, dic2));
+			obj.GetComponent<Button>().onClick.AddListener(() => Script__API.GetInstance.callAPI("getCityDetailInfo", nation, dicPostData));
 
 
 		}
@@ -168,8 +168,8 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 					GameObject.Find("PANEL_WORLDMAP").gameObject.transform.FindChild("PANEL_CITY").gameObject.SetActive(true);
 					GameObject.Find("PANEL_WORLDMAP").gameObject.transform.FindChild("PANEL_CITY").gameObject.transform.FindChild("PANEL_USER_DETAIL").gameObject.SetActive(true);
 		
-	  GameObject userListItemHome = GameObject.Find("PANEL_USER_DETAIL").gameObject.transform.FindChild("DETAIL_HOME").gameObject;
-      GameObject userListItemAway = GameObject.Find("PANEL_USER_DETAIL").gameObject.transform.FindChild("DETAIL_AWAY").gameObject;
+	  GameObject homeUserDetail = GameObject.Find("PANEL_USER_DETAIL").gameObject.transform.FindChild("DETAIL_HOME").gameObject;
+      GameObject awayUserDetail = GameObject.Find("PANEL_USER_DETAIL").gameObject.transform.FindChild("DETAIL_AWAY").gameObject;
 
 		//내 도시 상세정보시
 		if (voUserListHome.teamname == voUserInfo.teamname)
@@ -177,12 +177,12 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 			GameObject.Find("PANEL_USER_DETAIL").gameObject.transform.FindChild("DETAIL_HOME").gameObject.transform.FindChild("Button").GetComponent<Button>().interactable = true;
 
 			GameObject.Find("PANEL_USER_DETAIL").gameObject.transform.FindChild("DETAIL_HOME").gameObject.transform.FindChild("Button").gameObject.transform.FindChild("Text").GetComponent<Text>().text = "<color='green'>코인수거</color>";
-			userListItemHome.transform.FindChild("Button").GetComponent<Button>().onClick.RemoveAllListeners();
-			userListItemHome.transform.FindChild("Button").GetComponent<Button>().onClick.AddListener(() => callGetCityReward());
+			homeUserDetail.transform.FindChild("Button").GetComponent<Button>().onClick.RemoveAllListeners();
+			homeUserDetail.transform.FindChild("Button").GetComponent<Button>().onClick.AddListener(() => callGetCityReward());
 
-			userListItemAway.transform.FindChild("Button").gameObject.SetActive(true);
-			userListItemAway.transform.FindChild("Button").GetComponent<Button>().onClick.RemoveAllListeners();
-			userListItemAway.transform.FindChild("Button").GetComponent<Button>().onClick.AddListener(() => callGetCityGiveUp());
+			awayUserDetail.transform.FindChild("Button").gameObject.SetActive(true);
+			awayUserDetail.transform.FindChild("Button").GetComponent<Button>().onClick.RemoveAllListeners();
+			awayUserDetail.transform.FindChild("Button").GetComponent<Button>().onClick.AddListener(() => callGetCityGiveUp());
 		
 
 		}
@@ -190,7 +190,7 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 
         { 
 			// For someone else's city the give-up button is hidden.
-			userListItemAway.transform.FindChild("Button").gameObject.SetActive(false);
+			awayUserDetail.transform.FindChild("Button").gameObject.SetActive(false);
 			     
              
 			// A nonzero value_5 together with upt_time of 5 or less locks the attack button and
@@ -208,10 +208,10 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 				GameObject.Find("PANEL_USER_DETAIL").gameObject.transform.FindChild("DETAIL_HOME").gameObject.transform.FindChild("Button").GetComponent<Button>().interactable = true;
 
 			GameObject.Find("PANEL_USER_DETAIL").gameObject.transform.FindChild("DETAIL_HOME").gameObject.transform.FindChild("Button").gameObject.transform.FindChild("Text").GetComponent<Text>().text = "<color='green'>점령</color>";
-			userListItemHome.transform.FindChild("Button").GetComponent<Button>().onClick.RemoveAllListeners();
+			homeUserDetail.transform.FindChild("Button").GetComponent<Button>().onClick.RemoveAllListeners();
 			// The lambda captures voUserListHome, so the attack always uses the city shown when
 			// the panel was built.
-			userListItemHome.transform.FindChild("Button").GetComponent<Button>().onClick.AddListener(() => battle(voUserListHome, true, "conquer"));
+			homeUserDetail.transform.FindChild("Button").GetComponent<Button>().onClick.AddListener(() => battle(voUserListHome, true, "conquer"));
 			}
 			
 
@@ -228,68 +228,68 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 		// bonuses run 10 to 300 and defence bonuses 800 to 90000. Example: F14da_val "40" and
 		// F16df_val "100" give (40+10) + (100+2500) = 2650. Null, empty or "0" values add nothing,
 		// bonus included.
-		ulong fStaticHome = 0;
+		ulong homeStaticPower = 0;
 		if (voUserListHome.F14da_val != null && voUserListHome.F14da_val != string.Empty && voUserListHome.F14da_val != "0")
 		{
 
-			fStaticHome += Convert.ToUInt64(voUserListHome.F14da_val) + 10;
+			homeStaticPower += Convert.ToUInt64(voUserListHome.F14da_val) + 10;
 		}
 		if (voUserListHome.F16da_val != null && voUserListHome.F16da_val != string.Empty && voUserListHome.F16da_val != "0")
 		{
 
-			fStaticHome += Convert.ToUInt64(voUserListHome.F16da_val) + 25;
+			homeStaticPower += Convert.ToUInt64(voUserListHome.F16da_val) + 25;
 		}
 		if (voUserListHome.F18da_val != null && voUserListHome.F18da_val != string.Empty && voUserListHome.F18da_val != "0")
 		{
 
-			fStaticHome += Convert.ToUInt64(voUserListHome.F18da_val) + 50;
+			homeStaticPower += Convert.ToUInt64(voUserListHome.F18da_val) + 50;
 		}
 		if (voUserListHome.F15da_val != null && voUserListHome.F15da_val != string.Empty && voUserListHome.F15da_val != "0")
 		{
 
-			fStaticHome += Convert.ToUInt64(voUserListHome.F15da_val) + 100;
+			homeStaticPower += Convert.ToUInt64(voUserListHome.F15da_val) + 100;
 		}
 		if (voUserListHome.F35da_val != null && voUserListHome.F35da_val != string.Empty && voUserListHome.F35da_val != "0")
 		{
 
-			fStaticHome += Convert.ToUInt64(voUserListHome.F35da_val) + 200;
+			homeStaticPower += Convert.ToUInt64(voUserListHome.F35da_val) + 200;
 		}
 		if (voUserListHome.F22da_val != null && voUserListHome.F22da_val != string.Empty && voUserListHome.F22da_val != "0")
 		{
 
-			fStaticHome += Convert.ToUInt64(voUserListHome.F22da_val) + 300;
+			homeStaticPower += Convert.ToUInt64(voUserListHome.F22da_val) + 300;
 		}
 		if (voUserListHome.F14df_val != null && voUserListHome.F14df_val != string.Empty && voUserListHome.F14df_val != "0")
 		{
 
-			fStaticHome += Convert.ToUInt64(voUserListHome.F14df_val) + 800;
+			homeStaticPower += Convert.ToUInt64(voUserListHome.F14df_val) + 800;
 		}
 		if (voUserListHome.F16df_val != null && voUserListHome.F16df_val != string.Empty && voUserListHome.F16df_val != "0")
 		{
 
-			fStaticHome += Convert.ToUInt64(voUserListHome.F16df_val) + 2500;
+			homeStaticPower += Convert.ToUInt64(voUserListHome.F16df_val) + 2500;
 		}
 		if (voUserListHome.F18df_val != null && voUserListHome.F18df_val != string.Empty && voUserListHome.F18df_val != "0")
 		{
 
-			fStaticHome += Convert.ToUInt64(voUserListHome.F18df_val) + 5000;
+			homeStaticPower += Convert.ToUInt64(voUserListHome.F18df_val) + 5000;
 		}
 		if (voUserListHome.F15df_val != null && voUserListHome.F15df_val != string.Empty && voUserListHome.F15df_val != "0")
 		{
 
-			fStaticHome += Convert.ToUInt64(voUserListHome.F15df_val) + 20000;
+			homeStaticPower += Convert.ToUInt64(voUserListHome.F15df_val) + 20000;
 		}
 
 		if (voUserListHome.F35df_val != null && voUserListHome.F35df_val != string.Empty && voUserListHome.F35df_val != "0")
 		{
 
-			fStaticHome += Convert.ToUInt64(voUserListHome.F35df_val) + 30000;
+			homeStaticPower += Convert.ToUInt64(voUserListHome.F35df_val) + 30000;
 		}
 
 		if (voUserListHome.F22df_val != null && voUserListHome.F22df_val != string.Empty && voUserListHome.F22df_val != "0")
 		{
 
-			fStaticHome += Convert.ToUInt64(voUserListHome.F22df_val) + 90000;
+			homeStaticPower += Convert.ToUInt64(voUserListHome.F22df_val) + 90000;
 		}
 
 		 
@@ -306,199 +306,199 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 
 		// Nation codes are 1-based: nation "1" selects sprNation[0]. A non-numeric nation throws
 		// in Convert.ToInt32.
-		userListItemHome.transform.FindChild("IMG_NATION").GetComponent<Image>().sprite = sprNation[Convert.ToInt32(voUserListHome.nation) - 1];
+		homeUserDetail.transform.FindChild("IMG_NATION").GetComponent<Image>().sprite = sprNation[Convert.ToInt32(voUserListHome.nation) - 1];
 
-		userListItemHome.transform.FindChild("TEXT_TEAM_NAME").GetComponent<Text>().text = voUserListHome.code_name + " :" + voUserListHome.teamname;
+		homeUserDetail.transform.FindChild("TEXT_TEAM_NAME").GetComponent<Text>().text = voUserListHome.code_name + " :" + voUserListHome.teamname;
 
 
 
-		userListItemHome.transform.FindChild("IMG_LEAGUE").FindChild("Text").gameObject.GetComponent<Text>().text = voUserListHome.league_name;
+		homeUserDetail.transform.FindChild("IMG_LEAGUE").FindChild("Text").gameObject.GetComponent<Text>().text = voUserListHome.league_name;
 		// The base league sprite is set first. League 6 alone switches to the second sprite, and
 		// leagues 1 to 6 each set a tint. Any other number keeps whatever tint the image already
 		// had.
-		userListItemHome.transform.FindChild("IMG_LEAGUE").gameObject.GetComponent<Image>().sprite = sprLeagueVIP[0];
+		homeUserDetail.transform.FindChild("IMG_LEAGUE").gameObject.GetComponent<Image>().sprite = sprLeagueVIP[0];
 
 		if (voUserListHome.league_no == 1)
 		{
-			userListItemHome.transform.FindChild("IMG_LEAGUE").gameObject.GetComponent<Image>().color = new Color32(255, 255, 0, 255);
+			homeUserDetail.transform.FindChild("IMG_LEAGUE").gameObject.GetComponent<Image>().color = new Color32(255, 255, 0, 255);
 		}
 		else if (voUserListHome.league_no == 2)
 		{
-			userListItemHome.transform.FindChild("IMG_LEAGUE").gameObject.GetComponent<Image>().color = new Color32(0, 255, 0, 255);
+			homeUserDetail.transform.FindChild("IMG_LEAGUE").gameObject.GetComponent<Image>().color = new Color32(0, 255, 0, 255);
 		}
 		else if (voUserListHome.league_no == 3)
 		{
-			userListItemHome.transform.FindChild("IMG_LEAGUE").gameObject.GetComponent<Image>().color = new Color32(0, 255, 255, 255);
+			homeUserDetail.transform.FindChild("IMG_LEAGUE").gameObject.GetComponent<Image>().color = new Color32(0, 255, 255, 255);
 		}
 		else if (voUserListHome.league_no == 4)
 		{
-			userListItemHome.transform.FindChild("IMG_LEAGUE").gameObject.GetComponent<Image>().color = new Color32(255, 0, 0, 255);
+			homeUserDetail.transform.FindChild("IMG_LEAGUE").gameObject.GetComponent<Image>().color = new Color32(255, 0, 0, 255);
 
 		}
 		else if (voUserListHome.league_no == 5)
 		{
-			userListItemHome.transform.FindChild("IMG_LEAGUE").gameObject.GetComponent<Image>().color = new Color32(0, 0, 0, 255);
+			homeUserDetail.transform.FindChild("IMG_LEAGUE").gameObject.GetComponent<Image>().color = new Color32(0, 0, 0, 255);
 		}
 		else if (voUserListHome.league_no == 6)
 		{
-			userListItemHome.transform.FindChild("IMG_LEAGUE").gameObject.GetComponent<Image>().color = new Color32(255, 255, 255, 255);
-			userListItemHome.transform.FindChild("IMG_LEAGUE").gameObject.GetComponent<Image>().sprite = sprLeagueVIP[1];
+			homeUserDetail.transform.FindChild("IMG_LEAGUE").gameObject.GetComponent<Image>().color = new Color32(255, 255, 255, 255);
+			homeUserDetail.transform.FindChild("IMG_LEAGUE").gameObject.GetComponent<Image>().sprite = sprLeagueVIP[1];
 		}
-		userListItemHome.transform.FindChild("TEXT_NP").GetComponent<Text>().text = voUserListHome.level.ToString();
-		userListItemHome.transform.FindChild("TEXT_STATIC_POWER").GetComponent<Text>().text = fStaticHome.ToString();
+		homeUserDetail.transform.FindChild("TEXT_NP").GetComponent<Text>().text = voUserListHome.level.ToString();
+		homeUserDetail.transform.FindChild("TEXT_STATIC_POWER").GetComponent<Text>().text = homeStaticPower.ToString();
 		// Army counts are shown only for the selected city. The player's side shows levels and
 		// static power but no army values.
-		userListItemHome.transform.FindChild("TEXT_ARMY_F14_VALUE").GetComponent<Text>().text = voUserListHome.value_6;
-		userListItemHome.transform.FindChild("TEXT_ARMY_F16_VALUE").GetComponent<Text>().text = voUserListHome.value_7;
-		userListItemHome.transform.FindChild("TEXT_ARMY_F18_VALUE").GetComponent<Text>().text = voUserListHome.value_8;
-		userListItemHome.transform.FindChild("TEXT_ARMY_F15_VALUE").GetComponent<Text>().text = voUserListHome.value_9;
-		userListItemHome.transform.FindChild("TEXT_ARMY_F35_VALUE").GetComponent<Text>().text = voUserListHome.value_10;
-		userListItemHome.transform.FindChild("TEXT_ARMY_F22_VALUE").GetComponent<Text>().text = voUserListHome.value_11;
+		homeUserDetail.transform.FindChild("TEXT_ARMY_F14_VALUE").GetComponent<Text>().text = voUserListHome.value_6;
+		homeUserDetail.transform.FindChild("TEXT_ARMY_F16_VALUE").GetComponent<Text>().text = voUserListHome.value_7;
+		homeUserDetail.transform.FindChild("TEXT_ARMY_F18_VALUE").GetComponent<Text>().text = voUserListHome.value_8;
+		homeUserDetail.transform.FindChild("TEXT_ARMY_F15_VALUE").GetComponent<Text>().text = voUserListHome.value_9;
+		homeUserDetail.transform.FindChild("TEXT_ARMY_F35_VALUE").GetComponent<Text>().text = voUserListHome.value_10;
+		homeUserDetail.transform.FindChild("TEXT_ARMY_F22_VALUE").GetComponent<Text>().text = voUserListHome.value_11;
 
-		userListItemHome.transform.FindChild("TEXT_DEFNESE_F14_VALUE").GetComponent<Text>().text = voUserListHome.F14df_lvl;
-		userListItemHome.transform.FindChild("TEXT_DEFNESE_F16_VALUE").GetComponent<Text>().text = voUserListHome.F16df_lvl;
-		userListItemHome.transform.FindChild("TEXT_DEFNESE_F18_VALUE").GetComponent<Text>().text = voUserListHome.F18df_lvl;
-		userListItemHome.transform.FindChild("TEXT_DEFNESE_F15_VALUE").GetComponent<Text>().text = voUserListHome.F15df_lvl;
-		userListItemHome.transform.FindChild("TEXT_DEFNESE_F35_VALUE").GetComponent<Text>().text = voUserListHome.F35df_lvl;
-		userListItemHome.transform.FindChild("TEXT_DEFNESE_F22_VALUE").GetComponent<Text>().text = voUserListHome.F22df_lvl;
+		homeUserDetail.transform.FindChild("TEXT_DEFNESE_F14_VALUE").GetComponent<Text>().text = voUserListHome.F14df_lvl;
+		homeUserDetail.transform.FindChild("TEXT_DEFNESE_F16_VALUE").GetComponent<Text>().text = voUserListHome.F16df_lvl;
+		homeUserDetail.transform.FindChild("TEXT_DEFNESE_F18_VALUE").GetComponent<Text>().text = voUserListHome.F18df_lvl;
+		homeUserDetail.transform.FindChild("TEXT_DEFNESE_F15_VALUE").GetComponent<Text>().text = voUserListHome.F15df_lvl;
+		homeUserDetail.transform.FindChild("TEXT_DEFNESE_F35_VALUE").GetComponent<Text>().text = voUserListHome.F35df_lvl;
+		homeUserDetail.transform.FindChild("TEXT_DEFNESE_F22_VALUE").GetComponent<Text>().text = voUserListHome.F22df_lvl;
 
-		userListItemHome.transform.FindChild("TEXT_DAMAGE_F14_VALUE").GetComponent<Text>().text = voUserListHome.F14da_lvl;
-		userListItemHome.transform.FindChild("TEXT_DAMAGE_F16_VALUE").GetComponent<Text>().text = voUserListHome.F16da_lvl;
-		userListItemHome.transform.FindChild("TEXT_DAMAGE_F18_VALUE").GetComponent<Text>().text = voUserListHome.F18da_lvl;
-		userListItemHome.transform.FindChild("TEXT_DAMAGE_F15_VALUE").GetComponent<Text>().text = voUserListHome.F15da_lvl;
-		userListItemHome.transform.FindChild("TEXT_DAMAGE_F35_VALUE").GetComponent<Text>().text = voUserListHome.F35da_lvl;
-		userListItemHome.transform.FindChild("TEXT_DAMAGE_F22_VALUE").GetComponent<Text>().text = voUserListHome.F22da_lvl;
+		homeUserDetail.transform.FindChild("TEXT_DAMAGE_F14_VALUE").GetComponent<Text>().text = voUserListHome.F14da_lvl;
+		homeUserDetail.transform.FindChild("TEXT_DAMAGE_F16_VALUE").GetComponent<Text>().text = voUserListHome.F16da_lvl;
+		homeUserDetail.transform.FindChild("TEXT_DAMAGE_F18_VALUE").GetComponent<Text>().text = voUserListHome.F18da_lvl;
+		homeUserDetail.transform.FindChild("TEXT_DAMAGE_F15_VALUE").GetComponent<Text>().text = voUserListHome.F15da_lvl;
+		homeUserDetail.transform.FindChild("TEXT_DAMAGE_F35_VALUE").GetComponent<Text>().text = voUserListHome.F35da_lvl;
+		homeUserDetail.transform.FindChild("TEXT_DAMAGE_F22_VALUE").GetComponent<Text>().text = voUserListHome.F22da_lvl;
 
 		// The player's own strength uses the same slot bonuses as the selected city, so the two
 		// totals can be compared directly.
-		ulong fStaticAway = 0;
+		ulong awayStaticPower = 0;
 		/////BOTTOM 자기자신 city//////////	
 		if (voUserInfo.F14da_val != null && voUserInfo.F14da_val != string.Empty && voUserInfo.F14da_val != "0")
 		{
 
-			fStaticAway += Convert.ToUInt64(voUserInfo.F14da_val) + 10;
+			awayStaticPower += Convert.ToUInt64(voUserInfo.F14da_val) + 10;
 		}
 		if (voUserInfo.F16da_val != null && voUserInfo.F16da_val != string.Empty && voUserInfo.F16da_val != "0")
 		{
 
-			fStaticAway += Convert.ToUInt64(voUserInfo.F16da_val) + 25;
+			awayStaticPower += Convert.ToUInt64(voUserInfo.F16da_val) + 25;
 		}
 		if (voUserInfo.F18da_val != null && voUserInfo.F18da_val != string.Empty && voUserInfo.F18da_val != "0")
 		{
 
-			fStaticAway += Convert.ToUInt64(voUserInfo.F18da_val) + 50;
+			awayStaticPower += Convert.ToUInt64(voUserInfo.F18da_val) + 50;
 		}
 		if (voUserInfo.F15da_val != null && voUserInfo.F15da_val != string.Empty && voUserInfo.F15da_val != "0")
 		{
 
-			fStaticAway += Convert.ToUInt64(voUserInfo.F15da_val) + 100;
+			awayStaticPower += Convert.ToUInt64(voUserInfo.F15da_val) + 100;
 		}
 		if (voUserInfo.F35da_val != null && voUserInfo.F35da_val != string.Empty && voUserInfo.F35da_val != "0")
 		{
 
-			fStaticAway += Convert.ToUInt64(voUserInfo.F35da_val) + 200;
+			awayStaticPower += Convert.ToUInt64(voUserInfo.F35da_val) + 200;
 		}
 		if (voUserInfo.F22da_val != null && voUserInfo.F22da_val != string.Empty && voUserInfo.F22da_val != "0")
 		{
 
-			fStaticAway += Convert.ToUInt64(voUserInfo.F22da_val) + 300;
+			awayStaticPower += Convert.ToUInt64(voUserInfo.F22da_val) + 300;
 		}
 		if (voUserInfo.F14df_val != null && voUserInfo.F14df_val != string.Empty && voUserInfo.F14df_val != "0")
 		{
 
-			fStaticAway += Convert.ToUInt64(voUserInfo.F14df_val) + 800;
+			awayStaticPower += Convert.ToUInt64(voUserInfo.F14df_val) + 800;
 		}
 		if (voUserInfo.F16df_val != null && voUserInfo.F16df_val != string.Empty && voUserInfo.F16df_val != "0")
 		{
 
-			fStaticAway += Convert.ToUInt64(voUserInfo.F16df_val) + 2500;
+			awayStaticPower += Convert.ToUInt64(voUserInfo.F16df_val) + 2500;
 		}
 		if (voUserInfo.F18df_val != null && voUserInfo.F18df_val != string.Empty && voUserInfo.F18df_val != "0")
 		{
 
-			fStaticAway += Convert.ToUInt64(voUserInfo.F18df_val) + 5000;
+			awayStaticPower += Convert.ToUInt64(voUserInfo.F18df_val) + 5000;
 		}
 		if (voUserInfo.F15df_val != null && voUserInfo.F15df_val != string.Empty && voUserInfo.F15df_val != "0")
 		{
 
-			fStaticAway += Convert.ToUInt64(voUserInfo.F15df_val) + 20000;
+			awayStaticPower += Convert.ToUInt64(voUserInfo.F15df_val) + 20000;
 		}
 
 		if (voUserInfo.F35df_val != null && voUserInfo.F35df_val != string.Empty && voUserInfo.F35df_val != "0")
 		{
 
-			fStaticAway += Convert.ToUInt64(voUserInfo.F35df_val) + 30000;
+			awayStaticPower += Convert.ToUInt64(voUserInfo.F35df_val) + 30000;
 		}
 
 		if (voUserInfo.F22df_val != null && voUserInfo.F22df_val != string.Empty && voUserInfo.F22df_val != "0")
 		{
 
-			fStaticAway += Convert.ToUInt64(voUserInfo.F22df_val) + 90000;
+			awayStaticPower += Convert.ToUInt64(voUserInfo.F22df_val) + 90000;
 		}
 
 
 
 		// This reads the player's nation without the fallback applied above, so it must already
 		// hold a numeric code of 1 or more.
-		userListItemAway.transform.FindChild("IMG_NATION").GetComponent<Image>().sprite = sprNation[Convert.ToInt32(voUserInfo.nation) - 1];
+		awayUserDetail.transform.FindChild("IMG_NATION").GetComponent<Image>().sprite = sprNation[Convert.ToInt32(voUserInfo.nation) - 1];
 
 
-		userListItemAway.transform.FindChild("TEXT_TEAM_NAME").GetComponent<Text>().text = voUserInfo.teamname;
+		awayUserDetail.transform.FindChild("TEXT_TEAM_NAME").GetComponent<Text>().text = voUserInfo.teamname;
 
 
 
-		userListItemAway.transform.FindChild("IMG_LEAGUE").FindChild("Text").gameObject.GetComponent<Text>().text = voUserInfo.league_name;
-		userListItemAway.transform.FindChild("IMG_LEAGUE").gameObject.GetComponent<Image>().sprite = sprLeagueVIP[0];
+		awayUserDetail.transform.FindChild("IMG_LEAGUE").FindChild("Text").gameObject.GetComponent<Text>().text = voUserInfo.league_name;
+		awayUserDetail.transform.FindChild("IMG_LEAGUE").gameObject.GetComponent<Image>().sprite = sprLeagueVIP[0];
 
 		if (voUserInfo.league_no == 1)
 		{
-			userListItemAway.transform.FindChild("IMG_LEAGUE").gameObject.GetComponent<Image>().color = new Color32(255, 255, 0, 255);
+			awayUserDetail.transform.FindChild("IMG_LEAGUE").gameObject.GetComponent<Image>().color = new Color32(255, 255, 0, 255);
 		}
 		else if (voUserInfo.league_no == 2)
 		{
-			userListItemAway.transform.FindChild("IMG_LEAGUE").gameObject.GetComponent<Image>().color = new Color32(0, 255, 0, 255);
+			awayUserDetail.transform.FindChild("IMG_LEAGUE").gameObject.GetComponent<Image>().color = new Color32(0, 255, 0, 255);
 		}
 		else if (voUserInfo.league_no == 3)
 		{
-			userListItemAway.transform.FindChild("IMG_LEAGUE").gameObject.GetComponent<Image>().color = new Color32(0, 255, 255, 255);
+			awayUserDetail.transform.FindChild("IMG_LEAGUE").gameObject.GetComponent<Image>().color = new Color32(0, 255, 255, 255);
 		}
 		else if (voUserInfo.league_no == 4)
 		{
-			userListItemAway.transform.FindChild("IMG_LEAGUE").gameObject.GetComponent<Image>().color = new Color32(255, 0, 0, 255);
+			awayUserDetail.transform.FindChild("IMG_LEAGUE").gameObject.GetComponent<Image>().color = new Color32(255, 0, 0, 255);
 
 		}
 		else if (voUserInfo.league_no == 5)
 		{
-			userListItemAway.transform.FindChild("IMG_LEAGUE").gameObject.GetComponent<Image>().color = new Color32(0, 0, 0, 255);
+			awayUserDetail.transform.FindChild("IMG_LEAGUE").gameObject.GetComponent<Image>().color = new Color32(0, 0, 0, 255);
 		}
 		else if (voUserInfo.league_no == 6)
 		{
-			userListItemAway.transform.FindChild("IMG_LEAGUE").gameObject.GetComponent<Image>().color = new Color32(255, 255, 255, 255);
-			userListItemAway.transform.FindChild("IMG_LEAGUE").gameObject.GetComponent<Image>().sprite = sprLeagueVIP[1];
+			awayUserDetail.transform.FindChild("IMG_LEAGUE").gameObject.GetComponent<Image>().color = new Color32(255, 255, 255, 255);
+			awayUserDetail.transform.FindChild("IMG_LEAGUE").gameObject.GetComponent<Image>().sprite = sprLeagueVIP[1];
 		}
-		userListItemAway.transform.FindChild("TEXT_NP").GetComponent<Text>().text = voUserInfo.level.ToString();
-		userListItemAway.transform.FindChild("TEXT_STATIC_POWER").GetComponent<Text>().text = fStaticAway.ToString();
+		awayUserDetail.transform.FindChild("TEXT_NP").GetComponent<Text>().text = voUserInfo.level.ToString();
+		awayUserDetail.transform.FindChild("TEXT_STATIC_POWER").GetComponent<Text>().text = awayStaticPower.ToString();
 
-		userListItemAway.transform.FindChild("TEXT_DEFNESE_F14_VALUE").GetComponent<Text>().text = voUserInfo.F14df_lvl;
-		userListItemAway.transform.FindChild("TEXT_DEFNESE_F16_VALUE").GetComponent<Text>().text = voUserInfo.F16df_lvl;
-		userListItemAway.transform.FindChild("TEXT_DEFNESE_F18_VALUE").GetComponent<Text>().text = voUserInfo.F18df_lvl;
-		userListItemAway.transform.FindChild("TEXT_DEFNESE_F15_VALUE").GetComponent<Text>().text = voUserInfo.F15df_lvl;
-		userListItemAway.transform.FindChild("TEXT_DEFNESE_F35_VALUE").GetComponent<Text>().text = voUserInfo.F35df_lvl;
-		userListItemAway.transform.FindChild("TEXT_DEFNESE_F22_VALUE").GetComponent<Text>().text = voUserInfo.F22df_lvl;
+		awayUserDetail.transform.FindChild("TEXT_DEFNESE_F14_VALUE").GetComponent<Text>().text = voUserInfo.F14df_lvl;
+		awayUserDetail.transform.FindChild("TEXT_DEFNESE_F16_VALUE").GetComponent<Text>().text = voUserInfo.F16df_lvl;
+		awayUserDetail.transform.FindChild("TEXT_DEFNESE_F18_VALUE").GetComponent<Text>().text = voUserInfo.F18df_lvl;
+		awayUserDetail.transform.FindChild("TEXT_DEFNESE_F15_VALUE").GetComponent<Text>().text = voUserInfo.F15df_lvl;
+		awayUserDetail.transform.FindChild("TEXT_DEFNESE_F35_VALUE").GetComponent<Text>().text = voUserInfo.F35df_lvl;
+		awayUserDetail.transform.FindChild("TEXT_DEFNESE_F22_VALUE").GetComponent<Text>().text = voUserInfo.F22df_lvl;
 
-		userListItemAway.transform.FindChild("TEXT_DAMAGE_F14_VALUE").GetComponent<Text>().text = voUserInfo.F14da_lvl;
-		userListItemAway.transform.FindChild("TEXT_DAMAGE_F16_VALUE").GetComponent<Text>().text = voUserInfo.F16da_lvl;
-		userListItemAway.transform.FindChild("TEXT_DAMAGE_F18_VALUE").GetComponent<Text>().text = voUserInfo.F18da_lvl;
-		userListItemAway.transform.FindChild("TEXT_DAMAGE_F15_VALUE").GetComponent<Text>().text = voUserInfo.F15da_lvl;
-		userListItemAway.transform.FindChild("TEXT_DAMAGE_F35_VALUE").GetComponent<Text>().text = voUserInfo.F35da_lvl;
-		userListItemAway.transform.FindChild("TEXT_DAMAGE_F22_VALUE").GetComponent<Text>().text = voUserInfo.F22da_lvl;
+		awayUserDetail.transform.FindChild("TEXT_DAMAGE_F14_VALUE").GetComponent<Text>().text = voUserInfo.F14da_lvl;
+		awayUserDetail.transform.FindChild("TEXT_DAMAGE_F16_VALUE").GetComponent<Text>().text = voUserInfo.F16da_lvl;
+		awayUserDetail.transform.FindChild("TEXT_DAMAGE_F18_VALUE").GetComponent<Text>().text = voUserInfo.F18da_lvl;
+		awayUserDetail.transform.FindChild("TEXT_DAMAGE_F15_VALUE").GetComponent<Text>().text = voUserInfo.F15da_lvl;
+		awayUserDetail.transform.FindChild("TEXT_DAMAGE_F35_VALUE").GetComponent<Text>().text = voUserInfo.F35da_lvl;
+		awayUserDetail.transform.FindChild("TEXT_DAMAGE_F22_VALUE").GetComponent<Text>().text = voUserInfo.F22da_lvl;
 
 		//도전하기 파워칸 에너지바 채워질 퍼센트
-		GameObject.Find("PANEL_USER_DETAIL").gameObject.transform.FindChild("STATIC_BAR").gameObject.GetComponent<EnergyBar>().valueCurrent = Convert.ToInt32(fStaticAway);
+		GameObject.Find("PANEL_USER_DETAIL").gameObject.transform.FindChild("STATIC_BAR").gameObject.GetComponent<EnergyBar>().valueCurrent = Convert.ToInt32(awayStaticPower);
 		// The bar fills by the player's share of the combined power. For example, 1350 against
 		// 2650 shows 1350 out of 4000. Both conversions throw OverflowException if a total exceeds
 		// int.MaxValue.
-		GameObject.Find("PANEL_USER_DETAIL").gameObject.transform.FindChild("STATIC_BAR").gameObject.GetComponent<EnergyBar>().SetValueMax(Convert.ToInt32(fStaticHome + fStaticAway));
+		GameObject.Find("PANEL_USER_DETAIL").gameObject.transform.FindChild("STATIC_BAR").gameObject.GetComponent<EnergyBar>().SetValueMax(Convert.ToInt32(homeStaticPower + awayStaticPower));
 	}
 
 

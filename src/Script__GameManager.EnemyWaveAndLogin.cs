@@ -70,10 +70,10 @@ public partial class Script__GameManager : MonoBehaviour, IPointerUpHandler, IPo
 			isSkyBattle = false;
 			for(int i = 0; i < list.Count; i++)
 			{
-				VOCombatPlane voFlightList = list[i];
+				VOCombatPlane voEnemyPlane = list[i];
 				// One active listed plane is enough to count as an ongoing sky battle and skip
 				// this round's spawn.
-				if(GameObject.Find("ENEMY_PLANE").gameObject.transform.FindChild(voFlightList.name).gameObject.activeSelf)
+				if(GameObject.Find("ENEMY_PLANE").gameObject.transform.FindChild(voEnemyPlane.name).gameObject.activeSelf)
 				{
 					isSkyBattle = true;
 				}
@@ -218,7 +218,7 @@ public partial class Script__GameManager : MonoBehaviour, IPointerUpHandler, IPo
 	public void item()
 	{
 		isPopUp = true;
-		float fCoinGrowth = Convert.ToSingle(ulCoinGrowth * 3000);
+		float fCoinAmount = Convert.ToSingle(ulCoinGrowth * 3000);
 		GameObject.Find("PANEL_POPUP").gameObject.transform.FindChild("PANEL_ITEM").gameObject.SetActive(true);
 		// When the level booster's end time has passed, nJumpLevel drops back to 1 before the
 		// labels are built, so the +5 and +10 items show as buyable again.
@@ -230,11 +230,11 @@ public partial class Script__GameManager : MonoBehaviour, IPointerUpHandler, IPo
 		}
 		GameObject objPopUp = GameObject.Find ("PANEL_POPUP").gameObject.transform.FindChild ("PANEL_ITEM").gameObject;
 		objPopUp.transform.FindChild ("ITEM1").gameObject.transform.FindChild ("Text").GetComponent<Text> ().text = LanguageManager.Instance.GetTextValue ("ads1");
-		objPopUp.transform.FindChild ("ITEM2").gameObject.transform.FindChild ("Text").GetComponent<Text> ().text = LanguageManager.Instance.GetTextValue ("ads2").Replace("#{coin}", fCoinGrowth.ToString("N0"));
-		fCoinGrowth = Convert.ToSingle(ulCoinGrowth * 3000000);
-		objPopUp.transform.FindChild ("ITEM3").gameObject.transform.FindChild ("Text").GetComponent<Text> ().text = "VIP를위한 <color='yellow'>코인 #{coin}개</color> 구매 ".Replace("#{coin}", fCoinGrowth.ToString("N0"));
-		fCoinGrowth = Convert.ToSingle(ulCoinGrowth * 10000000);
-		objPopUp.transform.FindChild ("ITEM4").gameObject.transform.FindChild ("Text").GetComponent<Text> ().text = "VIP를위한 <color='yellow'>코인 #{coin}개</color> 구매 ".Replace("#{coin}", fCoinGrowth.ToString("N0"));
+		objPopUp.transform.FindChild ("ITEM2").gameObject.transform.FindChild ("Text").GetComponent<Text> ().text = LanguageManager.Instance.GetTextValue ("ads2").Replace("#{coin}", fCoinAmount.ToString("N0"));
+		fCoinAmount = Convert.ToSingle(ulCoinGrowth * 3000000);
+		objPopUp.transform.FindChild ("ITEM3").gameObject.transform.FindChild ("Text").GetComponent<Text> ().text = "VIP를위한 <color='yellow'>코인 #{coin}개</color> 구매 ".Replace("#{coin}", fCoinAmount.ToString("N0"));
+		fCoinAmount = Convert.ToSingle(ulCoinGrowth * 10000000);
+		objPopUp.transform.FindChild ("ITEM4").gameObject.transform.FindChild ("Text").GetComponent<Text> ().text = "VIP를위한 <color='yellow'>코인 #{coin}개</color> 구매 ".Replace("#{coin}", fCoinAmount.ToString("N0"));
 
 		if(nJumpLevel != 5) {
 			objPopUp.transform.FindChild ("ITEM5").gameObject.transform.FindChild ("Text").GetComponent<Text> ().text = "48시간 레벨 부스터 : <color='yellow'>+5 LEVEL </color>";	

@@ -93,16 +93,16 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 		// trigger 등록
 		// upgrade text
 		EventTrigger trigger = objMenu.transform.FindChild("TEXT_PRICE").gameObject.GetComponent<EventTrigger>();
-		EventTrigger.Entry Upgrade = new EventTrigger.Entry();
-		Upgrade.eventID = EventTriggerType.PointerClick;
-		Upgrade.callback = new EventTrigger.TriggerEvent();
+		EventTrigger.Entry buyEntry = new EventTrigger.Entry();
+		buyEntry.eventID = EventTriggerType.PointerClick;
+		buyEntry.callback = new EventTrigger.TriggerEvent();
 
-		UnityEngine.Events.UnityAction<BaseEventData> callbackUpgrade = new UnityEngine.Events.UnityAction<BaseEventData>(buyFlight);
-		Upgrade.callback.RemoveAllListeners();
-		Upgrade.callback.AddListener(callbackUpgrade);
+		UnityEngine.Events.UnityAction<BaseEventData> callbackBuy = new UnityEngine.Events.UnityAction<BaseEventData>(buyFlight);
+		buyEntry.callback.RemoveAllListeners();
+		buyEntry.callback.AddListener(callbackBuy);
 		// A click on the price text buys one unit through buyFlight, which finds the row as the
 		// parent of the clicked object.
-		trigger.delegates.Add(Upgrade);
+		trigger.delegates.Add(buyEntry);
 
 
 		// The saved state for each flight is stored under its own name. It decides the starting
@@ -127,7 +127,7 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 		// The listener ignores the new toggle value. It writes the full flight info captured for
 		// this row back under the flight name.
 		objMenu.transform.FindChild("TOGGLE_AUTO_BUY").gameObject.GetComponent<Toggle>().onValueChanged.AddListener(
-			(String) => setPlayerPrefs(voGameFlightInfo.name, LitJson.JsonMapper.ToJson(voGameFlightInfo))
+			(isOn) => setPlayerPrefs(voGameFlightInfo.name, LitJson.JsonMapper.ToJson(voGameFlightInfo))
 		);
 
 	}
@@ -249,19 +249,19 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 				// 겜업글 리스트(db로부터 filter 적용된 상태) 에서 현재 조건이 같은 type의 기체 image를 찾아서 위치 변경.
 				if(jsonGameUpgradeList[jsonIndex]["type"].ToString() == objFlight.name) {
 					int levelvalue = 1;
-					int damagevalue = 0;
+					int upgradeValue = 0;
 					if(gameUpgradeList.ContainsKey(jsonGameUpgradeList[jsonIndex]["field_name"].ToString()+"_level")) {
 						levelvalue = gameUpgradeList[jsonGameUpgradeList[jsonIndex]["field_name"].ToString()+"_level"];
 					} else {
 						gameUpgradeList.Add(jsonGameUpgradeList[jsonIndex]["field_name"].ToString()+"_level", 1);
 					}
 					if(gameUpgradeList.ContainsKey(jsonGameUpgradeList[jsonIndex]["field_name"].ToString()+"_value")) {
-						damagevalue = gameUpgradeList[jsonGameUpgradeList[jsonIndex]["field_name"].ToString()+"_value"];
+						upgradeValue = gameUpgradeList[jsonGameUpgradeList[jsonIndex]["field_name"].ToString()+"_value"];
 					} else {
 						gameUpgradeList.Add(jsonGameUpgradeList[jsonIndex]["field_name"].ToString()+"_value", 0);
 					}
 					gameUpgradeList[jsonGameUpgradeList[jsonIndex]["field_name"].ToString()+"_level"] = levelvalue;
-					gameUpgradeList[jsonGameUpgradeList[jsonIndex]["field_name"].ToString()+"_value"] = damagevalue;
+					gameUpgradeList[jsonGameUpgradeList[jsonIndex]["field_name"].ToString()+"_value"] = upgradeValue;
 				}
 			}// end of json gameupgradelist
 
@@ -377,19 +377,19 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 				// 겜업글 리스트(db로부터 filter 적용된 상태) 에서 현재 조건이 같은 type의 기체 image를 찾아서 위치 변경.
 				if(jsonGameUpgradeList[jsonIndex]["type"].ToString() == objFlight.name) {
 					int levelvalue = 1;
-					int damagevalue = 0;
+					int upgradeValue = 0;
 					if(gameUpgradeList.ContainsKey(jsonGameUpgradeList[jsonIndex]["field_name"].ToString()+"_level")) {
 						levelvalue = gameUpgradeList[jsonGameUpgradeList[jsonIndex]["field_name"].ToString()+"_level"];
 					} else {
 						gameUpgradeList.Add(jsonGameUpgradeList[jsonIndex]["field_name"].ToString()+"_level", 1);
 					}
 					if(gameUpgradeList.ContainsKey(jsonGameUpgradeList[jsonIndex]["field_name"].ToString()+"_value")) {
-						damagevalue = gameUpgradeList[jsonGameUpgradeList[jsonIndex]["field_name"].ToString()+"_value"];
+						upgradeValue = gameUpgradeList[jsonGameUpgradeList[jsonIndex]["field_name"].ToString()+"_value"];
 					} else {
 						gameUpgradeList.Add(jsonGameUpgradeList[jsonIndex]["field_name"].ToString()+"_value", 0);
 					}
 					gameUpgradeList[jsonGameUpgradeList[jsonIndex]["field_name"].ToString()+"_level"] = levelvalue;
-					gameUpgradeList[jsonGameUpgradeList[jsonIndex]["field_name"].ToString()+"_value"] = damagevalue;
+					gameUpgradeList[jsonGameUpgradeList[jsonIndex]["field_name"].ToString()+"_value"] = upgradeValue;
 				}
 			}// end of json gameupgradelist
 

@@ -59,7 +59,7 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
         }
 
         /* 팀 정보 리스트 */
-        Vector3 vector3 = Vector3.zero;
+        Vector3 lastPosition = Vector3.zero;
         // Standings rows are placed in list order, and the rank text is just the index plus one.
         // The server list must already be sorted by standing.
         for (int i = 0; i < myLeagueTeamList.Count; i++)
@@ -75,13 +75,13 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
                 // The first row sits at y = 50 and each later row is 27 below the one before it.
                 // Four teams land at y = 50, 23, -4 and -31. The previous line's assignment is
                 // overwritten here.
-                rt.transform.localPosition = new Vector3(vector3.x, 50f, vector3.z);
-                vector3 = rt.transform.localPosition;
+                rt.transform.localPosition = new Vector3(lastPosition.x, 50f, lastPosition.z);
+                lastPosition = rt.transform.localPosition;
             }
             else
             {
-                rt.transform.localPosition = new Vector3(vector3.x, vector3.y - 27f, vector3.z);
-                vector3 = rt.transform.localPosition;
+                rt.transform.localPosition = new Vector3(lastPosition.x, lastPosition.y - 27f, lastPosition.z);
+                lastPosition = rt.transform.localPosition;
             }
             // Scale and rotation are copied from the prefab after SetParent. SetParent keeps world
             // space by default, so without this the rows could pick up the parent's transform.
@@ -135,7 +135,7 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
         rectTransform.sizeDelta = new Vector2(340f, (myLeagueVSList.Count * 27));
 
         /* VS 화면 변경 */
-        vector3 = Vector3.zero;
+        lastPosition = Vector3.zero;
         for (int i = 0; i < myLeagueVSList.Count; i++)
         {
             VOMyLeagueVSList voMyLeagueVSList = myLeagueVSList[i];
@@ -149,13 +149,13 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
                 // The first matchup row starts near the top of the content: Count × 12.7, which is
                 // a little under half the height. With 10 rows it starts at y = 127, and the rest
                 // step down by 27.
-                roRectTransform.transform.localPosition = new Vector3(vector3.x, myLeagueVSList.Count * 12.7f, vector3.z);
-                vector3 = roRectTransform.transform.localPosition;
+                roRectTransform.transform.localPosition = new Vector3(lastPosition.x, myLeagueVSList.Count * 12.7f, lastPosition.z);
+                lastPosition = roRectTransform.transform.localPosition;
             }
             else
             {
-                roRectTransform.transform.localPosition = new Vector3(vector3.x, vector3.y - 27f, vector3.z);
-                vector3 = roRectTransform.transform.localPosition;
+                roRectTransform.transform.localPosition = new Vector3(lastPosition.x, lastPosition.y - 27f, lastPosition.z);
+                lastPosition = roRectTransform.transform.localPosition;
             }
             roRectTransform.transform.localScale = PF_LEAGUE_VS_ITEM.transform.localScale;
             roRectTransform.transform.localRotation = PF_LEAGUE_VS_ITEM.transform.localRotation;

@@ -71,11 +71,11 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 		}
 
 		// 업그레이드 범위 적용 
-		int defense_default_value = 0;
+		int defense_value = 0;
 		System.Collections.Generic.Dictionary<string, int> hashUpgradeList = objAlliance.GetComponent<Script__ObjectControl> ().hashUpgradeList;
 		// A missing defense upgrade entry counts as a bonus of 0.
 		if (hashUpgradeList.ContainsKey ("defense_value")) {
-			defense_default_value = hashUpgradeList ["defense_value"];
+			defense_value = hashUpgradeList ["defense_value"];
 		}
 
 		// 방어력 적용
@@ -101,11 +101,11 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 			this.ulCoinGrowth = System.Convert.ToUInt64 (vo.getCoin);	// 보상 값 변경 
 			// Ship defense is the level table value plus the purchased defense upgrade. Both
 			// current and max are reset, so a level change fully restores defense.
-			SHIP1_Script__ObjectControl.defense = vo.defense + defense_default_value; // 기본 방어력
-			SHIP1_Script__ObjectControl.defenseMax = vo.defense + defense_default_value; // 기본 방어력
+			SHIP1_Script__ObjectControl.defense = vo.defense + defense_value; // 기본 방어력
+			SHIP1_Script__ObjectControl.defenseMax = vo.defense + defense_value; // 기본 방어력
 
 			// (+15) 텍스트에서 back을 위한 하드코등, <color='yello'> 할퍼온 추가 방어력 </color>
-			this.textMaxDefense.text = vo.defense.ToString("N0")+"<color='yellow'>+"+defense_default_value+"</color>";
+			this.textMaxDefense.text = vo.defense.ToString("N0")+"<color='yellow'>+"+defense_value+"</color>";
 
 			// 적의 공격속도
 			this.fEnemyAttackTerm = System.Convert.ToSingle(vo.enemy_attack_term);
@@ -155,17 +155,17 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 			// before the upgrade bonus.
 			// Past level 6900, or once the formula would pass the int range, defense is
 			// pinned to a fixed 2,000,000,000 instead of using the formula.
-			if (level > 6900 || (long)level * (500 * (1 + level/10)) + defense_default_value > int.MaxValue) {
+			if (level > 6900 || (long)level * (500 * (1 + level/10)) + defense_value > int.MaxValue) {
 				SHIP1_Script__ObjectControl.defense = 2000000000; // 기본 방어력
 				SHIP1_Script__ObjectControl.defenseMax = 2000000000; // 기본 방어력
 				// (+15) 텍스트에서 back을 위한 하드코등, <color='yello'> 할퍼온 추가 방어력 </color>
-				this.textMaxDefense.text = (2000000000).ToString("N0")+"<color='yellow'>+"+defense_default_value+"</color>";
+				this.textMaxDefense.text = (2000000000).ToString("N0")+"<color='yellow'>+"+defense_value+"</color>";
 			}
 			else {
-				SHIP1_Script__ObjectControl.defense = (level * (500 * (1 + level/10))) + defense_default_value; // 기본 방어력
-				SHIP1_Script__ObjectControl.defenseMax = (level * (500 * (1 + level/10))) + defense_default_value; // 기본 방어력
+				SHIP1_Script__ObjectControl.defense = (level * (500 * (1 + level/10))) + defense_value; // 기본 방어력
+				SHIP1_Script__ObjectControl.defenseMax = (level * (500 * (1 + level/10))) + defense_value; // 기본 방어력
 				// (+15) 텍스트에서 back을 위한 하드코등, <color='yello'> 할퍼온 추가 방어력 </color>
-				this.textMaxDefense.text = (level * (500 * (1 + level/10))).ToString("N0")+"<color='yellow'>+"+defense_default_value+"</color>";
+				this.textMaxDefense.text = (level * (500 * (1 + level/10))).ToString("N0")+"<color='yellow'>+"+defense_value+"</color>";
 			}
 
 			// Above level 8000 the enemy attack interval rises from 1 to 8.

@@ -403,11 +403,11 @@ public partial class Script__GameManager : MonoBehaviour {
     {
 		if (isPopUp == false) {
 			
-			GameObject[] popuPlus = GameObject.FindGameObjectsWithTag ("POPUP");
+			GameObject[] openPopups = GameObject.FindGameObjectsWithTag ("POPUP");
 
 			// The count still includes the popup being closed, so one or fewer means this is the
 			// last open popup. Only then is the popup flag cleared.
-			if (popuPlus.Length <= 1) {
+			if (openPopups.Length <= 1) {
 				this.isPopUp = false;
 			}
 
@@ -449,8 +449,8 @@ public partial class Script__GameManager : MonoBehaviour {
 
             foreach (GameObject homeObj in homeObjs)
             {
-                Script__BattleFlight homdObjScript__BattleFlight = homeObj.GetComponent<Script__BattleFlight>();
-                homdObjScript__BattleFlight.count = 0;
+                Script__BattleFlight homeObjScript__BattleFlight = homeObj.GetComponent<Script__BattleFlight>();
+                homeObjScript__BattleFlight.count = 0;
                 homeObj.transform.FindChild("INPUT_COUNT").GetComponent<InputField>().onValueChange.RemoveAllListeners();
                 homeObj.transform.FindChild("INPUT_COUNT").GetComponent<InputField>().text = "0";
 

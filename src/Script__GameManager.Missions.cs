@@ -147,7 +147,7 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 
 		GameObject.Find ("PANEL_WORLDMAP").gameObject.transform.FindChild ("PANEL_MISSION").gameObject.SetActive (true);
 		GameObject.Find ("PANEL_WORLDMAP").gameObject.transform.FindChild ("PANEL_MISSION").gameObject.transform.FindChild ("PANEL_MISSION_DETAIL").gameObject.SetActive (true);
-		GameObject txtMissionTitle = GameObject.Find ("PANEL_MISSION").gameObject.transform.FindChild ("PANEL_MISSION_DETAIL").gameObject;
+		GameObject objMissionDetail = GameObject.Find ("PANEL_MISSION").gameObject.transform.FindChild ("PANEL_MISSION_DETAIL").gameObject;
 
 		Dictionary<string, object> parm = new Dictionary<string , object>();
 		parm.Add ("encryption_user_no", PlayerPrefs.GetString("encryption_user_no"));
@@ -158,19 +158,19 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 
 		// The detail button is rewired on every call to send setMissionInfo for the mission now
 		// shown, not one shown earlier.
-		txtMissionTitle.transform.FindChild ("Button").GetComponent<UnityEngine.UI.Button>().onClick.RemoveAllListeners();
-		txtMissionTitle.transform.FindChild ("Button").GetComponent<UnityEngine.UI.Button> ().onClick.AddListener (delegate {
+		objMissionDetail.transform.FindChild ("Button").GetComponent<UnityEngine.UI.Button>().onClick.RemoveAllListeners();
+		objMissionDetail.transform.FindChild ("Button").GetComponent<UnityEngine.UI.Button> ().onClick.AddListener (delegate {
 			Singleton<Script__API>.GetInstance.callAPI("setMissionInfo", "setMissionInfo", dic);
 		});
-		txtMissionTitle.transform.FindChild("TEXT_MISSION_NAME").GetComponent<UnityEngine.UI.Text>().text = voMyMissionInfo.mission_name;
+		objMissionDetail.transform.FindChild("TEXT_MISSION_NAME").GetComponent<UnityEngine.UI.Text>().text = voMyMissionInfo.mission_name;
 		// The running timer is stopped before the detail fields are replaced, so it never counts
 		// down with the previous mission's values. It is restarted below only for research in
 		// progress.
-		txtMissionTitle.GetComponent<Script__MissionDetailInfo> ().stopMissionTimer ();
-		txtMissionTitle.GetComponent<Script__MissionDetailInfo> ().mission_group_code = voMyMissionInfo.mission_group_code;
-		txtMissionTitle.GetComponent<Script__MissionDetailInfo> ().mission_code = voMyMissionInfo.mission_code;
-		txtMissionTitle.GetComponent<Script__MissionDetailInfo> ().object_value = voMyMissionInfo.object_value;
-		txtMissionTitle.GetComponent<Script__MissionDetailInfo> ().seconde_diff = voMyMissionInfo.seconde_diff;
+		objMissionDetail.GetComponent<Script__MissionDetailInfo> ().stopMissionTimer ();
+		objMissionDetail.GetComponent<Script__MissionDetailInfo> ().mission_group_code = voMyMissionInfo.mission_group_code;
+		objMissionDetail.GetComponent<Script__MissionDetailInfo> ().mission_code = voMyMissionInfo.mission_code;
+		objMissionDetail.GetComponent<Script__MissionDetailInfo> ().object_value = voMyMissionInfo.object_value;
+		objMissionDetail.GetComponent<Script__MissionDetailInfo> ().seconde_diff = voMyMissionInfo.seconde_diff;
 
 
 		if (!"0".Equals (voMyMissionInfo.reward_1)) {
@@ -178,9 +178,9 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 			// not a non-negative whole number.
 			float rewardCoin = Convert.ToSingle(ulCoinGrowth * Convert.ToUInt64 (voMyMissionInfo.reward_1));
 
-			txtMissionTitle.transform.FindChild("TEXT_REWARD_COIN").GetComponent<UnityEngine.UI.Text>().text = rewardCoin.ToString("N0");		
+			objMissionDetail.transform.FindChild("TEXT_REWARD_COIN").GetComponent<UnityEngine.UI.Text>().text = rewardCoin.ToString("N0");		
 		} else {
-			txtMissionTitle.transform.FindChild("TEXT_REWARD_COIN").GetComponent<UnityEngine.UI.Text>().text = "0";		
+			objMissionDetail.transform.FindChild("TEXT_REWARD_COIN").GetComponent<UnityEngine.UI.Text>().text = "0";		
 		}
 
 		// When reward_2 is set, it is added as a flat amount and the coin text is overwritten with
@@ -189,23 +189,23 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 		if (!"0".Equals (voMyMissionInfo.reward_2)) {
 			float rewardCoin = Convert.ToSingle (ulCoinGrowth * Convert.ToUInt64 (voMyMissionInfo.reward_1)) + Convert.ToSingle (Convert.ToUInt64(voMyMissionInfo.reward_2));
 
-			txtMissionTitle.transform.FindChild ("TEXT_REWARD_COIN").GetComponent<UnityEngine.UI.Text> ().text = rewardCoin.ToString ("N0");		
+			objMissionDetail.transform.FindChild ("TEXT_REWARD_COIN").GetComponent<UnityEngine.UI.Text> ().text = rewardCoin.ToString ("N0");		
 		}
 
 		if (!"0".Equals (voMyMissionInfo.reward_3)) {
-			float Minig = Convert.ToSingle(Convert.ToUInt64(voMyMissionInfo.reward_3));
+			float rewardIron = Convert.ToSingle(Convert.ToUInt64(voMyMissionInfo.reward_3));
 
-			txtMissionTitle.transform.FindChild("TEXT_REWARD_IRON").GetComponent<UnityEngine.UI.Text>().text = Minig.ToString("N0");
+			objMissionDetail.transform.FindChild("TEXT_REWARD_IRON").GetComponent<UnityEngine.UI.Text>().text = rewardIron.ToString("N0");
 		} else { 
-			txtMissionTitle.transform.FindChild("TEXT_REWARD_IRON").GetComponent<UnityEngine.UI.Text>().text = "0";
+			objMissionDetail.transform.FindChild("TEXT_REWARD_IRON").GetComponent<UnityEngine.UI.Text>().text = "0";
 		}
 
 		if (!"0".Equals (voMyMissionInfo.reward_4)) {
 			float exp = Convert.ToSingle(Convert.ToUInt64(voMyMissionInfo.reward_4));
 
-			txtMissionTitle.transform.FindChild("TEXT_REWARD_EXP").GetComponent<UnityEngine.UI.Text>().text = exp.ToString("N0");
+			objMissionDetail.transform.FindChild("TEXT_REWARD_EXP").GetComponent<UnityEngine.UI.Text>().text = exp.ToString("N0");
 		} else { 
-			txtMissionTitle.transform.FindChild("TEXT_REWARD_EXP").GetComponent<UnityEngine.UI.Text>().text = "0";
+			objMissionDetail.transform.FindChild("TEXT_REWARD_EXP").GetComponent<UnityEngine.UI.Text>().text = "0";
 		}
 
 		if("MISSION1".Equals(voMyMissionInfo.mission_group_code) || "MISSION2".Equals(voMyMissionInfo.mission_group_code) || "MISSION3".Equals(voMyMissionInfo.mission_group_code)){
@@ -213,31 +213,31 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 				// Progress toward the goal in object_value comes from a different source for each
 				// group: the player's level for MISSION1, league wins for MISSION2 and challenge
 				// level for MISSION3.
-				txtMissionTitle.transform.FindChild ("FILL_PROGRESS").gameObject.GetComponent<EnergyBar> ().valueCurrent =  level;
-				txtMissionTitle.transform.FindChild ("FILL_PROGRESS").gameObject.GetComponent<EnergyBar> ().SetValueMax (voMyMissionInfo.object_value);
-				txtMissionTitle.transform.FindChild("TEXT_PROGRESS").GetComponent<UnityEngine.UI.Text>().text = level +" / "+ voMyMissionInfo.object_value;
+				objMissionDetail.transform.FindChild ("FILL_PROGRESS").gameObject.GetComponent<EnergyBar> ().valueCurrent =  level;
+				objMissionDetail.transform.FindChild ("FILL_PROGRESS").gameObject.GetComponent<EnergyBar> ().SetValueMax (voMyMissionInfo.object_value);
+				objMissionDetail.transform.FindChild("TEXT_PROGRESS").GetComponent<UnityEngine.UI.Text>().text = level +" / "+ voMyMissionInfo.object_value;
 			} else if("MISSION2".Equals(voMyMissionInfo.mission_group_code)){
-				txtMissionTitle.transform.FindChild ("FILL_PROGRESS").gameObject.GetComponent<EnergyBar> ().valueCurrent =  Convert.ToInt32 (voMyMissionInfo.league_win_count);
-				txtMissionTitle.transform.FindChild ("FILL_PROGRESS").gameObject.GetComponent<EnergyBar> ().SetValueMax (voMyMissionInfo.object_value);
-				txtMissionTitle.transform.FindChild("TEXT_PROGRESS").GetComponent<UnityEngine.UI.Text>().text = Convert.ToInt32 (voMyMissionInfo.league_win_count) +" / "+ voMyMissionInfo.object_value;
+				objMissionDetail.transform.FindChild ("FILL_PROGRESS").gameObject.GetComponent<EnergyBar> ().valueCurrent =  Convert.ToInt32 (voMyMissionInfo.league_win_count);
+				objMissionDetail.transform.FindChild ("FILL_PROGRESS").gameObject.GetComponent<EnergyBar> ().SetValueMax (voMyMissionInfo.object_value);
+				objMissionDetail.transform.FindChild("TEXT_PROGRESS").GetComponent<UnityEngine.UI.Text>().text = Convert.ToInt32 (voMyMissionInfo.league_win_count) +" / "+ voMyMissionInfo.object_value;
 
 			} else if("MISSION3".Equals(voMyMissionInfo.mission_group_code)){
-				txtMissionTitle.transform.FindChild ("FILL_PROGRESS").gameObject.GetComponent<EnergyBar> ().valueCurrent =  Convert.ToInt32 (voMyMissionInfo.challenge_level);
-				txtMissionTitle.transform.FindChild ("FILL_PROGRESS").gameObject.GetComponent<EnergyBar> ().SetValueMax (voMyMissionInfo.object_value);
-				txtMissionTitle.transform.FindChild("TEXT_PROGRESS").GetComponent<UnityEngine.UI.Text>().text = Convert.ToInt32 (voMyMissionInfo.challenge_level) +" / "+ voMyMissionInfo.object_value;
+				objMissionDetail.transform.FindChild ("FILL_PROGRESS").gameObject.GetComponent<EnergyBar> ().valueCurrent =  Convert.ToInt32 (voMyMissionInfo.challenge_level);
+				objMissionDetail.transform.FindChild ("FILL_PROGRESS").gameObject.GetComponent<EnergyBar> ().SetValueMax (voMyMissionInfo.object_value);
+				objMissionDetail.transform.FindChild("TEXT_PROGRESS").GetComponent<UnityEngine.UI.Text>().text = Convert.ToInt32 (voMyMissionInfo.challenge_level) +" / "+ voMyMissionInfo.object_value;
 			}
 			if("N".Equals(voMyMissionInfo.confirm_tag)){
-				txtMissionTitle.transform.FindChild("Button").GetComponent<UnityEngine.UI.Image>().color = new Color(0f, 0f, 0f, 0f);
-				txtMissionTitle.transform.FindChild("Button").FindChild("Text").GetComponent<UnityEngine.UI.Text>().text = "진행중";
-				txtMissionTitle.transform.FindChild("Button").FindChild("Text").GetComponent<UnityEngine.UI.Text>().color = new Color(0f, 255f, 0f, 255f);
+				objMissionDetail.transform.FindChild("Button").GetComponent<UnityEngine.UI.Image>().color = new Color(0f, 0f, 0f, 0f);
+				objMissionDetail.transform.FindChild("Button").FindChild("Text").GetComponent<UnityEngine.UI.Text>().text = "진행중";
+				objMissionDetail.transform.FindChild("Button").FindChild("Text").GetComponent<UnityEngine.UI.Text>().color = new Color(0f, 255f, 0f, 255f);
 			} else if("A".Equals(voMyMissionInfo.confirm_tag)){
-				txtMissionTitle.transform.FindChild("Button").GetComponent<UnityEngine.UI.Image>().color = new Color(0f, 255f, 0f, 255f);
-				txtMissionTitle.transform.FindChild("Button").FindChild("Text").GetComponent<UnityEngine.UI.Text>().text = "보상받기";
-				txtMissionTitle.transform.FindChild("Button").FindChild("Text").GetComponent<UnityEngine.UI.Text>().color = new Color(255f, 255f, 255f, 255f);
+				objMissionDetail.transform.FindChild("Button").GetComponent<UnityEngine.UI.Image>().color = new Color(0f, 255f, 0f, 255f);
+				objMissionDetail.transform.FindChild("Button").FindChild("Text").GetComponent<UnityEngine.UI.Text>().text = "보상받기";
+				objMissionDetail.transform.FindChild("Button").FindChild("Text").GetComponent<UnityEngine.UI.Text>().color = new Color(255f, 255f, 255f, 255f);
 			} else if("C".Equals(voMyMissionInfo.confirm_tag)){
-				txtMissionTitle.transform.FindChild("Button").GetComponent<UnityEngine.UI.Image>().color = new Color(0f, 0f, 0f, 0f);
-				txtMissionTitle.transform.FindChild("Button").FindChild("Text").GetComponent<UnityEngine.UI.Text>().text = "미션완료";
-				txtMissionTitle.transform.FindChild("Button").FindChild("Text").GetComponent<UnityEngine.UI.Text>().color = new Color(255f, 255f, 255f, 255f);
+				objMissionDetail.transform.FindChild("Button").GetComponent<UnityEngine.UI.Image>().color = new Color(0f, 0f, 0f, 0f);
+				objMissionDetail.transform.FindChild("Button").FindChild("Text").GetComponent<UnityEngine.UI.Text>().text = "미션완료";
+				objMissionDetail.transform.FindChild("Button").FindChild("Text").GetComponent<UnityEngine.UI.Text>().color = new Color(255f, 255f, 255f, 255f);
 			}
 		} else if("MISSION4".Equals(voMyMissionInfo.mission_group_code)){
 			// Remaining research time is object_value minus seconde_diff, in seconds. For example,
@@ -252,37 +252,37 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 			// so the minutes part disappears even when hours are shown.
 			answer = answer.Replace ("00시간", string.Empty);
 			answer = answer.Replace ("00분", string.Empty);
-			txtMissionTitle.transform.FindChild("TEXT_PROGRESS").GetComponent<UnityEngine.UI.Text>().text = answer;
+			objMissionDetail.transform.FindChild("TEXT_PROGRESS").GetComponent<UnityEngine.UI.Text>().text = answer;
 			if("N".Equals(voMyMissionInfo.confirm_tag)){
-				txtMissionTitle.transform.FindChild("Button").GetComponent<UnityEngine.UI.Image>().color = new Color(0f, 255f, 0f, 255f);
-				txtMissionTitle.transform.FindChild("Button").FindChild("Text").GetComponent<UnityEngine.UI.Text>().text = "연구시작";
-				txtMissionTitle.transform.FindChild("Button").FindChild("Text").GetComponent<UnityEngine.UI.Text>().color = new Color(255f, 255f, 255f, 255f);
+				objMissionDetail.transform.FindChild("Button").GetComponent<UnityEngine.UI.Image>().color = new Color(0f, 255f, 0f, 255f);
+				objMissionDetail.transform.FindChild("Button").FindChild("Text").GetComponent<UnityEngine.UI.Text>().text = "연구시작";
+				objMissionDetail.transform.FindChild("Button").FindChild("Text").GetComponent<UnityEngine.UI.Text>().color = new Color(255f, 255f, 255f, 255f);
 
 				// A research mission that has not started shows an empty bar with a max of 0.
-				txtMissionTitle.transform.FindChild ("FILL_PROGRESS").gameObject.GetComponent<EnergyBar> ().valueCurrent = 0;
-				txtMissionTitle.transform.FindChild ("FILL_PROGRESS").gameObject.GetComponent<EnergyBar> ().SetValueMax (0);
+				objMissionDetail.transform.FindChild ("FILL_PROGRESS").gameObject.GetComponent<EnergyBar> ().valueCurrent = 0;
+				objMissionDetail.transform.FindChild ("FILL_PROGRESS").gameObject.GetComponent<EnergyBar> ().SetValueMax (0);
 			} else if("I".Equals(voMyMissionInfo.confirm_tag)){
-				txtMissionTitle.transform.FindChild("Button").GetComponent<UnityEngine.UI.Image>().color = new Color(0f, 0f, 0f, 0f);
-				txtMissionTitle.transform.FindChild("Button").FindChild("Text").GetComponent<UnityEngine.UI.Text>().text = "진행중";
-				txtMissionTitle.transform.FindChild("Button").FindChild("Text").GetComponent<UnityEngine.UI.Text>().color = new Color(0f, 255f, 0f, 255f);
-				txtMissionTitle.GetComponent<Script__MissionDetailInfo> ().startMissionTimer ();
+				objMissionDetail.transform.FindChild("Button").GetComponent<UnityEngine.UI.Image>().color = new Color(0f, 0f, 0f, 0f);
+				objMissionDetail.transform.FindChild("Button").FindChild("Text").GetComponent<UnityEngine.UI.Text>().text = "진행중";
+				objMissionDetail.transform.FindChild("Button").FindChild("Text").GetComponent<UnityEngine.UI.Text>().color = new Color(0f, 255f, 0f, 255f);
+				objMissionDetail.GetComponent<Script__MissionDetailInfo> ().startMissionTimer ();
 			} else if("A".Equals(voMyMissionInfo.confirm_tag)){
-				txtMissionTitle.transform.FindChild("Button").GetComponent<UnityEngine.UI.Image>().color = new Color(0f, 255f, 0f, 255f);
-				txtMissionTitle.transform.FindChild("Button").FindChild("Text").GetComponent<UnityEngine.UI.Text>().text = "보상받기";
-				txtMissionTitle.transform.FindChild("Button").FindChild("Text").GetComponent<UnityEngine.UI.Text>().color = new Color(255f, 255f, 255f, 255f);
-				txtMissionTitle.transform.FindChild("TEXT_PROGRESS").GetComponent<UnityEngine.UI.Text>().text = "연구완료";
+				objMissionDetail.transform.FindChild("Button").GetComponent<UnityEngine.UI.Image>().color = new Color(0f, 255f, 0f, 255f);
+				objMissionDetail.transform.FindChild("Button").FindChild("Text").GetComponent<UnityEngine.UI.Text>().text = "보상받기";
+				objMissionDetail.transform.FindChild("Button").FindChild("Text").GetComponent<UnityEngine.UI.Text>().color = new Color(255f, 255f, 255f, 255f);
+				objMissionDetail.transform.FindChild("TEXT_PROGRESS").GetComponent<UnityEngine.UI.Text>().text = "연구완료";
 
 				// For finished research (A or C), the bar is forced full at 100 of 100 and the
 				// timer text is replaced with "연구완료".
-				txtMissionTitle.transform.FindChild ("FILL_PROGRESS").gameObject.GetComponent<EnergyBar> ().valueCurrent = 100;
-				txtMissionTitle.transform.FindChild ("FILL_PROGRESS").gameObject.GetComponent<EnergyBar> ().SetValueMax (100);
+				objMissionDetail.transform.FindChild ("FILL_PROGRESS").gameObject.GetComponent<EnergyBar> ().valueCurrent = 100;
+				objMissionDetail.transform.FindChild ("FILL_PROGRESS").gameObject.GetComponent<EnergyBar> ().SetValueMax (100);
 			} else if("C".Equals(voMyMissionInfo.confirm_tag)){
-				txtMissionTitle.transform.FindChild("Button").GetComponent<UnityEngine.UI.Image>().color = new Color(0f, 0f, 0f, 0f);
-				txtMissionTitle.transform.FindChild("Button").FindChild("Text").GetComponent<UnityEngine.UI.Text>().text = "미션완료";
-				txtMissionTitle.transform.FindChild("Button").FindChild("Text").GetComponent<UnityEngine.UI.Text>().color = new Color(255f, 255f, 255f, 255f);
-				txtMissionTitle.transform.FindChild("TEXT_PROGRESS").GetComponent<UnityEngine.UI.Text>().text = "연구완료";
-				txtMissionTitle.transform.FindChild ("FILL_PROGRESS").gameObject.GetComponent<EnergyBar> ().valueCurrent = 100;
-				txtMissionTitle.transform.FindChild ("FILL_PROGRESS").gameObject.GetComponent<EnergyBar> ().SetValueMax (100);
+				objMissionDetail.transform.FindChild("Button").GetComponent<UnityEngine.UI.Image>().color = new Color(0f, 0f, 0f, 0f);
+				objMissionDetail.transform.FindChild("Button").FindChild("Text").GetComponent<UnityEngine.UI.Text>().text = "미션완료";
+				objMissionDetail.transform.FindChild("Button").FindChild("Text").GetComponent<UnityEngine.UI.Text>().color = new Color(255f, 255f, 255f, 255f);
+				objMissionDetail.transform.FindChild("TEXT_PROGRESS").GetComponent<UnityEngine.UI.Text>().text = "연구완료";
+				objMissionDetail.transform.FindChild ("FILL_PROGRESS").gameObject.GetComponent<EnergyBar> ().valueCurrent = 100;
+				objMissionDetail.transform.FindChild ("FILL_PROGRESS").gameObject.GetComponent<EnergyBar> ().SetValueMax (100);
 			}
 		}
 	}
@@ -300,30 +300,30 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 
 		// This looks up the same detail panel that getMissionInfo filled in. It assumes
 		// PANEL_MISSION is active, or GameObject.Find returns null.
-		GameObject txtMissionTitle = GameObject.Find ("PANEL_MISSION").gameObject.transform.FindChild ("PANEL_MISSION_DETAIL").gameObject;
+		GameObject objMissionDetail = GameObject.Find ("PANEL_MISSION").gameObject.transform.FindChild ("PANEL_MISSION_DETAIL").gameObject;
 
 		if("I".Equals(voMyMissionInfo.confirm_tag)){
 			// The row is found by the name given in getMissionList, so the list must have been
 			// built with the same mission.
-			GameObject listItemMissionTitle = GameObject.Find ("LIST_ITEM_MISSION").gameObject.transform.FindChild(voMyMissionInfo.mission_group_code+"_"+voMyMissionInfo.mission_code).gameObject;
-			listItemMissionTitle.transform.FindChild ("Button").GetComponent<UnityEngine.UI.Image> ().color = new Color (0f, 0f, 0f, 0f);//transparency 
-			listItemMissionTitle.transform.FindChild ("Button").FindChild ("Text").GetComponent<UnityEngine.UI.Text> ().text = "진행중";
-			listItemMissionTitle.transform.FindChild ("Button").FindChild ("Text").GetComponent<UnityEngine.UI.Text> ().color = new Color (0f, 255f, 0f, 255f);
-			txtMissionTitle.transform.FindChild ("Button").GetComponent<UnityEngine.UI.Image>().color = new Color(0f, 0f, 0f, 0f);//transparency 
-			txtMissionTitle.transform.FindChild ("Button").FindChild ("Text").GetComponent<UnityEngine.UI.Text>().text = "진행중";
-			txtMissionTitle.transform.FindChild ("Button").FindChild ("Text").GetComponent<UnityEngine.UI.Text> ().color = new Color (0f, 255f, 0f, 255f);
+			GameObject objMissionListItem = GameObject.Find ("LIST_ITEM_MISSION").gameObject.transform.FindChild(voMyMissionInfo.mission_group_code+"_"+voMyMissionInfo.mission_code).gameObject;
+			objMissionListItem.transform.FindChild ("Button").GetComponent<UnityEngine.UI.Image> ().color = new Color (0f, 0f, 0f, 0f);//transparency 
+			objMissionListItem.transform.FindChild ("Button").FindChild ("Text").GetComponent<UnityEngine.UI.Text> ().text = "진행중";
+			objMissionListItem.transform.FindChild ("Button").FindChild ("Text").GetComponent<UnityEngine.UI.Text> ().color = new Color (0f, 255f, 0f, 255f);
+			objMissionDetail.transform.FindChild ("Button").GetComponent<UnityEngine.UI.Image>().color = new Color(0f, 0f, 0f, 0f);//transparency 
+			objMissionDetail.transform.FindChild ("Button").FindChild ("Text").GetComponent<UnityEngine.UI.Text>().text = "진행중";
+			objMissionDetail.transform.FindChild ("Button").FindChild ("Text").GetComponent<UnityEngine.UI.Text> ().color = new Color (0f, 255f, 0f, 255f);
 
 			// The timer starts with the seconde_diff and object_value stored when the detail was
 			// last shown.
-			txtMissionTitle.GetComponent<Script__MissionDetailInfo> ().startMissionTimer ();
+			objMissionDetail.GetComponent<Script__MissionDetailInfo> ().startMissionTimer ();
 		} else if("C".Equals(voMyMissionInfo.confirm_tag)){
-			GameObject listItemMissionTitle = GameObject.Find ("LIST_ITEM_MISSION").gameObject.transform.FindChild(voMyMissionInfo.mission_group_code+"_"+voMyMissionInfo.mission_code).gameObject;
-			listItemMissionTitle.transform.FindChild ("Button").GetComponent<UnityEngine.UI.Image> ().color = new Color (0f, 0f, 0f, 0f);//transparency 
-			listItemMissionTitle.transform.FindChild ("Button").FindChild ("Text").GetComponent<UnityEngine.UI.Text> ().text = "미션완료";
-			listItemMissionTitle.transform.FindChild ("Button").FindChild ("Text").GetComponent<UnityEngine.UI.Text> ().color = new Color (255f, 255f, 255f, 255f);
-			txtMissionTitle.transform.FindChild ("Button").GetComponent<UnityEngine.UI.Image>().color = new Color(0f, 0f, 0f, 0f);//transparency 
-			txtMissionTitle.transform.FindChild ("Button").FindChild ("Text").GetComponent<UnityEngine.UI.Text>().text = "미션완료";
-			txtMissionTitle.transform.FindChild ("Button").FindChild ("Text").GetComponent<UnityEngine.UI.Text> ().color = new Color (255f, 255f, 255f, 255f);
+			GameObject objMissionListItem = GameObject.Find ("LIST_ITEM_MISSION").gameObject.transform.FindChild(voMyMissionInfo.mission_group_code+"_"+voMyMissionInfo.mission_code).gameObject;
+			objMissionListItem.transform.FindChild ("Button").GetComponent<UnityEngine.UI.Image> ().color = new Color (0f, 0f, 0f, 0f);//transparency 
+			objMissionListItem.transform.FindChild ("Button").FindChild ("Text").GetComponent<UnityEngine.UI.Text> ().text = "미션완료";
+			objMissionListItem.transform.FindChild ("Button").FindChild ("Text").GetComponent<UnityEngine.UI.Text> ().color = new Color (255f, 255f, 255f, 255f);
+			objMissionDetail.transform.FindChild ("Button").GetComponent<UnityEngine.UI.Image>().color = new Color(0f, 0f, 0f, 0f);//transparency 
+			objMissionDetail.transform.FindChild ("Button").FindChild ("Text").GetComponent<UnityEngine.UI.Text>().text = "미션완료";
+			objMissionDetail.transform.FindChild ("Button").FindChild ("Text").GetComponent<UnityEngine.UI.Text> ().color = new Color (255f, 255f, 255f, 255f);
 			// Rewards are applied when any of reward_iron, reward_coin and reward_NP is not "0".
 			if ("0" != (voMyMissionInfo.reward_iron) || "0" != (voMyMissionInfo.reward_coin) || "0" != (voMyMissionInfo.reward_NP)) {
 				// Iron and NP take the server's new totals rather than adding the reward locally.

@@ -148,9 +148,9 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 
 				// Old rows from any list share this tag and are removed first. Destroy takes
 				// effect at the end of the frame, so new rows can be added right away.
-				GameObject[] o = GameObject.FindGameObjectsWithTag ("USER_LIST_ITEM");
-				foreach (GameObject f in o) {
-						Destroy (f);
+				GameObject[] goUserList = GameObject.FindGameObjectsWithTag ("USER_LIST_ITEM");
+				foreach (GameObject go in goUserList) {
+						Destroy (go);
 				}
 
 				Vector3 nextChildPositionRecord = Vector3.zero;
@@ -197,31 +197,31 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 		/// </summary>
 		public void getMyCityList (string Result)
 		{
-				VOUserInfo jData = JsonMapper.ToObject<VOUserInfo> (Result);
+				VOUserInfo voResult = JsonMapper.ToObject<VOUserInfo> (Result);
 
-				if (jData.rtn_code < 0) {
-						StartCoroutine (message (jData.rtn_message, Color.red, 0f));
+				if (voResult.rtn_code < 0) {
+						StartCoroutine (message (voResult.rtn_message, Color.red, 0f));
 				}
 
 				GameObject.Find ("PANEL_MYPAGE").gameObject.transform.FindChild ("PANEL_TAP_MYCITY").gameObject.SetActive (true);
 
-				total_list_count = jData.total_list_count;
+				total_list_count = voResult.total_list_count;
 
 				// my city.
-				List<VOCommonCode> jsonArray = jData.listCityCommonCode;
+				List<VOCommonCode> cityList = voResult.listCityCommonCode;
 
 				// attack history
-				List<VOCommonCode> jsonArray2 = jData.listAttackList;
+				List<VOCommonCode> attackList = voResult.listAttackList;
 
-				GameObject[] o = GameObject.FindGameObjectsWithTag ("USER_LIST_ITEM");
-				foreach (GameObject f in o) {
-						Destroy (f);
+				GameObject[] goUserList = GameObject.FindGameObjectsWithTag ("USER_LIST_ITEM");
+				foreach (GameObject go in goUserList) {
+						Destroy (go);
 				}
 		
 				RectTransform listRectTransform = GameObject.Find ("PANEL_TAP_MYCITY").gameObject.transform.FindChild ("SCROLL_ITEM_MYCITY").transform.FindChild ("LIST_ITEM_MYCITY").GetComponent<RectTransform> ();
 				// The content height is 30 per city row, so the scroll range matches the row
 				// count.
-				listRectTransform.sizeDelta = new Vector2 (360, jsonArray.Count * 30);
+				listRectTransform.sizeDelta = new Vector2 (360, cityList.Count * 30);
 
 				// The detail map is rebuilt on every call and keyed by row index, in list order.
 				userDetailList = new Dictionary<int, object> ();
@@ -230,18 +230,18 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 
 				// The count comes from this response, but the limit comes from the cached user
 				// info.
-				GameObject.Find ("PANEL_TAP_MYCITY").transform.FindChild ("TEXT_CONQUER_COUNT_LABEL").GetComponent<Text> ().text = jsonArray.Count + " / " + voUserInfo.conquerable_count;
+				GameObject.Find ("PANEL_TAP_MYCITY").transform.FindChild ("TEXT_CONQUER_COUNT_LABEL").GetComponent<Text> ().text = cityList.Count + " / " + voUserInfo.conquerable_count;
 		
-				for (int i = 0; i < jsonArray.Count; i++) {
+				for (int i = 0; i < cityList.Count; i++) {
 			
 						Dictionary<string, object> jParams = new Dictionary<string, object> ();
 						// Each row gets its own parameter dictionary, so both button lambdas send
 						// that row's code_list_no.
 						Dictionary<string, string> dic = new Dictionary<string, string> ();
 
-						VOCommonCode voMyCity = jsonArray [i];
+						VOCommonCode voMyCity = cityList [i];
 
-						string vodata = JsonMapper.ToJson (jsonArray [i]);
+						string vodata = JsonMapper.ToJson (cityList [i]);
 						VOUserList voUserList = JsonMapper.ToObject<VOUserList> (vodata);
 
 						userDetailList.Add (i, voMyCity);
@@ -258,7 +258,7 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 								// Rows are centred in content of height count * 30, using integer
 								// division. For example, 4 rows start at 4 * 30 / 2 - 30 = 30,
 								// then 0, -30 and -60.
-								childRectTransform.transform.localPosition = new Vector3 (nextChildPositionRecord.x, jsonArray.Count * 30 / 2 - 30, nextChildPositionRecord.z);
+								childRectTransform.transform.localPosition = new Vector3 (nextChildPositionRecord.x, cityList.Count * 30 / 2 - 30, nextChildPositionRecord.z);
 								nextChildPositionRecord = childRectTransform.transform.localPosition;
 						} else {
 								childRectTransform.transform.localPosition = new Vector3 (nextChildPositionRecord.x, nextChildPositionRecord.y - 30, nextChildPositionRecord.z);
@@ -295,7 +295,7 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 
 				// Shifting by -15 per row, half the row height, aligns the content so the list
 				// opens at the top.
-				listRectTransform.anchoredPosition = new Vector2 (0, jsonArray.Count * -15);
+				listRectTransform.anchoredPosition = new Vector2 (0, cityList.Count * -15);
 
 
 				/////////////////////////////////////////////////////////////////////
@@ -304,17 +304,17 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 				listRectTransform = GameObject.Find ("PANEL_TAP_MYCITY").gameObject.transform.FindChild ("SCROLL_ITEM_ATTACKLIST").transform.FindChild ("LIST_ITEM_ATTACKLIST").GetComponent<RectTransform> ();
 				// A missing attack list gives a zero-height content area before the early return.
 				// The city list above is already drawn by then.
-				listRectTransform.sizeDelta = new Vector2 (360, (jsonArray2 == null ? 0 : jsonArray2.Count) * 20);
+				listRectTransform.sizeDelta = new Vector2 (360, (attackList == null ? 0 : attackList.Count) * 20);
 		
 				nextChildPositionRecord = Vector3.zero;
 
-				if (jsonArray2 == null) {
+				if (attackList == null) {
 						return;
 				}
 		
-				for (int i = 0; i < jsonArray2.Count; i++) {
+				for (int i = 0; i < attackList.Count; i++) {
 			
-						VOCommonCode voMyCity = jsonArray2 [i];
+						VOCommonCode voAttack = attackList [i];
 
 						GameObject objAttackListItemInst = Instantiate (objPrefabAttackListItem);
 						objAttackListItemInst.name = "PF_ATTACK_LIST_ITEM_" + i;
@@ -326,7 +326,7 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 						if (i == 0) {
 								// Same centring with 20-unit rows. For example, 3 rows give 3 * 20
 								// / 2 - 20 = 10, then -10 and -30.
-								childRectTransform.transform.localPosition = new Vector3 (nextChildPositionRecord.x, jsonArray2.Count * 20 / 2 - 20, nextChildPositionRecord.z);
+								childRectTransform.transform.localPosition = new Vector3 (nextChildPositionRecord.x, attackList.Count * 20 / 2 - 20, nextChildPositionRecord.z);
 								nextChildPositionRecord = childRectTransform.transform.localPosition;
 						} else {
 								childRectTransform.transform.localPosition = new Vector3 (nextChildPositionRecord.x, nextChildPositionRecord.y - 20, nextChildPositionRecord.z);
@@ -342,111 +342,110 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 						// Only the two known result values get a bracketed label, and the second
 						// is shown in red. Any other result is shown as given and is treated as
 						// the weapon name in the detailed report.
-						if ("방어성공".Equals (voMyCity.result)) {
+						if ("방어성공".Equals (voAttack.result)) {
 								resultString = "[방어성공]";
-						} else if ("방어실패".Equals (voMyCity.result)) {
+						} else if ("방어실패".Equals (voAttack.result)) {
 								resultString = "<color='red'>[방어실패]</color>";
 						} else {
-								resultString = voMyCity.result;
+								resultString = voAttack.result;
 						}
 
 						objAttackListItemInst.transform.FindChild ("TEXT_DESCRIPTION").gameObject.GetComponent<Text> ().text =
-			resultString + voMyCity.attack_time + " " + 
-						voMyCity.code_name + " → <color='yellow'>" + voMyCity.teamname + "</color> 점령시도..";
+			resultString + voAttack.attack_time + " " + 
+						voAttack.code_name + " → <color='yellow'>" + voAttack.teamname + "</color> 점령시도..";
 
-			// The report text is built once per row and captured by that row's button lambda. This
-			// local name hides the message coroutine method inside the loop body.
-			System.Text.StringBuilder message = new System.Text.StringBuilder ();
+			// The report text is built once per row and captured by that row's button lambda.
+			System.Text.StringBuilder report = new System.Text.StringBuilder ();
 
 			// attack_power and attack_spend_coin must be numeric strings. Convert.ToUInt64 throws
 			// on anything else and stops the rest of the list.
-			message.Append ("적은 이번전투의 <color='yellow'>" + System.Convert.ToUInt64 (voMyCity.attack_power).ToString ("N0") + "</color> 의 전투력을 끌어들이기 위해 대략 <color='yellow'>" + System.Convert.ToUInt64 (voMyCity.attack_spend_coin).ToString ("N0") + "</color> 의 코인을 사용한것으로 보임");
+			report.Append ("적은 이번전투의 <color='yellow'>" + System.Convert.ToUInt64 (voAttack.attack_power).ToString ("N0") + "</color> 의 전투력을 끌어들이기 위해 대략 <color='yellow'>" + System.Convert.ToUInt64 (voAttack.attack_spend_coin).ToString ("N0") + "</color> 의 코인을 사용한것으로 보임");
 
 
 			// The first two branches differ only in the closing line after value_6 to value_11.
 			// The third branch names the weapon and leaves out the missile levels.
-			if ("방어성공".Equals (voMyCity.result)) {
-				message.Append (voMyCity.attack_time);
-				message.Append (" 경 ");
-				message.Append ("<color='yellow'>" + voMyCity.teamname + "</color>");
-				message.Append (" 으로부터 ");
-				message.Append ("<color='yellow'>" + voMyCity.code_name + "</color>");
-				message.Append (" 공격 당함\n\n");
-				message.Append ("적은");
-				message.Append (" F14:<color='yellow'>" + voMyCity.F14_count + "</color> ");
-				message.Append (",F16:<color='yellow'>" + voMyCity.F16_count + "</color> ");
-				message.Append (",F18:<color='yellow'>" + voMyCity.F18_count + "</color> ");
-				message.Append (",F15:<color='yellow'>" + voMyCity.F15_count + "</color> ");
-				message.Append (",F35:<color='yellow'>" + voMyCity.F35_count + "</color> ");
-				message.Append (",F22:<color='yellow'>" + voMyCity.F22_count + "</color> 기가 출현하였음\n\n");
-				message.Append ("미사일 레벨은 각각 ");
-				message.Append (" F14:<color='yellow'>" + voMyCity.F14mi_lvl + "</color> ");
-				message.Append (",F16:<color='yellow'>" + voMyCity.F16mi_lvl + "</color> ");
-				message.Append (",F18:<color='yellow'>" + voMyCity.F18mi_lvl + "</color> ");
-				message.Append (",F15:<color='yellow'>" + voMyCity.F15mi_lvl + "</color> ");
-				message.Append (",F35:<color='yellow'>" + voMyCity.F35mi_lvl + "</color> ");
-				message.Append (",F22:<color='yellow'>" + voMyCity.F22mi_lvl + "</color> 였으며,\n");
-				message.Append ("\n이번 공격으로 아군은 ");
-				message.Append (" F14:<color='yellow'>" + voMyCity.value_6 + "</color> ");
-				message.Append (",F16:<color='yellow'>" + voMyCity.value_7 + "</color> ");
-				message.Append (",F18:<color='yellow'>" + voMyCity.value_8 + "</color> ");
-				message.Append (",F15:<color='yellow'>" + voMyCity.value_9 + "</color> ");
-				message.Append (",F35:<color='yellow'>" + voMyCity.value_10 + "</color> ");
-				message.Append (",F22:<color='yellow'>" + voMyCity.value_11 + "</color> ");
-				message.Append ("이 남음.\n\n");
+			if ("방어성공".Equals (voAttack.result)) {
+				report.Append (voAttack.attack_time);
+				report.Append (" 경 ");
+				report.Append ("<color='yellow'>" + voAttack.teamname + "</color>");
+				report.Append (" 으로부터 ");
+				report.Append ("<color='yellow'>" + voAttack.code_name + "</color>");
+				report.Append (" 공격 당함\n\n");
+				report.Append ("적은");
+				report.Append (" F14:<color='yellow'>" + voAttack.F14_count + "</color> ");
+				report.Append (",F16:<color='yellow'>" + voAttack.F16_count + "</color> ");
+				report.Append (",F18:<color='yellow'>" + voAttack.F18_count + "</color> ");
+				report.Append (",F15:<color='yellow'>" + voAttack.F15_count + "</color> ");
+				report.Append (",F35:<color='yellow'>" + voAttack.F35_count + "</color> ");
+				report.Append (",F22:<color='yellow'>" + voAttack.F22_count + "</color> 기가 출현하였음\n\n");
+				report.Append ("미사일 레벨은 각각 ");
+				report.Append (" F14:<color='yellow'>" + voAttack.F14mi_lvl + "</color> ");
+				report.Append (",F16:<color='yellow'>" + voAttack.F16mi_lvl + "</color> ");
+				report.Append (",F18:<color='yellow'>" + voAttack.F18mi_lvl + "</color> ");
+				report.Append (",F15:<color='yellow'>" + voAttack.F15mi_lvl + "</color> ");
+				report.Append (",F35:<color='yellow'>" + voAttack.F35mi_lvl + "</color> ");
+				report.Append (",F22:<color='yellow'>" + voAttack.F22mi_lvl + "</color> 였으며,\n");
+				report.Append ("\n이번 공격으로 아군은 ");
+				report.Append (" F14:<color='yellow'>" + voAttack.value_6 + "</color> ");
+				report.Append (",F16:<color='yellow'>" + voAttack.value_7 + "</color> ");
+				report.Append (",F18:<color='yellow'>" + voAttack.value_8 + "</color> ");
+				report.Append (",F15:<color='yellow'>" + voAttack.value_9 + "</color> ");
+				report.Append (",F35:<color='yellow'>" + voAttack.value_10 + "</color> ");
+				report.Append (",F22:<color='yellow'>" + voAttack.value_11 + "</color> ");
+				report.Append ("이 남음.\n\n");
 
-			} else if ("방어실패".Equals (voMyCity.result)) {
-				message.Append (voMyCity.attack_time);
-				message.Append (" 경 ");
-				message.Append ("<color='yellow'>" + voMyCity.teamname + "</color>");
-				message.Append (" 으로부터 ");
-				message.Append ("<color='yellow'>" + voMyCity.code_name + "</color>");
-				message.Append (" 공격 당함\n\n");
-				message.Append ("적은");
-				message.Append (" F14:<color='yellow'>" + voMyCity.F14_count + "</color> ");
-				message.Append (",F16:<color='yellow'>" + voMyCity.F16_count + "</color> ");
-				message.Append (",F18:<color='yellow'>" + voMyCity.F18_count + "</color> ");
-				message.Append (",F15:<color='yellow'>" + voMyCity.F15_count + "</color> ");
-				message.Append (",F35:<color='yellow'>" + voMyCity.F35_count + "</color> ");
-				message.Append (",F22:<color='yellow'>" + voMyCity.F22_count + "</color> 기가 출현하였음\n\n");
-				message.Append ("미사일 레벨은 각각 ");
-				message.Append (" F14:<color='yellow'>" + voMyCity.F14mi_lvl + "</color> ");
-				message.Append (",F16:<color='yellow'>" + voMyCity.F16mi_lvl + "</color> ");
-				message.Append (",F18:<color='yellow'>" + voMyCity.F18mi_lvl + "</color> ");
-				message.Append (",F15:<color='yellow'>" + voMyCity.F15mi_lvl + "</color> ");
-				message.Append (",F35:<color='yellow'>" + voMyCity.F35mi_lvl + "</color> ");
-				message.Append (",F22:<color='yellow'>" + voMyCity.F22mi_lvl + "</color> 였으며,\n");
-				message.Append ("\n이번 공격으로 남아있던 ");
-				message.Append (" F14:<color='yellow'>" + voMyCity.value_6 + "</color> ");
-				message.Append (",F16:<color='yellow'>" + voMyCity.value_7 + "</color> ");
-				message.Append (",F18:<color='yellow'>" + voMyCity.value_8 + "</color> ");
-				message.Append (",F15:<color='yellow'>" + voMyCity.value_9 + "</color> ");
-				message.Append (",F35:<color='yellow'>" + voMyCity.value_10 + "</color> ");
-				message.Append (",F22:<color='yellow'>" + voMyCity.value_11 + "</color> ");
-				message.Append ("이 모두 <color='red'>전멸함</color>.\n\n");
+			} else if ("방어실패".Equals (voAttack.result)) {
+				report.Append (voAttack.attack_time);
+				report.Append (" 경 ");
+				report.Append ("<color='yellow'>" + voAttack.teamname + "</color>");
+				report.Append (" 으로부터 ");
+				report.Append ("<color='yellow'>" + voAttack.code_name + "</color>");
+				report.Append (" 공격 당함\n\n");
+				report.Append ("적은");
+				report.Append (" F14:<color='yellow'>" + voAttack.F14_count + "</color> ");
+				report.Append (",F16:<color='yellow'>" + voAttack.F16_count + "</color> ");
+				report.Append (",F18:<color='yellow'>" + voAttack.F18_count + "</color> ");
+				report.Append (",F15:<color='yellow'>" + voAttack.F15_count + "</color> ");
+				report.Append (",F35:<color='yellow'>" + voAttack.F35_count + "</color> ");
+				report.Append (",F22:<color='yellow'>" + voAttack.F22_count + "</color> 기가 출현하였음\n\n");
+				report.Append ("미사일 레벨은 각각 ");
+				report.Append (" F14:<color='yellow'>" + voAttack.F14mi_lvl + "</color> ");
+				report.Append (",F16:<color='yellow'>" + voAttack.F16mi_lvl + "</color> ");
+				report.Append (",F18:<color='yellow'>" + voAttack.F18mi_lvl + "</color> ");
+				report.Append (",F15:<color='yellow'>" + voAttack.F15mi_lvl + "</color> ");
+				report.Append (",F35:<color='yellow'>" + voAttack.F35mi_lvl + "</color> ");
+				report.Append (",F22:<color='yellow'>" + voAttack.F22mi_lvl + "</color> 였으며,\n");
+				report.Append ("\n이번 공격으로 남아있던 ");
+				report.Append (" F14:<color='yellow'>" + voAttack.value_6 + "</color> ");
+				report.Append (",F16:<color='yellow'>" + voAttack.value_7 + "</color> ");
+				report.Append (",F18:<color='yellow'>" + voAttack.value_8 + "</color> ");
+				report.Append (",F15:<color='yellow'>" + voAttack.value_9 + "</color> ");
+				report.Append (",F35:<color='yellow'>" + voAttack.value_10 + "</color> ");
+				report.Append (",F22:<color='yellow'>" + voAttack.value_11 + "</color> ");
+				report.Append ("이 모두 <color='red'>전멸함</color>.\n\n");
 
 			} else {
-				message.Append (voMyCity.attack_time);
-				message.Append (" 경 ");
-				message.Append ("<color='yellow'>" + voMyCity.teamname + "</color>");
-				message.Append (" 으로부터 ");
-				message.Append ("<color='yellow'>" + voMyCity.code_name + "</color>");
-				message.Append (" 공격 당함\n\n");
-				message.Append ("적은 " + voMyCity.result + "를 사용하여");
-				message.Append (" F14:<color='yellow'>" + voMyCity.F14_count + "</color> ");
-				message.Append (",F16:<color='yellow'>" + voMyCity.F16_count + "</color> ");
-				message.Append (",F18:<color='yellow'>" + voMyCity.F18_count + "</color> ");
-				message.Append (",F15:<color='yellow'>" + voMyCity.F15_count + "</color> ");
-				message.Append (",F35:<color='yellow'>" + voMyCity.F35_count + "</color> ");
-				message.Append (",F22:<color='yellow'>" + voMyCity.F22_count + "</color> 를 파괴함\n\n");
-				message.Append ("\n이번 공격으로 남아있던 ");
-				message.Append (" F14:<color='yellow'>" + voMyCity.value_6 + "</color> ");
-				message.Append (",F16:<color='yellow'>" + voMyCity.value_7 + "</color> ");
-				message.Append (",F18:<color='yellow'>" + voMyCity.value_8 + "</color> ");
-				message.Append (",F15:<color='yellow'>" + voMyCity.value_9 + "</color> ");
-				message.Append (",F35:<color='yellow'>" + voMyCity.value_10 + "</color> ");
-				message.Append (",F22:<color='yellow'>" + voMyCity.value_11 + "</color> ");
-				message.Append ("이 남음.\n\n");
+				report.Append (voAttack.attack_time);
+				report.Append (" 경 ");
+				report.Append ("<color='yellow'>" + voAttack.teamname + "</color>");
+				report.Append (" 으로부터 ");
+				report.Append ("<color='yellow'>" + voAttack.code_name + "</color>");
+				report.Append (" 공격 당함\n\n");
+				report.Append ("적은 " + voAttack.result + "를 사용하여");
+				report.Append (" F14:<color='yellow'>" + voAttack.F14_count + "</color> ");
+				report.Append (",F16:<color='yellow'>" + voAttack.F16_count + "</color> ");
+				report.Append (",F18:<color='yellow'>" + voAttack.F18_count + "</color> ");
+				report.Append (",F15:<color='yellow'>" + voAttack.F15_count + "</color> ");
+				report.Append (",F35:<color='yellow'>" + voAttack.F35_count + "</color> ");
+				report.Append (",F22:<color='yellow'>" + voAttack.F22_count + "</color> 를 파괴함\n\n");
+				report.Append ("\n이번 공격으로 남아있던 ");
+				report.Append (" F14:<color='yellow'>" + voAttack.value_6 + "</color> ");
+				report.Append (",F16:<color='yellow'>" + voAttack.value_7 + "</color> ");
+				report.Append (",F18:<color='yellow'>" + voAttack.value_8 + "</color> ");
+				report.Append (",F15:<color='yellow'>" + voAttack.value_9 + "</color> ");
+				report.Append (",F35:<color='yellow'>" + voAttack.value_10 + "</color> ");
+				report.Append (",F22:<color='yellow'>" + voAttack.value_11 + "</color> ");
+				report.Append ("이 남음.\n\n");
 
 			}
 
@@ -454,13 +453,13 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 
 			// The popup has an empty title and the full report as its body.
 			objAttackListItemInst.transform.FindChild ("Button").GetComponent<Button> ().onClick.AddListener (() =>
-				messagePopUp(string.Empty, message.ToString ()));
+				messagePopUp(string.Empty, report.ToString ()));
 
 		}
 		
 		// Shifts by -10 per row, half of the 20-unit row height, matching the city list's
 		// alignment.
-		listRectTransform.anchoredPosition = new Vector2 (0, jsonArray2.Count * -10);
+		listRectTransform.anchoredPosition = new Vector2 (0, attackList.Count * -10);
 
 		}
 }

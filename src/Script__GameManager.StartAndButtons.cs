@@ -190,17 +190,17 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 		}
 
 		for (int i=0;i<voListCombatPlane.Count;i++) {
-			VOCombatPlane temp = voListCombatPlane[i];
-			AddUnit(i, temp);
+			VOCombatPlane voCombatPlane = voListCombatPlane[i];
+			AddUnit(i, voCombatPlane);
 
 			// 비행기 종류 저장.
-			setPlayerPrefs(temp.name, JsonMapper.ToJson(temp));
+			setPlayerPrefs(voCombatPlane.name, JsonMapper.ToJson(voCombatPlane));
 		}
 
 		voListCombatPlane = JsonMapper.ToObject<List<VOCombatPlane>>(jsonListFlightEnemyList);
 		for (int i=0;i<voListCombatPlane.Count;i++) {
-			VOCombatPlane tempEnemy = voListCombatPlane[i];
-			PlayerPrefs.SetString(tempEnemy.name, JsonMapper.ToJson(tempEnemy));
+			VOCombatPlane voEnemyPlane = voListCombatPlane[i];
+			PlayerPrefs.SetString(voEnemyPlane.name, JsonMapper.ToJson(voEnemyPlane));
 		}
 	}
 
@@ -211,8 +211,8 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 	public void InitJsonDataLevelWarShip() {
 		List<VOLevelWarShip> voListLevelWarShip = JsonMapper.ToObject<List<VOLevelWarShip>>(jsonListShipLevelList);
 		for (int i=0;i<voListLevelWarShip.Count;i++) {
-			VOLevelWarShip temp = voListLevelWarShip[i];
-			PlayerPrefs.SetString("level_no:" + temp.level_no, JsonMapper.ToJson(temp));
+			VOLevelWarShip voLevelWarShip = voListLevelWarShip[i];
+			PlayerPrefs.SetString("level_no:" + voLevelWarShip.level_no, JsonMapper.ToJson(voLevelWarShip));
 		}
 	}
 
@@ -241,10 +241,10 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 
 		// 비행기 종류 장착.
 		GameObject[] objGoAwayList = GameObject.FindGameObjectsWithTag ("ITEM_AWAY");
-		foreach( GameObject eachForObjGoAwayList in objGoAwayList ) {
+		foreach( GameObject objGoAway in objGoAwayList ) {
 			// Counts are stored as the raw input text, not parsed numbers, so any text the field
 			// holds is saved as it is.
-			jsonData[eachForObjGoAwayList.name] = eachForObjGoAwayList.transform.FindChild ("INPUT_COUNT").GetComponent<InputField>().text;
+			jsonData[objGoAway.name] = objGoAway.transform.FindChild ("INPUT_COUNT").GetComponent<InputField>().text;
 		}
 
 		// 편성 세팅.
@@ -262,10 +262,10 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 
 		// 비행기 종류 장착.
 		GameObject[] objGoAwayList = GameObject.FindGameObjectsWithTag ("ITEM_AWAY");
-		foreach( GameObject eachForObjGoAwayList in objGoAwayList ) {
+		foreach( GameObject objGoAway in objGoAwayList ) {
 			// The lookup uses each object's name, so the saved set needs an entry for every
 			// ITEM_AWAY object present now.
-			eachForObjGoAwayList.transform.FindChild ("INPUT_COUNT").GetComponent<InputField>().text = jsonData[eachForObjGoAwayList.name].ToString();
+			objGoAway.transform.FindChild ("INPUT_COUNT").GetComponent<InputField>().text = jsonData[objGoAway.name].ToString();
 		}
 
 		// 편성 세팅.
@@ -581,11 +581,11 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 		else if( "BUTTON_TEMANAME_CHECK" == buttonName ) {
 			// Only the team name is filled in; the rest of the new VOUserInfo keeps its default
 			// values in the JSON sent to the server.
-			VOUserInfo temp = new VOUserInfo ();
-			temp.teamname = GameObject.Find ("TEXT_INPUT_TEAMNAME").GetComponent<Text> ().text;
+			VOUserInfo voTeamNameCheck = new VOUserInfo ();
+			voTeamNameCheck.teamname = GameObject.Find ("TEXT_INPUT_TEAMNAME").GetComponent<Text> ().text;
 
 			Dictionary<string, string> param = new Dictionary<string, string>();
-			param.Add ("jsonData", JsonMapper.ToJson (temp));
+			param.Add ("jsonData", JsonMapper.ToJson (voTeamNameCheck));
 
 			Singleton<Script__API>.GetInstance.callAPI (
 				"getTeamNameCheck"
@@ -595,11 +595,11 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 		}
 		// 추천인 이름 체크
 		else if( "BUTTON_RECOMMENDER_CHECK" == buttonName ) {
-			VOUserInfo temp = new VOUserInfo ();
-			temp.teamname = GameObject.Find ("TEXT_INPUT_RECOMMENDER").GetComponent<Text> ().text;
+			VOUserInfo voRecommenderCheck = new VOUserInfo ();
+			voRecommenderCheck.teamname = GameObject.Find ("TEXT_INPUT_RECOMMENDER").GetComponent<Text> ().text;
 
 			Dictionary<string, string> param = new Dictionary<string, string>();
-			param.Add ("jsonData", JsonMapper.ToJson (temp));
+			param.Add ("jsonData", JsonMapper.ToJson (voRecommenderCheck));
 
 			Singleton<Script__API>.GetInstance.callAPI (
 				"getRecommenderTeamNameCheck"
@@ -642,9 +642,9 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 				foreach( GameObject objForEnemyGo in objEnemyGoList ) {
 					// The control script sits on the parent of each ENEMY-tagged object. count is
 					// set to 1 before damage is applied to every enemy.
-					var acObjectControl = objForEnemyGo.transform.parent.gameObject.GetComponent<Script__ObjectControl>();
-					acObjectControl.count = 1;
-					acObjectControl.damage(nNuclear,objForEnemyGo);
+					var enemyObjectControl = objForEnemyGo.transform.parent.gameObject.GetComponent<Script__ObjectControl>();
+					enemyObjectControl.count = 1;
+					enemyObjectControl.damage(nNuclear,objForEnemyGo);
 				}
 
 				var goNuclear = Instantiate( objPrefabNuclear, objPrefabNuclear.transform.localPosition, Quaternion.identity ) as GameObject;

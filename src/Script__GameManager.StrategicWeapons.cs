@@ -55,46 +55,46 @@ public partial class Script__GameManager : MonoBehaviour
 
 		for (int i = 0; i < list.Count; i++) {
 			VOUserWeaponInfo userWeaponInfo = list[i];
-			GameObject objPrepab = Instantiate(PF_MYWEAPON_ITEM);
-			objPrepab.name = userWeaponInfo.weapon_group_code+"_"+userWeaponInfo.weapon_code;
-			objPrepab.transform.SetParent (GameObject.Find ("PANEL_MYWEAPON_LIST").gameObject.transform.FindChild ("SCROLL_ITEM_VIEW").transform.FindChild ("LIST_ITEM_MYWEAPON"));
+			GameObject objWeaponItem = Instantiate(PF_MYWEAPON_ITEM);
+			objWeaponItem.name = userWeaponInfo.weapon_group_code+"_"+userWeaponInfo.weapon_code;
+			objWeaponItem.transform.SetParent (GameObject.Find ("PANEL_MYWEAPON_LIST").gameObject.transform.FindChild ("SCROLL_ITEM_VIEW").transform.FindChild ("LIST_ITEM_MYWEAPON"));
 			
-			RectTransform rectBattoryArea = objPrepab.gameObject.GetComponent<RectTransform>();
+			RectTransform rectWeaponItem = objWeaponItem.gameObject.GetComponent<RectTransform>();
 			// The first card starts half the row width left of centre, and each next card sits 235
 			// to its right, so the row is centred on 0. For example, 3 cards land at -235, 0 and
 			// 235.
 			if (i == 0)
 			{
 				if (list.Count == 1) {
-					rectBattoryArea.transform.localPosition = new Vector3(0, lastPosition.y, lastPosition.z);
+					rectWeaponItem.transform.localPosition = new Vector3(0, lastPosition.y, lastPosition.z);
 				} else {
-					rectBattoryArea.transform.localPosition = new Vector3((list.Count - 1) * -117.5f, lastPosition.y, lastPosition.z);
+					rectWeaponItem.transform.localPosition = new Vector3((list.Count - 1) * -117.5f, lastPosition.y, lastPosition.z);
 				}
-				lastPosition = rectBattoryArea.transform.localPosition;
+				lastPosition = rectWeaponItem.transform.localPosition;
 			} else {
 				
-				rectBattoryArea.transform.localPosition = new Vector3(lastPosition.x + 235, lastPosition.y, lastPosition.z);
-				lastPosition = rectBattoryArea.transform.localPosition;
+				rectWeaponItem.transform.localPosition = new Vector3(lastPosition.x + 235, lastPosition.y, lastPosition.z);
+				lastPosition = rectWeaponItem.transform.localPosition;
 			}
 			
 			// SetParent keeps world position by default, which can change the local scale and
 			// rotation under a scaled parent, so both are reset from the prefab.
-			rectBattoryArea.transform.localScale = PF_MYWEAPON_ITEM.transform.localScale;
-			rectBattoryArea.transform.localRotation = PF_MYWEAPON_ITEM.transform.localRotation;
+			rectWeaponItem.transform.localScale = PF_MYWEAPON_ITEM.transform.localScale;
+			rectWeaponItem.transform.localRotation = PF_MYWEAPON_ITEM.transform.localRotation;
 
-			objPrepab.transform.FindChild("TXT_NAME").GetComponent<Text>().text = userWeaponInfo.weapon_name;
-			objPrepab.transform.FindChild("TXT_GRADE_VALUE").GetComponent<Text>().text = userWeaponInfo.weapon_grade;
-			objPrepab.transform.FindChild("TXT_LEVEL_VALUE").GetComponent<Text>().text = userWeaponInfo.level + " / "+ userWeaponInfo.max_level;
-			objPrepab.transform.FindChild("TXT_ATTACK_VALUE").GetComponent<Text>().text = userWeaponInfo.base_attack_count + "<color='yellow'>+" + userWeaponInfo.bonus_attack_count + "</color>";
+			objWeaponItem.transform.FindChild("TXT_NAME").GetComponent<Text>().text = userWeaponInfo.weapon_name;
+			objWeaponItem.transform.FindChild("TXT_GRADE_VALUE").GetComponent<Text>().text = userWeaponInfo.weapon_grade;
+			objWeaponItem.transform.FindChild("TXT_LEVEL_VALUE").GetComponent<Text>().text = userWeaponInfo.level + " / "+ userWeaponInfo.max_level;
+			objWeaponItem.transform.FindChild("TXT_ATTACK_VALUE").GetComponent<Text>().text = userWeaponInfo.base_attack_count + "<color='yellow'>+" + userWeaponInfo.bonus_attack_count + "</color>";
 			// weapon_image is used as an index, so it must be within the range of sprWeapon.
-			objPrepab.transform.FindChild ("IMG_WEAPON").GetComponent<Image>().sprite = sprWeapon[Convert.ToInt32(userWeaponInfo.weapon_image)];
+			objWeaponItem.transform.FindChild ("IMG_WEAPON").GetComponent<Image>().sprite = sprWeapon[Convert.ToInt32(userWeaponInfo.weapon_image)];
 
 			if (!"getStrategicWeaponList".Equals(code_list_no)) {
-				objPrepab.GetComponent<Script__WeaponDetailInfo>().code_list_no = code_list_no;
+				objWeaponItem.GetComponent<Script__WeaponDetailInfo>().code_list_no = code_list_no;
 			}
-			objPrepab.GetComponent<Script__WeaponDetailInfo>().reload_time = Convert.ToInt32(userWeaponInfo.reload_time);
-			objPrepab.GetComponent<Script__WeaponDetailInfo>().second_diff = Convert.ToInt32(userWeaponInfo.second_diff);
-			objPrepab.GetComponent<Script__WeaponDetailInfo>().startTimer();
+			objWeaponItem.GetComponent<Script__WeaponDetailInfo>().reload_time = Convert.ToInt32(userWeaponInfo.reload_time);
+			objWeaponItem.GetComponent<Script__WeaponDetailInfo>().second_diff = Convert.ToInt32(userWeaponInfo.second_diff);
+			objWeaponItem.GetComponent<Script__WeaponDetailInfo>().startTimer();
 			// A new dictionary is built on each pass, so each card's button lambda captures its
 			// own weapon codes, not the last ones in the loop.
 			Dictionary<string, object> jsonMap = new Dictionary<string, object>();
@@ -108,13 +108,13 @@ public partial class Script__GameManager : MonoBehaviour
 			// Only the attack mode sends setCityAttackByWeapon. Otherwise the button only shows a
 			// popup.
 			if (!"getStrategicWeaponList".Equals(code_list_no)) {
-				objPrepab.transform.FindChild("Button").GetComponent<Button>().onClick.RemoveAllListeners();
-				objPrepab.transform.FindChild("Button").GetComponent<Button>().onClick.AddListener(()=> {
+				objWeaponItem.transform.FindChild("Button").GetComponent<Button>().onClick.RemoveAllListeners();
+				objWeaponItem.transform.FindChild("Button").GetComponent<Button>().onClick.AddListener(()=> {
 					Singleton<Script__API>.GetInstance.callAPI ("setCityAttackByWeapon", code_list_no, dic);
 				});
 			} else {
-				objPrepab.transform.FindChild("Button").GetComponent<Button>().onClick.RemoveAllListeners();
-				objPrepab.transform.FindChild("Button").GetComponent<Button>().onClick.AddListener(()=> {
+				objWeaponItem.transform.FindChild("Button").GetComponent<Button>().onClick.RemoveAllListeners();
+				objWeaponItem.transform.FindChild("Button").GetComponent<Button>().onClick.AddListener(()=> {
 					messagePopUp (string.Empty, "전략무기는 세계점령시에만 사용 가능합니다.");
 				});
 
@@ -157,16 +157,16 @@ public partial class Script__GameManager : MonoBehaviour
 			if (nRemainCount < 0) {
 				nRemainCount = 0;
 			}
-			GameObject objPrepab = Instantiate (PF_IMG_EXPLOSION);
+			GameObject objExplosion = Instantiate (PF_IMG_EXPLOSION);
 			// The explosion is parented to the PANEL_HOME child whose name matches the city
 			// object, so those names must agree.
-			objPrepab.transform.SetParent (GameObject.Find ("PANEL_VIRTUAL_BATTLE").transform.FindChild ("PANEL_HOME").FindChild (obj.name));
+			objExplosion.transform.SetParent (GameObject.Find ("PANEL_VIRTUAL_BATTLE").transform.FindChild ("PANEL_HOME").FindChild (obj.name));
 			
-			RectTransform rectBattoryArea = objPrepab.GetComponent<RectTransform> ();
-			rectBattoryArea.transform.localPosition = new Vector3 (148, 72, 0);
-			rectBattoryArea.transform.localScale = PF_IMG_EXPLOSION.transform.localScale;
-			rectBattoryArea.transform.localRotation = PF_IMG_EXPLOSION.transform.localRotation;
-			Destroy (objPrepab, 1.5f);
+			RectTransform rectExplosion = objExplosion.GetComponent<RectTransform> ();
+			rectExplosion.transform.localPosition = new Vector3 (148, 72, 0);
+			rectExplosion.transform.localScale = PF_IMG_EXPLOSION.transform.localScale;
+			rectExplosion.transform.localRotation = PF_IMG_EXPLOSION.transform.localRotation;
+			Destroy (objExplosion, 1.5f);
 			
 			yield return new WaitForSeconds (0.3f);
 			obj.transform.FindChild ("INPUT_COUNT").GetComponent<InputField> ().text = nRemainCount.ToString ();

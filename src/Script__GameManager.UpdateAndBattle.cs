@@ -277,16 +277,16 @@ public partial class Script__GameManager : MonoBehaviour,IPointerDownHandler, IP
 
 		// The tens digit of the level picks the boss prefab, which repeats every 100 levels. For
 		// example, level 37 gives index 3, so objPrefabEnemyShip needs at least 10 entries.
-		int tmpLevelKeta1 = (level / 10) % 10;
+		int bossIndex = (level / 10) % 10;
 
-		objEnemyShip = (GameObject)Instantiate(objPrefabEnemyShip[tmpLevelKeta1], objPrefabEnemyShip[tmpLevelKeta1].transform.localPosition, Quaternion.identity);
+		objEnemyShip = (GameObject)Instantiate(objPrefabEnemyShip[bossIndex], objPrefabEnemyShip[bossIndex].transform.localPosition, Quaternion.identity);
 		objEnemyShip.SetActive (true);
 		objEnemyShip.name = "ENEMY_SHIP";
         objEnemyShip.transform.parent = GameObject.Find("ENEMY").transform;
 
 		// Index 9, which covers levels 90 to 99, 190 to 199 and so on, also builds a terrain and
 		// moves the boss to the local origin. bossDie destroys that terrain.
-		if(tmpLevelKeta1 == 9)
+		if(bossIndex == 9)
 		{
 			objTerrain = Terrain.CreateTerrainGameObject(terraindata);
 			objTerrain.transform.position = new Vector3(25, -10, 0);
@@ -295,11 +295,11 @@ public partial class Script__GameManager : MonoBehaviour,IPointerDownHandler, IP
 			objEnemyShip.transform.localPosition = new Vector3(0, 0, 0);
 		}
 
-		Script__ObjectControl myScript = objEnemyShip.GetComponent<Script__ObjectControl> ();
-        myScript.isBoss = true;
-        myScript.defense = nEnemyDefense;
-        myScript.defenseMax = nEnemyDefenseMax;
-        myScript.nDamage = nEnemyDamage;
+		Script__ObjectControl enemyControl = objEnemyShip.GetComponent<Script__ObjectControl> ();
+        enemyControl.isBoss = true;
+        enemyControl.defense = nEnemyDefense;
+        enemyControl.defenseMax = nEnemyDefenseMax;
+        enemyControl.nDamage = nEnemyDamage;
 
         isBattle = true;
 		aniBattleShip.SetBool ("isBattle", true);
@@ -379,12 +379,12 @@ public partial class Script__GameManager : MonoBehaviour,IPointerDownHandler, IP
                         // 20 deal 360.
                         if (myFlight.type != "SPECIAL") {
 
-                            Dictionary<string, int> obj1 = GameObject.Find(myFlight.name).GetComponent<Script__ObjectControl>().hashUpgradeList;
+                            Dictionary<string, int> upgradeList = GameObject.Find(myFlight.name).GetComponent<Script__ObjectControl>().hashUpgradeList;
 
                             // A missing "damage_value" entry counts as 0, as in the other readers.
                             int damage_value = 0;
-                            if (obj1.ContainsKey("damage_value"))
-                                damage_value = obj1["damage_value"];
+                            if (upgradeList.ContainsKey("damage_value"))
+                                damage_value = upgradeList["damage_value"];
 
                             createMissile(objPrefabMissile, point, (myFlight.count * ((myFlight.damage) + damage_value)).ToString(), GameObject.Find(myFlight.name).transform, null, "ENEMY");
                         }
@@ -445,9 +445,9 @@ public partial class Script__GameManager : MonoBehaviour,IPointerDownHandler, IP
 					
                     Vector3 point = GameObject.Find("ENEMY_SHIP").gameObject.transform.FindChild("FIRE_POINT").gameObject.transform.position;
 
-                    Script__ObjectControl myScript = objEnemyShip.GetComponent<Script__ObjectControl>();
+                    Script__ObjectControl enemyControl = objEnemyShip.GetComponent<Script__ObjectControl>();
 
-					createMissile(objPrefabMissile, point, (myScript.count * myScript.nDamage).ToString(), GameObject.Find("ENEMY_SHIP").gameObject.transform.FindChild("FIRE_POINT").gameObject.transform, GameObject.Find("POINT1").gameObject.transform, "ALLIANCE");
+					createMissile(objPrefabMissile, point, (enemyControl.count * enemyControl.nDamage).ToString(), GameObject.Find("ENEMY_SHIP").gameObject.transform.FindChild("FIRE_POINT").gameObject.transform, GameObject.Find("POINT1").gameObject.transform, "ALLIANCE");
                 }
             }
             else
@@ -462,16 +462,16 @@ public partial class Script__GameManager : MonoBehaviour,IPointerDownHandler, IP
 	}
 
 
-	IEnumerator autoAttackByEnemyPlane(string name, int enemyHP, int nDamage, int nCount)
+	IEnumerator autoAttackByEnemyPlane(string planeName, int enemyHP, int nDamage, int nCount)
 	{
-		GameObject objEnemyFlight = GameObject.Find("ENEMY_PLANE").gameObject.transform.FindChild(name).gameObject;
-		Script__ObjectControl myScript = GameObject.Find("ENEMY_PLANE").gameObject.transform.FindChild(name).GetComponent<Script__ObjectControl>();
+		GameObject objEnemyFlight = GameObject.Find("ENEMY_PLANE").gameObject.transform.FindChild(planeName).gameObject;
+		Script__ObjectControl enemyControl = GameObject.Find("ENEMY_PLANE").gameObject.transform.FindChild(planeName).GetComponent<Script__ObjectControl>();
 		
 		objEnemyFlight.SetActive(true);
-		myScript.defenseMax = enemyHP;
-		myScript.defense = enemyHP;
-		myScript.nDamage = nDamage;
-		myScript.count = nCount;
+		enemyControl.defenseMax = enemyHP;
+		enemyControl.defense = enemyHP;
+		enemyControl.nDamage = nDamage;
+		enemyControl.count = nCount;
 		
 
 		List<VOCombatPlane> voUserFlightList = LitJson.JsonMapper.ToObject<List<VOCombatPlane>>(PlayerPrefs.GetString("VOUserFlightList"));
@@ -482,7 +482,7 @@ public partial class Script__GameManager : MonoBehaviour,IPointerDownHandler, IP
 		
 		// The plane keeps attacking until it is deactivated. A dead plane that is still active
 		// skips firing but keeps looping.
-		while (GameObject.Find("ENEMY_PLANE").gameObject.transform.FindChild(name).gameObject.activeSelf)
+		while (GameObject.Find("ENEMY_PLANE").gameObject.transform.FindChild(planeName).gameObject.activeSelf)
 		{
 
 			string targetName = string.Empty;
@@ -521,8 +521,8 @@ public partial class Script__GameManager : MonoBehaviour,IPointerDownHandler, IP
 			
 			if(!isPopUp)
 			{
-				if (!myScript.isDie)
-					createMissile(objPrefabMissile, point, (myScript.nDamage).ToString(), objEnemyFlight.transform, GameObject.Find(targetName).transform, "ALLIANCE");
+				if (!enemyControl.isDie)
+					createMissile(objPrefabMissile, point, (enemyControl.nDamage).ToString(), objEnemyFlight.transform, GameObject.Find(targetName).transform, "ALLIANCE");
 				
 			}
 			
@@ -546,12 +546,12 @@ public partial class Script__GameManager : MonoBehaviour,IPointerDownHandler, IP
 					{
 	                    Vector3 point = objAllianceAttackPoint1.transform.localPosition;
 					
-						Dictionary<string, int> obj = objAlliance.GetComponent<Script__ObjectControl>().hashUpgradeList;
+						Dictionary<string, int> upgradeList = objAlliance.GetComponent<Script__ObjectControl>().hashUpgradeList;
 	                    int damage_value = 0;
 	
-						if (obj.ContainsKey("damage_value"))
+						if (upgradeList.ContainsKey("damage_value"))
 						{
-		                    damage_value = obj["damage_value"];
+		                    damage_value = upgradeList["damage_value"];
 						}
 
 						createMissile(objPrefabMissile, point, (nDamageBase + damage_value).ToString(), objAllianceAttackPoint1.transform, null, "ENEMY");
@@ -581,19 +581,19 @@ public partial class Script__GameManager : MonoBehaviour,IPointerDownHandler, IP
 		fDamageTotal = 0;
 		nCapacityCurrent = 0;
 
-		Dictionary<string, int> obj = SHIP1_Script__ObjectControl.hashUpgradeList;
+		Dictionary<string, int> upgradeList = SHIP1_Script__ObjectControl.hashUpgradeList;
 		int damage_value = 0;
-		if (obj.ContainsKey("damage_value"))
+		if (upgradeList.ContainsKey("damage_value"))
 		{
-			damage_value = obj["damage_value"];
+			damage_value = upgradeList["damage_value"];
 		}
 
 		fAllieanceAttackTermUpgrade = 0;
-		if (obj.ContainsKey("auto_value"))
+		if (upgradeList.ContainsKey("auto_value"))
 		{
 			// Each auto_value step takes 0.1 seconds off the manual attack interval. For example,
 			// 3 steps give 0.3 seconds.
-			fAllieanceAttackTermUpgrade = 0.1f * obj["auto_value"];
+			fAllieanceAttackTermUpgrade = 0.1f * upgradeList["auto_value"];
 		}
 
 		fDamageTotal += (nDamageBase + damage_value);
@@ -601,9 +601,9 @@ public partial class Script__GameManager : MonoBehaviour,IPointerDownHandler, IP
 		if(isDefenseRefresh)
 		{
 			int defense_value = 0;
-			if (obj.ContainsKey("defense_value"))
+			if (upgradeList.ContainsKey("defense_value"))
 			{
-				defense_value = obj["defense_value"];
+				defense_value = upgradeList["defense_value"];
 			}
 
 		
@@ -642,18 +642,18 @@ public partial class Script__GameManager : MonoBehaviour,IPointerDownHandler, IP
 
 			if (myFlight.count > 0)
             {
-                obj = objAlliancePlane.transform.FindChild(myFlight.name).GetComponent<Script__ObjectControl>().hashUpgradeList;
+                upgradeList = objAlliancePlane.transform.FindChild(myFlight.name).GetComponent<Script__ObjectControl>().hashUpgradeList;
                 int flight_damage_value = 0;
                 int defense_value = 0;
 
-                if (obj.ContainsKey("damage_value"))
+                if (upgradeList.ContainsKey("damage_value"))
                 {
-                    flight_damage_value = obj["damage_value"];
+                    flight_damage_value = upgradeList["damage_value"];
                 }
 
-                if (obj.ContainsKey("defense_value"))
+                if (upgradeList.ContainsKey("defense_value"))
                 {
-                    defense_value = obj["defense_value"];
+                    defense_value = upgradeList["defense_value"];
                 }
 
 				// The B52 adds weight to the capacity but is left out of the damage totals.

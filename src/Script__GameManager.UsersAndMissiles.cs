@@ -96,7 +96,7 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
         userDetailList = new Dictionary<int, object>();
 
         // Holds the last row's position so each later row can be placed from it.
-        Vector3 tempPos = Vector3.zero;
+        Vector3 lastPosition = Vector3.zero;
         
         /* 개수만큼 리스트 생성*/
         for (int i = 0; i < data.Count; i++)
@@ -154,13 +154,13 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
                 // Position, scale and rotation are copied from the prefab after SetParent, because
                 // reparenting can change the local values.
                 RT.transform.localPosition = this.objPrefabUserItem.transform.localPosition;
-                tempPos = RT.transform.localPosition;
+                lastPosition = RT.transform.localPosition;
 
             }
             else
             {
-                RT.transform.localPosition = new Vector3(tempPos.x, tempPos.y - 30f, tempPos.z);
-                tempPos = RT.transform.localPosition;
+                RT.transform.localPosition = new Vector3(lastPosition.x, lastPosition.y - 30f, lastPosition.z);
+                lastPosition = RT.transform.localPosition;
             }
             RT.transform.localScale = this.objPrefabUserItem.transform.localScale;
             RT.transform.localRotation = this.objPrefabUserItem.transform.localRotation;
@@ -415,10 +415,10 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
         #region
         // The detail is sent through JSON again so that level becomes a string before it is mapped
         // to VOCommonCode, which battle() takes.
-        string TEXT_CHANGE = JsonMapper.ToJson(voUserListDetail);
-        LitJson.JsonData TEXT_CHANGE2 = JsonMapper.ToObject(TEXT_CHANGE);
-        TEXT_CHANGE2["level"] = TEXT_CHANGE2["level"].ToString();
-        VOCommonCode voUserListHome = JsonMapper.ToObject<VOCommonCode>(TEXT_CHANGE2.ToJson());
+        string detailJson = JsonMapper.ToJson(voUserListDetail);
+        LitJson.JsonData detailJsonData = JsonMapper.ToObject(detailJson);
+        detailJsonData["level"] = detailJsonData["level"].ToString();
+        VOCommonCode voUserListHome = JsonMapper.ToObject<VOCommonCode>(detailJsonData.ToJson());
 
         // Old listeners are cleared first; otherwise every detail view would add one more handler,
         // and one click would start several battles against players seen earlier.
@@ -439,15 +439,15 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
     public void getMissileList(string Result)
     {
         /* 정보 불러오기 */
-        VOUserInfo voUserListDetail = JsonMapper.ToObject<VOUserInfo>(Result);
+        VOUserInfo voMissileResult = JsonMapper.ToObject<VOUserInfo>(Result);
 
-        if (voUserListDetail.rtn_code < 0)
+        if (voMissileResult.rtn_code < 0)
         {
-            StartCoroutine(message(voUserListDetail.rtn_message, Color.red, 0f));
+            StartCoroutine(message(voMissileResult.rtn_message, Color.red, 0f));
             return;
         }
 
-        this.voUserInfo.listMissileCommonCode = voUserListDetail.listMissileCommonCode;
+        this.voUserInfo.listMissileCommonCode = voMissileResult.listMissileCommonCode;
 
         GameObject.Find("PANEL_MYPAGE").gameObject.transform.FindChild("PANEL_TAP_MISSILE").gameObject.SetActive(true);
 

@@ -34,9 +34,9 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 		
 		Dictionary<string, object> dic = new Dictionary<string, object>();
 		dic.Add("code_list_no", PlayerPrefs.GetString("code_list_no"));
-		Dictionary<string, string> dic2 = new Dictionary<string, string>();
-		dic2.Add("jsonData", JsonMapper.ToJson(dic));
-		Script__API.GetInstance.callAPI("getCityDetailInfo", PlayerPrefs.GetString("nation") , dic2);
+		Dictionary<string, string> dicPostData = new Dictionary<string, string>();
+		dicPostData.Add("jsonData", JsonMapper.ToJson(dic));
+		Script__API.GetInstance.callAPI("getCityDetailInfo", PlayerPrefs.GetString("nation") , dicPostData);
 		
 		// reward_iron is compared as a string, so the popup is skipped only for exactly "0". A
 		// value such as "0.0" would still show it.
@@ -83,9 +83,9 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 		
 		Dictionary<string, object> dic = new Dictionary<string, object>();
 		dic.Add("code_list_no", PlayerPrefs.GetString("code_list_no"));
-		Dictionary<string, string> dic2 = new Dictionary<string, string>();
-		dic2.Add("jsonData", JsonMapper.ToJson(dic));
-		Script__API.GetInstance.callAPI("getCityDetailInfo", PlayerPrefs.GetString("nation") , dic2);
+		Dictionary<string, string> dicPostData = new Dictionary<string, string>();
+		dicPostData.Add("jsonData", JsonMapper.ToJson(dic));
+		Script__API.GetInstance.callAPI("getCityDetailInfo", PlayerPrefs.GetString("nation") , dicPostData);
 		
 		if (voUserInfo.reward_iron != "0") {
 			messagePopUp("", "<color='yellow'>" + Convert.ToSingle(voUserInfo.reward_iron).ToString("N0") + " 철  획득!</color>");
@@ -323,8 +323,8 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 		Dictionary<string, object> dic = new Dictionary<string, object>();
 		dic.Add("ver", voUserInfo.ver);
 		dic.Add("encryption_user_no", PlayerPrefs.GetString("encryption_user_no"));
-		Dictionary<string, string> dic2 = new Dictionary<string, string>();
-		dic2.Add("jsonData", JsonMapper.ToJson(dic));		
+		Dictionary<string, string> dicPostData = new Dictionary<string, string>();
+		dicPostData.Add("jsonData", JsonMapper.ToJson(dic));		
 		
 		// Only conquer mode shows the strategic weapon button. Its click sends the version and
 		// user number for this target's code_list_no.
@@ -337,7 +337,7 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 			
 			GameObject.Find("PANEL_WORLDMAP").gameObject.transform.FindChild("PANEL_VIRTUAL_BATTLE").gameObject.transform.FindChild("BUTTON_STRATEGY_WEAPON").GetComponent<Button>().onClick.RemoveAllListeners();
 			GameObject.Find("PANEL_WORLDMAP").gameObject.transform.FindChild("PANEL_VIRTUAL_BATTLE").gameObject.transform.FindChild("BUTTON_STRATEGY_WEAPON").GetComponent<Button>().onClick.AddListener(() => {
-				Script__API.GetInstance.callAPI("getStrategicWeaponList", voUserListHome.code_list_no.ToString(), dic2);
+				Script__API.GetInstance.callAPI("getStrategicWeaponList", voUserListHome.code_list_no.ToString(), dicPostData);
 			});
 		} else {
 			GameObject.Find("PANEL_WORLDMAP").gameObject.transform.FindChild("PANEL_VIRTUAL_BATTLE").gameObject.transform.FindChild("BUTTON_STRATEGY_WEAPON").gameObject.SetActive(false);

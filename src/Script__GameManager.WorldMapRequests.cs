@@ -404,8 +404,8 @@ public partial class Script__GameManager : MonoBehaviour, IPointerDownHandler, I
 	/// </summary>
 	public void nextPage(string objName) {
 		// The click sound instance is parented under the SOUND object.
-		GameObject objPrefab_1 = Instantiate(objPrefabSoundMenuClick, transform.position, transform.rotation) as GameObject;
-		objPrefab_1.transform.parent = GameObject.Find ("SOUND").transform;
+		GameObject soundEffect = Instantiate(objPrefabSoundMenuClick, transform.position, transform.rotation) as GameObject;
+		soundEffect.transform.parent = GameObject.Find ("SOUND").transform;
 
 		// With 10 entries per page, more remain while page_no*10 is below the total. For example,
 		// with page 2 and 25 entries, 20 < 25, so the page moves to 3. On the last page, page_no

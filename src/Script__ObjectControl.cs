@@ -176,18 +176,18 @@ public class Script__ObjectControl : MonoBehaviour {
 			//=> explosion 
 			if(currentHitframe == 0)
 				{
-					GameObject hitPrefab1 = Instantiate(objPrefabSoundHit1, transform.position, transform.rotation) as GameObject;
-					hitPrefab1.GetComponent<AudioSource>().volume = GameObject.Find("PANEL_POPUP").gameObject.transform.FindChild("PANEL_SETTING").gameObject.transform.FindChild("SLIDER_VOLUME_EXPLOSION").GetComponent<Slider>().value;
-					hitPrefab1.transform.parent = GameObject.Find(("SOUND")).transform;
+					GameObject objHitSound = Instantiate(objPrefabSoundHit1, transform.position, transform.rotation) as GameObject;
+					objHitSound.GetComponent<AudioSource>().volume = GameObject.Find("PANEL_POPUP").gameObject.transform.FindChild("PANEL_SETTING").gameObject.transform.FindChild("SLIDER_VOLUME_EXPLOSION").GetComponent<Slider>().value;
+					objHitSound.transform.parent = GameObject.Find(("SOUND")).transform;
 					
 					//=> wait
-					Destroy(hitPrefab1, 0.8f);
+					Destroy(objHitSound, 0.8f);
 
 					
-					GameObject hitPrefab = Instantiate(objPrefabExplosion1, objHit.transform.position, Quaternion.identity) as GameObject;
+					GameObject objHitExplosion = Instantiate(objPrefabExplosion1, objHit.transform.position, Quaternion.identity) as GameObject;
 					
 					//=> wait
-					Destroy(hitPrefab, 0.8f);
+					Destroy(objHitExplosion, 0.8f);
 					
 					// The hit sound and effect play on at most every other hit: after one plays,
 					// framesBeforeNextHit hits are skipped.

@@ -38,8 +38,8 @@ public class Script__ObjectPool : MonoBehaviour {
 		}
 	}
 	
-	public GameObject GetPooledObject(string pooname) {
-		if("MISSILE" == pooname) {
+	public GameObject GetPooledObject(string poolName) {
+		if("MISSILE" == poolName) {
 			for(int i=0; i<pooledObjects1.Count; i++)	{
 				// An object counts as free when it is inactive in the hierarchy, so callers must
 				// activate what they take and deactivate it to return it.
@@ -56,7 +56,7 @@ public class Script__ObjectPool : MonoBehaviour {
 				return obj1;
 			}			
 		}
-		else if("TEXT" == pooname) {
+		else if("TEXT" == poolName) {
 			for(int j=0; j<pooledObjects2.Count; j++)	{
 				if(!pooledObjects2[j].activeInHierarchy)	{
 					return pooledObjects2[j];

@@ -11,10 +11,9 @@ public class Script__Scroll : MonoBehaviour {
 	}
 	
 	void Update() {
-		// Mathf.Repeat wraps the horizontal offset into 0 to 1. Despite its name, y holds the x
-		// offset.
-		float y = Mathf.Repeat (Time.time * scrollSpeed, 1f);
-		Vector2 offset = new Vector2 (y, savedOffset.y);
+		// Mathf.Repeat wraps the horizontal offset into 0 to 1.
+		float offsetX = Mathf.Repeat (Time.time * scrollSpeed, 1f);
+		Vector2 offset = new Vector2 (offsetX, savedOffset.y);
 		// sharedMaterial changes the asset shared by every renderer that uses it, so OnDisable
 		// puts back the saved offset.
 		renderer.sharedMaterial.SetTextureOffset ("_MainTex", offset);

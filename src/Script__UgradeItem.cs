@@ -153,25 +153,25 @@ public class Script__UgradeItem : MonoBehaviour {
 		//=> result
 		this.script__GameManager.refreshDamageAndCapacity(true);
 
-		GameObject objMenu1 = null;
+		GameObject objMenu = null;
 		if(null != GameObject.Find("Canvas").gameObject.transform.FindChild ("Panel4").gameObject.transform.FindChild ("SCROLL_VIEW").gameObject.transform.FindChild ("LIST_FLIGHT").gameObject.transform.FindChild ("MENU_" + this.type)) {
-			objMenu1 = GameObject.Find("Canvas").gameObject.transform.FindChild ("Panel4").gameObject.transform.FindChild ("SCROLL_VIEW").gameObject.transform.FindChild ("LIST_FLIGHT").gameObject.transform.FindChild ("MENU_" + this.type).gameObject;
+			objMenu = GameObject.Find("Canvas").gameObject.transform.FindChild ("Panel4").gameObject.transform.FindChild ("SCROLL_VIEW").gameObject.transform.FindChild ("LIST_FLIGHT").gameObject.transform.FindChild ("MENU_" + this.type).gameObject;
 		}
 
 		//=> 활성화된 메뉴 동기화
-		if(null != objMenu1) {
+		if(null != objMenu) {
 
 			//=> json parse
 			// The menu's base stats come from PlayerPrefs JSON stored under the unit type, with
 			// the upgrade bonus shown next to them.
-			VOCombatPlane combatPlane1 = JsonMapper.ToObject<VOCombatPlane>(PlayerPrefs.GetString(this.type));
+			VOCombatPlane combatPlane = JsonMapper.ToObject<VOCombatPlane>(PlayerPrefs.GetString(this.type));
 			
 			//=> sync
 			if(this.field_name + "_value" == "defense_value") {
-				objMenu1.transform.FindChild("TEXT_DEFENSE").gameObject.GetComponent<Text>().text = combatPlane1.maxDefense.ToString() + "+<color='yellow'>" + this.afterValue.ToString() + "</color>";
+				objMenu.transform.FindChild("TEXT_DEFENSE").gameObject.GetComponent<Text>().text = combatPlane.maxDefense.ToString() + "+<color='yellow'>" + this.afterValue.ToString() + "</color>";
 			}
 			else if(this.field_name + "_value" == "damage_value") {
-				objMenu1.transform.FindChild("TEXT_ATTACK").gameObject.GetComponent<Text>().text = combatPlane1.damage.ToString() + "+<color='yellow'>" + this.afterValue.ToString() + "</color>";
+				objMenu.transform.FindChild("TEXT_ATTACK").gameObject.GetComponent<Text>().text = combatPlane.damage.ToString() + "+<color='yellow'>" + this.afterValue.ToString() + "</color>";
 			}
 		}
 	}

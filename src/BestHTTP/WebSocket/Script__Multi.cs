@@ -50,13 +50,13 @@ namespace BestHTTP.WebSocket{
     /// Reads voUserInfo, so script__GameManager must be assigned by the time the socket opens.
     /// </summary>
     void OnWebSocketOpenByMulti(WebSocket webSocket){
-		JsonData jData1 = new JsonData();
+		JsonData joinMessage = new JsonData();
 		
-		jData1["api"] = "JOIN";
-		jData1["teamname"] = script__GameManager.voUserInfo.teamname;
-		jData1["nation"] = script__GameManager.voUserInfo.nation;
+		joinMessage["api"] = "JOIN";
+		joinMessage["teamname"] = script__GameManager.voUserInfo.teamname;
+		joinMessage["nation"] = script__GameManager.voUserInfo.nation;
 
-		wsMulti.Send(jData1.ToJson());
+		wsMulti.Send(joinMessage.ToJson());
     }
  
     /// <summary>
@@ -193,17 +193,17 @@ namespace BestHTTP.WebSocket{
 	/// Coordinates are sent as strings; the MOVE handler converts them back with Convert.ToSingle.
 	/// </summary>
 	public void touchMove(BaseEventData baseEvent){
-		PointerEventData Pointe_Event_Data = baseEvent as PointerEventData;
+		PointerEventData pointerEvent = baseEvent as PointerEventData;
 
-		touchXY = pointToRextXY(Pointe_Event_Data);
+		touchXY = pointToRextXY(pointerEvent);
 
-		JsonData jData1 = new JsonData();
-		jData1["api"] = "MOVE";
-		jData1["id"] = objPLAYER.name;
-		jData1["x"] = touchXY.x.ToString();
-		jData1["y"] = touchXY.y.ToString();
+		JsonData moveMessage = new JsonData();
+		moveMessage["api"] = "MOVE";
+		moveMessage["id"] = objPLAYER.name;
+		moveMessage["x"] = touchXY.x.ToString();
+		moveMessage["y"] = touchXY.y.ToString();
 			
-		wsMulti.Send(jData1.ToJson());
+		wsMulti.Send(moveMessage.ToJson());
 	}
 
 	/// <summary>
@@ -213,10 +213,10 @@ namespace BestHTTP.WebSocket{
 	/// </summary>
 	public Vector2 pointToRextXY(PointerEventData dat){
 		Vector2 localCursor;
-		RectTransform RTB = GameObject.Find("IMG_MAP_STANDARD").GetComponent<RectTransform>();
+		RectTransform rectMap = GameObject.Find("IMG_MAP_STANDARD").GetComponent<RectTransform>();
 		Vector2 position = dat.position;
 	
-		if (!RectTransformUtility.ScreenPointToLocalPointInRectangle(RTB,position,null,out localCursor))
+		if (!RectTransformUtility.ScreenPointToLocalPointInRectangle(rectMap,position,null,out localCursor))
 			return new Vector2(0,0);
 		
 		int pX = (int)localCursor.x;
