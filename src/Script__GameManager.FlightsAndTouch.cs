@@ -1,4 +1,4 @@
-using Cryptography;
+using System.Security.Cryptography;
 using Mad.CrossPromotion;
 using System;
 using System.Collections.Generic;
